@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using RallaRex.Database.Interfaces.Model.GetBuild;
+using RallaRex.Database.Interfaces.Model;
+using RallaRex.Interfaces.Models;
+
+namespace RallaRex.Database.Interfaces
+{
+    public interface IPressLimitService
+    {
+        /// <summary>
+        /// The routeId parameter is nullable, so limits can be requested without a route.
+        /// </summary>
+        Task<System.Tuple<StoredProcedureResult, IEnumerable<PressLimit>>> Execute(short areaId, short partTypeId, short? routeId, InnerTransaction transaction);
+    }
+}

@@ -1,0 +1,8 @@
+using SystemWrapper;
+
+namespace RallaRex.Infrastructure.Services
+{
+    public class EnvironmentService : EnvironmentWrap
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using SystemWrapper.IO;
+
+namespace RallaRex.Infrastructure.Services
+{
+    // ReSharper disable once InconsistentNaming
+    public class FileWrapper : FileWrap
+    {
+    }
+}

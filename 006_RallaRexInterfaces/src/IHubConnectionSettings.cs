@@ -1,0 +1,10 @@
+namespace RallaRex.Interfaces
+{
+	public interface IHubConnectionSettings
+	{
+		/// <summary>
+		/// The URL is the only value a hub connection needs from its settings.
+		/// </summary>
+		string Url { get; }
+	}
+}

@@ -1,0 +1,7 @@
+using Prism.Events;
+
+namespace RallaRex.Module.Authorization.Prism.Events
+{
+    /// <inheritdoc />
+    public class LogoutEvent : PubSubEvent<bool> { }
+}

@@ -1,0 +1,22 @@
+using RallaRex.Interfaces;
+using System;
+using System.Collections.Generic;
+
+namespace RallaRex.Polling.ControlLogix.Infrastructure.Models
+{
+    /// <summary>
+    /// Groups the MarrySecondaryDataValueEntity children.
+    /// </summary>
+    public class MarrySecondaryDataEntity : IUniqueItem
+    {
+        public string Identifier { get; set; } = Guid.NewGuid().ToString();
+        public string Name { get; set; } = "Marry Secondary Data Workflow";
+        public bool AutoStart { get; set; } = true;
+        public IList<IUniqueItem> Children { get; set; } = new List<IUniqueItem>();
+        public IUniqueItem Parent { get; set; }
+        /// <summary>
+        /// This starts false.
+        /// </summary>
+        public bool ExecuteOnNokToBuild { get; set; }
+    }
+}

@@ -1,0 +1,26 @@
+using RallaRex.Interfaces;
+using System;
+using System.Collections.Generic;
+
+using AutomatedSolutions.Win.Comm.AB;
+
+namespace RallaRex.Polling.ControlLogix.Infrastructure.Models
+{
+    /// <summary>
+    /// Parent node for previously stored value steps. It does not run on Nok unless
+    /// ExecuteOnNokToBuild is set.
+    /// </summary>
+    public class PreviouslyStoredEntity : IUniqueItem
+    {
+        public string Identifier { get; set; } = Guid.NewGuid().ToString();
+        /// <summary>
+        /// The new modifier hides any inherited Name, so the visible name depends on the reference
+        /// type.
+        /// </summary>
+        public new string Name { get; set; } = "Previously Stored Workflow";
+        public bool AutoStart { get; set; } = true;
+        public IList<IUniqueItem> Children { get; set; } = new List<IUniqueItem>();
+        public IUniqueItem Parent { get; set; }
+        public bool ExecuteOnNokToBuild { get; set; }
+    }
+}
