@@ -23,7 +23,7 @@ namespace RallaRex.Database.SqlServer.Infrastructure
         /// Opens a fresh connection from the connection string per call, so no state or transaction
         /// carries over between calls.
         /// </summary>
-        public async Task<T> SingleOrDefaultAsync<T>(string sql, object parameters, CommandType commandType)
+        public async Task<T> SingleOrDefaultAsync<T>(string sql, object parameters = null, CommandType commandType = CommandType.Text)
         {
             using (var connection = new SqlConnection(_connection.ConnectionString))
             {
@@ -33,7 +33,7 @@ namespace RallaRex.Database.SqlServer.Infrastructure
             }
         }
 
-        public async Task<IEnumerable<T>> QueryAsync<T>(string sql, object parameters, CommandType commandType)
+        public async Task<IEnumerable<T>> QueryAsync<T>(string sql, object parameters = null, CommandType commandType = CommandType.Text)
         {
             using (var connection = new SqlConnection(_connection.ConnectionString))
             {
@@ -41,7 +41,7 @@ namespace RallaRex.Database.SqlServer.Infrastructure
             }            
         }
 
-        public async Task<int> ExecuteAsync(string sql, object parameters, CommandType commandType)
+        public async Task<int> ExecuteAsync(string sql, object parameters = null, CommandType commandType = CommandType.Text)
         {
             using (var connection = new SqlConnection(_connection.ConnectionString))
             {

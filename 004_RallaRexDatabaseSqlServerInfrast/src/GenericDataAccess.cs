@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Threading.Tasks;
 
 using Dapper;
@@ -40,6 +41,45 @@ namespace RallaRex.Database.SqlServer.Infrastructure
             {
                 return await connection.ExecuteAsync(sql, parameters, commandType: commandType);
             }
+        }
+
+        /// <summary>
+        /// The T-only members map T to the table named after the type, its public readable
+        /// properties to columns and the property named &lt;TypeName&gt;Id to the key.
+        /// </summary>
+        public async Task<IEnumerable<T>> QueryAsync<T>() where T : class
+        {
+            var sql = $"SELECT {string.Join(", ", Columns<T>().Select(c => $"[{c}]"))} FROM [{typeof(T).Name}]";
+
+            return await QueryAsync<T>(sql);
+        }
+
+        public async Task<int> InsertAsync<T>(T obj) where T : class
+        {
+            var columns = Columns<T>();
+            var sql = $"INSERT INTO [{typeof(T).Name}] ({string.Join(", ", columns.Select(c => $"[{c}]"))}) VALUES ({string.Join(", ", columns.Select(c => $"@{c}"))})";
+
+            return await ExecuteAsync(sql, obj, CommandType.Text);
+        }
+
+        public async Task<bool> UpdateAsync<T>(T obj) where T : class
+        {
+            var key = typeof(T).Name + "Id";
+            var sql = $"UPDATE [{typeof(T).Name}] SET {string.Join(", ", Columns<T>().Where(c => c != key).Select(c => $"[{c}] = @{c}"))} WHERE [{key}] = @{key}";
+
+            return await ExecuteAsync(sql, obj, CommandType.Text) > 0;
+        }
+
+        public async Task<bool> DeleteAsync<T>(T obj) where T : class
+        {
+            var key = typeof(T).Name + "Id";
+
+            return await ExecuteAsync($"DELETE FROM [{typeof(T).Name}] WHERE [{key}] = @{key}", obj, CommandType.Text) > 0;
+        }
+
+        private static List<string> Columns<T>()
+        {
+            return typeof(T).GetProperties().Where(p => p.CanRead && p.GetIndexParameters().Length == 0).Select(p => p.Name).ToList();
         }
     }
 }

@@ -31,16 +31,16 @@ namespace RallaRex.Database.SqlServer.Infrastructure
             // connection is opened.
             switch (heatmap)
             {
-                case HeatmapEnum.Blocked:
+                case HeatmapEnum.BlockedHeatmap:
                     procName = "Report.BlockedHeatmap";
                     break;
-                case HeatmapEnum.Starved:
+                case HeatmapEnum.StarvedHeatmap:
                     procName = "Report.StarvedHeatmap";
                     break;
-                case HeatmapEnum.CycleEfficiency:
+                case HeatmapEnum.CycleTimeHeatmap:
                     procName = "Report.CycleEfficiencyHeatmap";
                     break;
-                case HeatmapEnum.Downtime:
+                case HeatmapEnum.DowntimeHeatmap:
                     procName = "Report.DowntimeHeatmap";
                     break;
                 default:
@@ -56,10 +56,10 @@ namespace RallaRex.Database.SqlServer.Infrastructure
                 case AggregationEnum.Average:
                     aggregationValue = "AVG";
                     break;
-                case AggregationEnum.Minimum:
+                case AggregationEnum.Min:
                     aggregationValue = "MIN";
                     break;
-                case AggregationEnum.Maximum:
+                case AggregationEnum.Max:
                     aggregationValue = "MAX";
                     break;
                 case AggregationEnum.Sum:

@@ -46,8 +46,8 @@ namespace RallaRex.Database.SqlServer.Infrastructure
             using (var connection = _connectionService.Connect())
             {
                 var parameters = new DynamicParameters();
-                // The procedure's @Timestamp parameter is bound to the local clock at call time.
-                parameters.Add("@Timestamp", DateTime.Now, DbType.DateTime2, size: 3);
+                // The given start time is sent as the procedure's @Timestamp parameter.
+                parameters.Add("@Timestamp", startDateTime, DbType.DateTime2, size: 3);
 
                 return await connection.QueryAsync<ScheduledProduction>("Schedule.GetNextProductionIncrementV2", parameters, commandType: CommandType.StoredProcedure);
             }
