@@ -22,6 +22,33 @@ namespace RallaRex.Interfaces.Enums
 		FileSystemWrite,
 		FileSystemException,
 
-		UnitTest
+		UnitTest,
+
+		Internal,
+		InternalRequest,
+		InternalResponse,
+		InternalError,
+		SpWrite,
+		SpInput,
+		SpOutput,
+		StoredProcedure,
+		ExecuteStoredProcedure,
+		Database,
+		ExecuteProcedureStarted,
+		ExecuteProcedureParameters,
+		ExecuteProcedureFinished,
+		ExecuteProcedureFailed,
+		BeforeParameters,
+		AfterParameters,
+		ExecuteInputParameterCreation,
+		ExecuteOutputParameterRetrieval,
+		ExecuteSqlException,
+		Input,
+		Output,
+		Query,
+		Result,
+		Failure,
+		SqlException,
+		WriteDataException
 	}
 }
