@@ -21,22 +21,22 @@ namespace RallaRex.Infrastructure.Services
             return View.AlertDialog(header, message);
         }
 
-        public (bool? Result, string Value) PromptDialog(string header, string message, string okButtonContent, string noButtonContent)
+        public (bool? result, string input) PromptDialog(string header, string message, string okButtonContent, string noButtonContent)
         {
             return View.PromptDialog(header, message, okButtonContent, noButtonContent);
         }
 
-        public (string Path, bool? Result) OpenFileDialog(string initialDirectory = null, string filter = null)
+        public (string fileName, bool? result) OpenFileDialog(string initialDirectory = null, string filter = null)
         {
             return View.OpenFileDialog(initialDirectory, filter);
         }
 
-        public (string[] Paths, bool? Result) OpenFilesDialog(string initialDirectory = null, string filter = null)
+        public (string[] fileNames, bool? result) OpenFilesDialog(string initialDirectory = null, string filter = null)
         {
             return View.OpenFilesDialog(initialDirectory, filter);
         }
 
-        public (string Path, bool? Result) SaveFileDialog(string initialDirectory = null, string initialFileName = null, string filter = null, string defaultEx = null)
+        public (string fileName, bool? result) SaveFileDialog(string initialDirectory = null, string initialFileName = null, string filter = null, string defaultEx = null)
         {
             return View.SaveFileDialog(initialDirectory, initialFileName, filter, defaultEx);
         }

@@ -1,0 +1,8 @@
+using SystemWrapper.IO;
+
+namespace RallaRex.Infrastructure.Services
+{
+    public class PathWrapper : PathWrap
+    {
+    }
+}
