@@ -13,8 +13,8 @@ namespace RallaRex.Database.Interfaces
     /// </summary>
     public interface IDbService
     {
-        Task<T> SingleOrDefaultAsync<T>(string sql, object parameters, CommandType commandType);
-        Task<IEnumerable<T>> QueryAsync<T>(string sql, object parameters, CommandType commandType);
-        Task<int> ExecuteAsync(string sql, object parameters, CommandType commandType);
+        Task<T> SingleOrDefaultAsync<T>(string sql, object parameters = null, CommandType commandType = CommandType.Text);
+        Task<IEnumerable<T>> QueryAsync<T>(string sql, object parameters = null, CommandType commandType = CommandType.Text);
+        Task<int> ExecuteAsync(string sql, object parameters = null, CommandType commandType = CommandType.Text);
     }
 }
