@@ -2,7 +2,7 @@ using RallaRex.Interfaces;
 using SystemInterface.IO;
 using System;
 using System.Collections.Generic;
-using Unity.Attributes;
+using Unity;
 
 namespace RallaRex.Customer.Torvono
 {

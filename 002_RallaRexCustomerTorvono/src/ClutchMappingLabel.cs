@@ -1,7 +1,7 @@
 using RallaRex.Interfaces;
 using System;
 using System.Collections.Generic;
-using Unity.Attributes;
+using Unity;
 
 namespace RallaRex.Customer.Torvono
 {

@@ -20,4 +20,11 @@ namespace RallaRex.Polling.Interfaces
         IObservable<IEntity> DataChangedObservable { get; }
         IList<IPollingServiceEntity> Children { get; }
     }
+
+    /// <summary>
+    /// Typed form, used as the constraint of the service wrapping factories.
+    /// </summary>
+    public interface IPollingServiceEntity<out T> : IPollingServiceEntity
+    {
+    }
 }

@@ -2,6 +2,7 @@ namespace RallaRex.Polling.ControlLogix.Infrastructure.Interfaces
 {
     using AutomatedSolutions.Win.Comm;
     using AutomatedSolutions.Win.Comm.AB.Logix;
+    using Item = AutomatedSolutions.Win.Comm.Item;
     using RallaRex.Polling.ControlLogix.Infrastructure.Models;
     using System;
 

@@ -1,7 +1,7 @@
 using RallaRex.Polling.ControlLogix.Infrastructure.Interfaces;
 using System;
 
-using AutomatedSolutions.Win.Comm.AB;
+using Logix = AutomatedSolutions.Win.Comm.AB.Logix;
 
 namespace RallaRex.Polling.ControlLogix.Infrastructure.Models
 {

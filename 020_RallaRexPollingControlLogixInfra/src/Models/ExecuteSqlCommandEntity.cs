@@ -1,5 +1,4 @@
 using RallaRex.Database.Interfaces;
-using RallaRex.Infrastructure.Extensions;
 using RallaRex.Interfaces;
 using RallaRex.Polling.ControlLogix.Infrastructure.Interfaces;
 using RallaRex.Polling.Interfaces;

@@ -3,7 +3,7 @@ using RallaRex.Polling.ControlLogix.Infrastructure.Interfaces;
 using System;
 using System.Collections.Generic;
 
-using AutomatedSolutions.Win.Comm.AB;
+using Logix = AutomatedSolutions.Win.Comm.AB.Logix;
 
 namespace RallaRex.Polling.ControlLogix.Infrastructure.Models
 {

@@ -1,4 +1,3 @@
-using RallaRex.Infrastructure.Enums;
 using RallaRex.Polling.ControlLogix.Infrastructure.Interfaces;
 using System;
 using System.Collections.Generic;

@@ -89,7 +89,7 @@ namespace RallaRex.Polling.ControlLogix.Infrastructure.Services
                 throw new ArgumentNullException(nameof(transaction));
             }
 
-            var innerTransaction = transaction.CreateTransaction(item.HWTagName, TransactionType.Read);
+            var innerTransaction = transaction.CreateTransaction(item.HWTagName, TransactionType.PlcRead);
             innerTransaction.StartTransaction();
 
             Result result = null;
@@ -106,7 +106,7 @@ namespace RallaRex.Polling.ControlLogix.Infrastructure.Services
             }
             catch (Exception ex)
             {
-                innerTransaction.Type = TransactionType.Error;
+                innerTransaction.Type = TransactionType.PlcReadException;
                 innerTransaction.Value = ex.Message;
                 throw;
             }
@@ -144,7 +144,7 @@ namespace RallaRex.Polling.ControlLogix.Infrastructure.Services
                 throw new ArgumentNullException(nameof(transaction));
             }
 
-            var innerTransaction = transaction.CreateTransaction("MultiItemRead", TransactionType.Read);
+            var innerTransaction = transaction.CreateTransaction("MultiItemRead", TransactionType.PlcRead);
             innerTransaction.StartTransaction();
 
             // The batch count is recomputed on each pass from _readBatchSize. Configure can change
@@ -167,18 +167,19 @@ namespace RallaRex.Polling.ControlLogix.Infrastructure.Services
                 {
                     // This marks the whole multi-item transaction as an error and closes it before
                     // rethrowing, so the StopTransaction after the loop is not reached.
-                    innerTransaction.Type = TransactionType.Error;
+                    innerTransaction.Type = TransactionType.PlcReadException;
                     innerTransaction.StopTransaction();
                     throw;
                 }
                 finally
                 {
                     // This writes one child log entry per item in the batch, in the same order as
-                    // batchItems and results.
-                    for (int j = 0; j < batchItems.Length; j++)
+                    // batchItems and results. A failed call leaves no results to log.
+                    for (int j = 0; j < batchItems.Length && j < (results?.Length ?? 0); j++)
                     {
                         var res = results[j];
-                        innerTransaction.CreateTransaction(batchItems[j].HWTagName, TransactionType.Read, res.IsOK ? ((object[])batchItems[j].Values)[0] : res.EvArgs.Message);
+                        if (res == null) continue;
+                        innerTransaction.CreateTransaction(batchItems[j].HWTagName, TransactionType.PlcRead, res.IsOK ? ((object[])batchItems[j].Values)[0] : res.EvArgs.Message);
                     }
                 }
             }
@@ -242,7 +243,7 @@ namespace RallaRex.Polling.ControlLogix.Infrastructure.Services
                 throw new ArgumentNullException(nameof(transaction));
             }
 
-            var innerTransaction = transaction.CreateTransaction(item.HWTagName, TransactionType.Write);
+            var innerTransaction = transaction.CreateTransaction(item.HWTagName, TransactionType.PlcWrite);
             innerTransaction.StartTransaction();
 
             Result result = null;
@@ -257,9 +258,9 @@ namespace RallaRex.Polling.ControlLogix.Infrastructure.Services
             }
             catch (Exception ex)
             {
-                // A failed single write is recorded with the WriteRequest type, with the exception
-                // text as its value.
-                innerTransaction.Type = TransactionType.WriteRequest;
+                // A failed single write is recorded with the PlcWriteException type, with the
+                // exception text as its value.
+                innerTransaction.Type = TransactionType.PlcWriteException;
                 innerTransaction.Value = ex.Message;
                 throw;
             }
@@ -307,7 +308,7 @@ namespace RallaRex.Polling.ControlLogix.Infrastructure.Services
                 throw new ArgumentOutOfRangeException(nameof(values));
             }
 
-            var innerTransaction = transaction.CreateTransaction("MultiItemWrite", TransactionType.Write);
+            var innerTransaction = transaction.CreateTransaction("MultiItemWrite", TransactionType.PlcWrite);
             innerTransaction.StartTransaction();
 
             for (int i = 0; i < Iterations(items.Length, _writeBatchSize); i++)
@@ -337,16 +338,17 @@ namespace RallaRex.Polling.ControlLogix.Infrastructure.Services
                 {
                     // This closes the parent transaction before rethrowing, so batches after the
                     // failing one are never sent.
-                    innerTransaction.Type = TransactionType.WriteRequest;
+                    innerTransaction.Type = TransactionType.PlcWriteException;
                     innerTransaction.StopTransaction();
                     throw;
                 }
                 finally
                 {
-                    for (int j = 0; j < batchItems.Length; j++)
+                    for (int j = 0; j < batchItems.Length && j < (results?.Length ?? 0); j++)
                     {
                         var res = results[j];
-                        innerTransaction.CreateTransaction(batchItems[j].HWTagName, TransactionType.Write, res.IsOK ? batchValues[j] : res.EvArgs.Message);
+                        if (res == null) continue;
+                        innerTransaction.CreateTransaction(batchItems[j].HWTagName, TransactionType.PlcWrite, res.IsOK ? batchValues[j] : res.EvArgs.Message);
                     }
                 }
             }
