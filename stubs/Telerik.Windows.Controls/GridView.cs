@@ -104,6 +104,7 @@ namespace Telerik.Windows.Controls
 
                 column.DataGridColumn = new DataGridTextColumn { Binding = binding, IsReadOnly = descriptor == null || descriptor.IsReadOnly };
                 column.Owner = this;
+                column.Descriptor = descriptor;
                 this._columns.Add(column);
                 this.Columns.Add(column.DataGridColumn);
             }
