@@ -6,6 +6,7 @@ using Xunit;
 
 namespace RallaRex.Tests.Database
 {
+    [Collection("UnityConvention")]
     public class DatabaseRegistrationTests
     {
         [Fact]
