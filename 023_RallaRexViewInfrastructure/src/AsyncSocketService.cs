@@ -226,6 +226,15 @@ namespace RallaRex.View.Infrastructure
                 // Read data from the client socket.
                 int read = socket.EndReceive(ar);
 
+                // Zero bytes means the peer closed the connection.
+                if (read == 0)
+                {
+                    _logger.Warning("Socket has disconnected.");
+
+                    StopSocket();
+                    return;
+                }
+
                 Response = System.Text.Encoding.ASCII.GetString(so.Buffer, 0, read);
 
                 // Start listening for messages

@@ -8,6 +8,7 @@ using RallaRex.View.Interfaces;
 using Prism.Commands;
 using ReactiveUI;
 using Serilog;
+using IScreen = RallaRex.View.Interfaces.IScreen;
 
 namespace RallaRex.View.Infrastructure
 {

@@ -10,6 +10,7 @@ using RallaRex.View.Interfaces.Models;
 using Prism.Regions;
 using ReactiveUI;
 using Serilog;
+using IScreen = RallaRex.View.Interfaces.IScreen;
 
 namespace RallaRex.View.Infrastructure.ViewModels
 {

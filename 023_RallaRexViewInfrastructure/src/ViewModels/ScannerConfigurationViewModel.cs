@@ -45,11 +45,12 @@ namespace RallaRex.View.Infrastructure.ViewModels
             var canStart = this.WhenAnyValue(x => x.IpAddress, x => x.PortNumber, x => x.SelectedParser,
                 (s, i, p) => !string.IsNullOrWhiteSpace(s) && i != 0 && SelectedParser != null);
 
-            // Start is enabled only while the socket state is Close, and Stop only while it is
-            // Connected, so in any other state both are disabled. State changes are observed on
+            // Start is enabled only while the socket state is Close (nothing happened yet) or
+            // Stopped (after a stop or a failed start), and Stop only while it is Connected, so
+            // in any other state both are disabled. State changes are observed on
             // the dispatcher because they drive CanExecute for bound buttons.
             StartCommand = ReactiveCommand.Create(Start, canStart.CombineLatest(_scannerService.StateObservable.ObserveOnDispatcher(),
-                (b, state) => b && state == AsyncSocketState.Close));
+                (b, state) => b && (state == AsyncSocketState.Close || state == AsyncSocketState.Stopped)));
 
             StopCommand = ReactiveCommand.Create(Stop, canStart.CombineLatest(_scannerService.StateObservable.ObserveOnDispatcher(),
                 (b, state) => b && state == AsyncSocketState.Connected));

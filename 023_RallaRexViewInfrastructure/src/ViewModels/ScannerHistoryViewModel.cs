@@ -6,6 +6,7 @@ namespace RallaRex.View.Infrastructure.ViewModels
     using Prism.Regions;
     using ReactiveUI;
     using Serilog;
+    using System;
     using System.Collections.ObjectModel;
     using System.Reactive;
     using System.Reactive.Disposables;

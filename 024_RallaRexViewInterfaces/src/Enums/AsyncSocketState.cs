@@ -5,9 +5,13 @@ namespace RallaRex.View.Interfaces.Enums
   /// </summary>
   public enum AsyncSocketState
   {
+    Close,
     Disconnected,
     Connecting,
     Connected,
-    Disconnecting
+    Disconnecting,
+    Stopping,
+    Stopped,
+    Idle
   }
 }
