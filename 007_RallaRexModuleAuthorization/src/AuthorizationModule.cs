@@ -1,5 +1,6 @@
 using Prism.Ioc;
 using Prism.Modularity;
+using Prism.Regions;
 
 namespace RallaRex.Module.Authorization
 {
@@ -17,7 +18,11 @@ namespace RallaRex.Module.Authorization
         /// <inheritdoc />
 		public void OnInitialized(IContainerProvider containerProvider)
 		{
-
+            // The sign-in view sorts before the shell view, so the shell region shows it first.
+            var regionManager = containerProvider.Resolve<IRegionManager>();
+            regionManager.RegisterViewWithRegion("ShellRegion", typeof(Views.AuthorizationViewView));
+            regionManager.RegisterViewWithRegion("StatusBarRegion", typeof(Views.UserStatusBarView));
+            regionManager.RegisterViewWithRegion("StatusBarRegion", typeof(Views.LogoutStatusBarView));
 		}
 	}
 }

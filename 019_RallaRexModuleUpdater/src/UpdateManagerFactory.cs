@@ -8,8 +8,7 @@ namespace RallaRex.Module.Updater
         private readonly string _updatePath;
 
         /// <summary>
-        /// Rejects a missing settings object or a blank UpdateLocation, though the path used below
-        /// does not come from that setting.
+        /// Rejects a missing settings object or a blank UpdateLocation.
         /// </summary>
         public UpdateManagerFactory(IUpdaterSettingsService service)
         {
@@ -28,7 +27,7 @@ namespace RallaRex.Module.Updater
                 throw new ArgumentNullException(nameof(service.UpdaterSettings.UpdateLocation));
             }
 
-            _updatePath = "https://updates.example/app-bootstrapper-squirrel";
+            _updatePath = service.UpdaterSettings.UpdateLocation;
         }
 
         /// <summary>

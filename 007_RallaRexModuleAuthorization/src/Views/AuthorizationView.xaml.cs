@@ -56,7 +56,7 @@ namespace RallaRex.Module.Authorization.Views
         }
 
         /// <inheritdoc />
-        public async Task<BrowserResult> InvokeAsync(BrowserOptions options)
+        public async Task<BrowserResult> InvokeAsync(BrowserOptions options, CancellationToken cancellationToken = default)
         {
             // Defaults to UserCancel, but the wait below only ends on a Success, so no cancel is
             // ever returned.
