@@ -1,5 +1,6 @@
 using System;
 using System.Security.Claims;
+using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Prism.Events;
@@ -58,7 +59,11 @@ namespace RallaRex.Tests.Authorization
         [Fact]
         public void The_status_bar_shows_a_guest_until_a_user_signs_in()
         {
+            // Built outside xunit's context, so UI-thread subscribers run on the publishing thread.
+            var previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
             var events = new EventAggregator();
+            SynchronizationContext.SetSynchronizationContext(previous);
             using (var viewModel = new UserStatusBarViewModel(events))
             {
                 Assert.Equal("Guest", viewModel.UserName);
