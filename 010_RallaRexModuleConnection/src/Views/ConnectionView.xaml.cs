@@ -1,0 +1,10 @@
+namespace RallaRex.Module.Connection.Views
+{
+    public partial class ConnectionView
+    {
+        public ConnectionView()
+        {
+            InitializeComponent();
+        }
+    }
+}
