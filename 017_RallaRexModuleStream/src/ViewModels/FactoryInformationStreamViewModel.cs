@@ -32,9 +32,6 @@ namespace RallaRex.Module.Stream.ViewModels
             fisWriteStreamService.StreamObservable.Subscribe(OnReceiveFisWrite).DisposeWith(CompositeDisposable);
         }
 
-        /// <summary>
-        /// Accept and Reject on the row are never set here and stay false.
-        /// </summary>
         private void OnReceiveFisWrite(FisWriteEntity obj)
         {
             var model = Collection.FirstOrDefault(x => x.AreaName == obj.AreaName);
@@ -55,6 +52,8 @@ namespace RallaRex.Module.Stream.ViewModels
             model.Starved = obj.Starved;
             model.InTransfer = obj.InTransfer;
             model.EndOfCycle = obj.EndOfCycle;
+            model.Accept = obj.Accept;
+            model.Reject = obj.Reject;
         }
 
         public ObservableCollection<FactoryInformationViewModel> Collection
