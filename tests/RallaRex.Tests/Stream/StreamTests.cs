@@ -110,8 +110,7 @@ namespace RallaRex.Tests.Stream
         public void TransformWithInlineUpdate_UpdatesTheSameReplayViewModel()
         {
             var source = new SourceCache<Replay, string>(x => x.AreaName);
-            var results = source.Connect()
-                .TransformWithInlineUpdate(x => new ReplayViewModel(x), (vm, replay) => vm.Initialize(replay))
+            var results = DynamicDataEx.TransformWithInlineUpdate(source.Connect(), x => new ReplayViewModel(x), (vm, replay) => vm.Initialize(replay))
                 .AsObservableCache();
 
             source.AddOrUpdate(new Replay { OperationName = "Op 10", AreaName = "A1", SerialNumber = " ", CycleTime = 45, ExpectedCycleTime = 45 });
