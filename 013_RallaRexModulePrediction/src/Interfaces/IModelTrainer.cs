@@ -1,4 +1,3 @@
-using Microsoft.Data.DataView;
 using Microsoft.ML;
 using Microsoft.ML.Data;
 using Microsoft.ML.Transforms;
@@ -16,7 +15,7 @@ namespace RallaRex.Module.Prediction.Interfaces
   {
     string DisplayName { get; }
 
-    (IEstimator<ITransformer> pipeline, ITransformer model) CreateModel(string[] features, string predict, IDataView dataView, NormalizingEstimator.NormalizerMode normalizerMode);
+    (IEstimator<ITransformer> pipeline, ITransformer model) CreateModel(string[] features, string predict, IDataView dataView, NormalizerMode normalizerMode);
     (RegressionMetrics metrics, ImmutableArray<RegressionMetricsStatistics> statistics) Evaluate(ITransformer model, IDataView dataView, int permutationCount);
     IEnumerable<RegressionMetrics> CrossValidate(IEstimator<ITransformer> pipeline, IDataView dataView, int numberFolds);
   }

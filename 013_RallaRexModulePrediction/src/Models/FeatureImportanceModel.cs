@@ -1,4 +1,5 @@
 using Microsoft.ML;
+using Microsoft.ML.Data;
 using System.Collections.Immutable;
 
 namespace RallaRex.Module.Prediction.Models

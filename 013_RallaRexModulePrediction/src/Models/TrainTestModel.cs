@@ -1,4 +1,4 @@
-using Microsoft.Data.DataView;
+using Microsoft.ML;
 using System.Collections;
 
 namespace RallaRex.Module.Prediction.Models

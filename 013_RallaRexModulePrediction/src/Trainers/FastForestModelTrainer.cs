@@ -1,4 +1,3 @@
-using Microsoft.Data.DataView;
 using Microsoft.ML;
 using Microsoft.ML.Data;
 using Microsoft.ML.Transforms;
@@ -25,7 +24,7 @@ namespace RallaRex.Module.Prediction.Trainers
 
     public string DisplayName => "Fast Forest";
 
-    public (IEstimator<ITransformer> pipeline, ITransformer model) CreateModel(string[] features, string predict, IDataView dataView, NormalizingEstimator.NormalizerMode normalizerMode)
+    public (IEstimator<ITransformer> pipeline, ITransformer model) CreateModel(string[] features, string predict, IDataView dataView, NormalizerMode normalizerMode)
     {
       var trainer = _context.Regression.Trainers.FastForest();
       // Label is copied from the predicted column before features are normalized; the cache
@@ -65,7 +64,7 @@ namespace RallaRex.Module.Prediction.Trainers
     {
       // Each fold refits the whole pipeline, so normalization is learned per fold; only the
       // metrics are kept.
-      return _context.Regression.CrossValidate(dataView, pipeline, numberFolds: numberFolds).Select(x => x.Metrics);
+      return _context.Regression.CrossValidate(dataView, pipeline, numberOfFolds: numberFolds).Select(x => x.Metrics);
     }
   }
 }

@@ -1,4 +1,3 @@
-using Microsoft.Data.DataView;
 using Microsoft.ML;
 using Microsoft.ML.Data;
 using Microsoft.ML.Transforms;
@@ -25,7 +24,7 @@ namespace RallaRex.Module.Prediction.Trainers
 
     public string DisplayName => "Fast Tree";
 
-    public (IEstimator<ITransformer> pipeline, ITransformer model) CreateModel(string[] features, string predict, IDataView dataView, NormalizingEstimator.NormalizerMode normalizerMode)
+    public (IEstimator<ITransformer> pipeline, ITransformer model) CreateModel(string[] features, string predict, IDataView dataView, NormalizerMode normalizerMode)
     {
       var trainer = _context.Regression.Trainers.FastTree();
       // Features are normalized before the label copy here; the cache checkpoint sits after
@@ -62,7 +61,7 @@ namespace RallaRex.Module.Prediction.Trainers
     public System.Collections.Generic.IEnumerable<RegressionMetrics> CrossValidate(IEstimator<ITransformer> pipeline, IDataView dataView, int numberFolds)
     {
       // Metrics per fold; numberFolds sets how many are returned.
-      return _context.Regression.CrossValidate(dataView, pipeline, numberFolds: numberFolds).Select(x => x.Metrics);
+      return _context.Regression.CrossValidate(dataView, pipeline, numberOfFolds: numberFolds).Select(x => x.Metrics);
     }
   }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Collections.Immutable;
 
-using Microsoft.Data.DataView;
 using Microsoft.ML;
 using Microsoft.ML.Data;
 using Microsoft.ML.Transforms;
@@ -24,9 +23,9 @@ namespace RallaRex.Module.Prediction.Trainers
 
         public string DisplayName => "Generalized Additive Models";
 
-        public (IEstimator<ITransformer>, ITransformer) CreateModel(string[] features, string predict, IDataView dataView, NormalizingEstimator.NormalizerMode normalizerMode)
+        public (IEstimator<ITransformer>, ITransformer) CreateModel(string[] features, string predict, IDataView dataView, NormalizerMode normalizerMode)
         {
-            var trainer = _context.Regression.Trainers.GeneralizedAdditiveModels();
+            var trainer = _context.Regression.Trainers.Gam();
 
             // Normalization works on the concatenated vector, so it must follow Concatenate; the
             // cache checkpoint after it spares the trainer's multiple passes from redoing the
@@ -46,7 +45,7 @@ namespace RallaRex.Module.Prediction.Trainers
         {
             // A model from any other trainer fails this check and is rejected, because permutation
             // importance needs the GAM-typed last transformer.
-            if (!(model is TransformerChain<RegressionPredictionTransformer<Microsoft.ML.Trainers.FastTree.RegressionGamModelParameters>> t))
+            if (!(model is TransformerChain<RegressionPredictionTransformer<Microsoft.ML.Trainers.FastTree.GamRegressionModelParameters>> t))
             {
                 throw new ArgumentOutOfRangeException(nameof(model));
             }

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Collections.Immutable;
 
-using Microsoft.Data.DataView;
 using Microsoft.ML;
 using Microsoft.ML.Data;
 using Microsoft.ML.Transforms;
@@ -24,7 +23,7 @@ namespace RallaRex.Module.Prediction.Trainers
 
         public string DisplayName => "Online Gradient Descent";
 
-        public (IEstimator<ITransformer>, ITransformer) CreateModel(string[] features, string predict, IDataView dataView, NormalizingEstimator.NormalizerMode normalizerMode)
+        public (IEstimator<ITransformer>, ITransformer) CreateModel(string[] features, string predict, IDataView dataView, NormalizerMode normalizerMode)
         {
             var trainer = _context.Regression.Trainers.OnlineGradientDescent();
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Collections.Immutable;
 
-using Microsoft.Data.DataView;
 using Microsoft.ML;
 using Microsoft.ML.Data;
 using Microsoft.ML.Transforms;
@@ -24,9 +23,9 @@ namespace RallaRex.Module.Prediction.Trainers
 
         public string DisplayName => "Poisson Regression";
 
-        public (IEstimator<ITransformer>, ITransformer) CreateModel(string[] features, string predict, IDataView dataView, NormalizingEstimator.NormalizerMode normalizerMode)
+        public (IEstimator<ITransformer>, ITransformer) CreateModel(string[] features, string predict, IDataView dataView, NormalizerMode normalizerMode)
         {
-            var trainer = _context.Regression.Trainers.PoissonRegression();
+            var trainer = _context.Regression.Trainers.LbfgsPoissonRegression();
 
             // The label is copied from the predict column, which stays intact; normalizing after
             // Concatenate scales the whole feature vector, and the cache checkpoint keeps

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Collections.Immutable;
 
-using Microsoft.Data.DataView;
 using Microsoft.ML;
 using Microsoft.ML.Data;
 using Microsoft.ML.Transforms;
@@ -24,9 +23,9 @@ namespace RallaRex.Module.Prediction.Trainers
 
         public string DisplayName => "Stochastic Dual Coordinate Ascent";
 
-        public (IEstimator<ITransformer>, ITransformer) CreateModel(string[] features, string predict, IDataView dataView, NormalizingEstimator.NormalizerMode normalizerMode)
+        public (IEstimator<ITransformer>, ITransformer) CreateModel(string[] features, string predict, IDataView dataView, NormalizerMode normalizerMode)
         {
-            var trainer = _context.Regression.Trainers.StochasticDualCoordinateAscent();
+            var trainer = _context.Regression.Trainers.Sdca();
 
             // Normalization follows Concatenate so every input column is scaled together; the
             // cache checkpoint lets the trainer's repeated passes over the data reuse transformed

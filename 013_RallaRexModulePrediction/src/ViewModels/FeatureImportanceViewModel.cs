@@ -8,7 +8,6 @@ using DynamicData;
 using DynamicData.Aggregation;
 using DynamicData.Binding;
 using DynamicData.Kernel;
-using RallaRex.Database.Interfaces.Entities;
 using RallaRex.Infrastructure.Services;
 using RallaRex.Interfaces;
 using RallaRex.Module.Prediction.Models;

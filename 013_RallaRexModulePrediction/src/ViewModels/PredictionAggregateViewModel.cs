@@ -111,11 +111,11 @@ namespace RallaRex.Module.Prediction.ViewModels
         /// </summary>
         private void BindRegression(RegressionMetrics obj)
         {
-            L1 = obj.L1;
-            L2 = obj.L2;
-            LossFn = obj.LossFn;
+            L1 = obj.MeanAbsoluteError;
+            L2 = obj.MeanSquaredError;
+            LossFn = obj.LossFunction;
             RSquared = obj.RSquared;
-            Rms = obj.Rms;
+            Rms = obj.RootMeanSquaredError;
         }
 
         public double Rms

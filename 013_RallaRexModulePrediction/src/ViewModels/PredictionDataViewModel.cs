@@ -7,7 +7,6 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using DynamicData;
 using DynamicData.Binding;
-using RallaRex.Database.Interfaces.Entities;
 using RallaRex.Infrastructure.Services;
 using RallaRex.Interfaces;
 using RallaRex.Module.Prediction.Views;

@@ -13,8 +13,6 @@ using CommonServiceLocator;
 using DynamicData;
 using DynamicData.Binding;
 using JetBrains.Annotations;
-using Microsoft.Data.DataView;
-using Microsoft.ML.Core.Data;
 using Microsoft.ML.Transforms;
 using RallaRex.Database.Interfaces;
 using RallaRex.Database.Interfaces.Model.Core;
@@ -74,7 +72,7 @@ namespace RallaRex.Module.Prediction.ViewModels
 
             // The normalizer list is built from the enum members, so SelectedNormalizer can only
             // hold values listed here.
-            Normalizers = EnumDataSource.FromType<NormalizingEstimator.NormalizerMode>().ToList();
+            Normalizers = EnumDataSource.FromType<NormalizerMode>().ToList();
 
             _featuresCache = new SourceCache<NumericStdChar, short>(sc => sc.StdCharId);
 
@@ -130,7 +128,7 @@ namespace RallaRex.Module.Prediction.ViewModels
                 ReactiveCommand.Create(
                         () =>
                         {
-                            if (true == DialogService.SaveFileDialog(string.Empty,"Zip files (*.zip)|*.zip",".zip", null).Item2)
+                            if (true == DialogService.SaveFileDialog(string.Empty, null, "Zip files (*.zip)|*.zip", ".zip").Item2)
                             {
                                 
                             }
@@ -204,7 +202,7 @@ namespace RallaRex.Module.Prediction.ViewModels
             {
                 SetBusy("Loading Data...");
 
-                var columns = Features.Where(x => x.IsSelected).Select(x => x.FeatureName).ToList();
+                var columns = Features.Where(x => x.IsSelected && !x.Predict).Select(x => x.FeatureName).ToList();
 
                 var columnArray = columns.ToArray();
 
@@ -213,8 +211,7 @@ namespace RallaRex.Module.Prediction.ViewModels
                 var predict = Features.Single(x => x.Predict);
 
                 // The generated row type has one float property per selected column plus the
-                // predicted column, ordered by name. A predicted column that is also selected
-                // appears twice in this list.
+                // predicted column, ordered by name; the predicted column is never a feature.
                 var dynamicType = DynamicExpression.CreateParentClass(DynamicExpression.CreateClass(columns.Concat(new[] { predict.FeatureName })
                     .OrderBy(x => x).Select(x => new DynamicProperty(x, typeof(float)))));
 
@@ -291,8 +288,8 @@ namespace RallaRex.Module.Prediction.ViewModels
 
         public IReadOnlyList<EnumMemberViewModel> Normalizers { get; }
 
-        private NormalizingEstimator.NormalizerMode _selectedNormalizer;
-        public NormalizingEstimator.NormalizerMode SelectedNormalizer
+        private NormalizerMode _selectedNormalizer;
+        public NormalizerMode SelectedNormalizer
         {
             get => _selectedNormalizer;
             set => this.RaiseAndSetIfChanged(ref _selectedNormalizer, value);

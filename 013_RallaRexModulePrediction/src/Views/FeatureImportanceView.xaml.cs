@@ -1,0 +1,10 @@
+namespace RallaRex.Module.Prediction.Views
+{
+    public partial class FeatureImportanceView
+    {
+        public FeatureImportanceView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace RallaRex.Module.Prediction.Views
+{
+    public partial class PredictionChartView
+    {
+        public PredictionChartView()
+        {
+            InitializeComponent();
+        }
+    }
+}

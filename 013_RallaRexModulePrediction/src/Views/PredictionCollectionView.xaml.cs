@@ -1,0 +1,10 @@
+namespace RallaRex.Module.Prediction.Views
+{
+    public partial class PredictionCollectionView
+    {
+        public PredictionCollectionView()
+        {
+            InitializeComponent();
+        }
+    }
+}
