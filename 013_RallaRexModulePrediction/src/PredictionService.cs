@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.ML;
+using Microsoft.ML.Data;
 using RallaRex.Database.Interfaces;
 using RallaRex.Module.Prediction.Interfaces;
 using RallaRex.Module.Prediction.Models;
