@@ -38,16 +38,18 @@ namespace RallaRex.Module.Polling
 
         public void OnInitialized(IContainerProvider containerProvider)
         {
-            // These two services are resolved at startup, without keeping the result, so they
+            // These three services are resolved at startup, without keeping the result, so they
             // exist before any screen is opened.
             containerProvider.Resolve<IPollingTransactionService>();
             containerProvider.Resolve<IPollingViewService>();
+            containerProvider.Resolve<IPollingHealthService>();
 
             var menuService = containerProvider.Resolve<IMenuService>();
             // The second argument places the entry in the menu order and the third is a glyph
             // code; the first is the menu path.
             menuService.AddMenuScreen<ViewModels.PollingViewModel>("Configuration.Workflows", "4", "&#xf5fd;");
             menuService.AddMenuScreen<ViewModels.PollingTransactionsViewModel>("Real Time.Transactions", "9.1", "&#xf0ec;");
+            menuService.AddMenuScreen<ViewModels.PollingHealthViewModel>("Real Time.Health Check", "9.2");
         }
     }
 }

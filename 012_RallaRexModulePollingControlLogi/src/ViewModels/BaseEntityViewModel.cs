@@ -65,15 +65,15 @@ public abstract class BaseEntityViewModel<T> : ValidatingReactiveObject, IPollin
         Name = entity.Name;
         AutoStart = entity.AutoStart;
 
-        // Start is enabled whenever the node is not Working, so a stopped or cleared node can be
+        // Start is enabled whenever the node is not Started, so a stopped or cleared node can be
         // restarted.
         StartCommand = ReactiveCommand.CreateFromTask(StartAsync, this
             .WhenAnyValue(x => x.Status)
-            .Select(x => x != WorkflowStatusEnum.Working));
+            .Select(x => x != WorkflowStatusEnum.Started));
 
         StopCommand = ReactiveCommand.CreateFromTask(StopAsync, this
             .WhenAnyValue(x => x.Status)
-            .Select(x => x == WorkflowStatusEnum.Working));
+            .Select(x => x == WorkflowStatusEnum.Started));
 
         // Clear is disabled only while Status is Unknown, which is also the default value before
         // any stats arrive.
@@ -94,6 +94,12 @@ public abstract class BaseEntityViewModel<T> : ValidatingReactiveObject, IPollin
     public System.Windows.Input.ICommand StopCommand { get; }
     [Display(AutoGenerateField = false)]
     public System.Windows.Input.ICommand ClearCommand { get; }
+
+    public void Start() => StartCommand.Execute(null);
+
+    public void Stop() => StopCommand.Execute(null);
+
+    public void Clear() => ClearCommand.Execute(null);
 
     private async Task StartAsync()
     {

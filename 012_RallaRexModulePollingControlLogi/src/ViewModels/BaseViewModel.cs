@@ -91,7 +91,7 @@ namespace RallaRex.Module.Polling.ControlLogix.ViewModels
 
         private void Copy()
         {
-            this.CopyPasteService.Copy(this.GetModel());
+            this.CopyPasteService.Copy(this.GetModel(null));
         }
 
         [Display(AutoGenerateField = false)]

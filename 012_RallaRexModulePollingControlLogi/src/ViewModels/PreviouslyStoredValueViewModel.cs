@@ -93,12 +93,12 @@ namespace RallaRex.Module.Polling.ControlLogix.ViewModels
             if (TagType == TagType.AsciiString)
             {
                 var text = TextStdChar.Default(StdCharName);
-                return _textStdCharDataAccess.InsertAsync<object>(text, d => { });
+                return _textStdCharDataAccess.InsertAsync<object>(text, d => { }, false);
             }
             else
             {
                 var stdChar = NumericStdChar.Default(StdCharName);
-                return _numericStdCharDataAccess.InsertAsync<object>(stdChar, d => { });
+                return _numericStdCharDataAccess.InsertAsync<object>(stdChar, d => { }, false);
             }
         }
 

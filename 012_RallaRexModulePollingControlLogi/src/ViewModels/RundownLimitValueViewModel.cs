@@ -203,13 +203,13 @@ namespace RallaRex.Module.Polling.ControlLogix.ViewModels
             var stdChar = Database.Interfaces.Model.Core.NumericStdChar.Default(StdCharName);
             await _numericStdCharDataAccess.InsertAsync<short>(
                 stdChar,
-                s => stdChar.StdCharId = s);
+                s => stdChar.StdCharId = s, false);
 
             // Stores the configured rundown count against the parent characteristic in the given
             // area.
             var ComboRundownMinimal = Database.Interfaces.Model.Process.RundownLimitMinimal.Default(areaId.Value, stdChar.StdCharId);
             ComboRundownMinimal.NumberOfRundowns = MaxNumberOfRundowns;
-            await _rundownLimitDataAccess.InsertAsync<object>(ComboRundownMinimal, d => { });
+            await _rundownLimitDataAccess.InsertAsync<object>(ComboRundownMinimal, d => { }, false);
 
             // Group-level torque characteristic; RundownNumber -1 sets it apart from the
             // per-rundown children, which are numbered from 1.
@@ -219,7 +219,7 @@ namespace RallaRex.Module.Polling.ControlLogix.ViewModels
             trqNumericStdChar.RundownNumber = -1;
             await _numericStdCharDataAccess.InsertAsync<short>(
                 trqNumericStdChar,
-                s => trqNumericStdChar.StdCharId = s);
+                s => trqNumericStdChar.StdCharId = s, false);
 
             // Same shape as the torque group, flagged as angle instead of torque.
             var angNumericStdChar = Database.Interfaces.Model.Core.NumericStdChar.Default(StdCharName + "_ANGLE");
@@ -228,7 +228,7 @@ namespace RallaRex.Module.Polling.ControlLogix.ViewModels
             angNumericStdChar.RundownNumber = -1;
             await _numericStdCharDataAccess.InsertAsync<short>(
                 angNumericStdChar,
-                s => angNumericStdChar.StdCharId = s);
+                s => angNumericStdChar.StdCharId = s, false);
 
             // Runs MaxNumberOfRundowns times, so a count of zero creates only the parent and the
             // two groups. Example: 3 rundowns named "X" give X_TORQUE_01..03 and X_ANGLE_01..03.
@@ -242,14 +242,14 @@ namespace RallaRex.Module.Polling.ControlLogix.ViewModels
                 trqChild.ParentStdCharId = trqNumericStdChar.StdCharId;
                 trqChild.IsTrqStdChar = true;
                 trqChild.RundownNumber = (short)i;
-                await _numericStdCharDataAccess.InsertAsync<object>(trqChild, d => { });
+                await _numericStdCharDataAccess.InsertAsync<object>(trqChild, d => { }, false);
 
                 var angChild = Database.Interfaces.Model.Core.NumericStdChar.Default(StdCharName + "_ANGLE_" + rundownNumber);
                 // Angle children hang under the angle group, matching the torque side.
                 angChild.ParentStdCharId = angNumericStdChar.StdCharId;
                 angChild.IsAngStdChar = true;
                 angChild.RundownNumber = (short)i;
-                await _numericStdCharDataAccess.InsertAsync<object>(angChild, d => { });
+                await _numericStdCharDataAccess.InsertAsync<object>(angChild, d => { }, false);
             }
         }
 

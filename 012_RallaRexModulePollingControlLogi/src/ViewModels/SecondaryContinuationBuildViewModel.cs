@@ -270,13 +270,13 @@ namespace RallaRex.Module.Polling.ControlLogix.ViewModels
 
                 // The returned task is the insert itself, so a failed insert surfaces to whoever
                 // awaits Save. The callback does nothing with the result.
-                return this._textStdCharDataAccess.InsertAsync<object>(textStdChar, d => { });
+                return this._textStdCharDataAccess.InsertAsync<object>(textStdChar, d => { }, false);
             }
 
             var numericStdChar = NumericStdChar.Default(this.IdentifierStdCharName);
             numericStdChar.IsSecondaryStdChar = true;
 
-            return this._numericStdCharDataAccess.InsertAsync<object>(numericStdChar, d => { });
+            return this._numericStdCharDataAccess.InsertAsync<object>(numericStdChar, d => { }, false);
         }
 
         /// <summary>

@@ -48,5 +48,7 @@ namespace RallaRex.Module.Polling.ViewModels.Wrappers
 
         [Display(Name = "Success Rate")]
         public double SuccessRate => _successRatePropertyHelper.Value;
+
+        public PollingHealth GetModel() => new PollingHealth(IpAddress, Transactions, Errors);
     }
 }
