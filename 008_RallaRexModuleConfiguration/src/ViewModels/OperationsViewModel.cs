@@ -111,6 +111,7 @@ namespace RallaRex.Module.Configuration.ViewModels
                 {
                     foreach (var areaViewModel in operationViewModel.Children)
                     {
+                        areaViewModel.OperationId = operationViewModel.OperationId;
                         var area = areaViewModel.GetModel();
                         await _areaDataAccess.UpsertAsync(area, (short s) => areaViewModel.AreaId = s);
                     }

@@ -10,7 +10,6 @@ using RallaRex.Database.Interfaces;
 using RallaRex.Database.Interfaces.Model.Core;
 using RallaRex.Interfaces;
 using RallaRex.Module.Configuration.Models;
-using RallaRex.View.Infrastructure.Extensions;
 using RallaRex.View.Infrastructure.ViewModels;
 using RallaRex.View.Interfaces;
 using Prism.Regions;

@@ -12,7 +12,6 @@ using RallaRex.Database.Interfaces.Model;
 using RallaRex.Interfaces;
 using RallaRex.Module.Authorization;
 using RallaRex.Module.Configuration.ViewModels.Wrappers;
-using RallaRex.View.Infrastructure.Extensions;
 using RallaRex.View.Infrastructure.ViewModels;
 using RallaRex.View.Interfaces;
 using Prism.Regions;
@@ -174,7 +173,7 @@ namespace RallaRex.Module.Configuration.ViewModels
                 foreach (var routeViewModel in DirtyCollection)
                 {
                     var model = routeViewModel.GetModel();
-                    await _reworkDataAccess.UpsertAsync(model, s => routeViewModel.RouteId = s);
+                    await _reworkDataAccess.UpsertAsync<short>(model, s => routeViewModel.RouteId = s);
                 }
 
                 //reload

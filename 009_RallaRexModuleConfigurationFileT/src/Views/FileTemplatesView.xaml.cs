@@ -4,6 +4,7 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using RallaRex.FileManager.Interfaces;
 using RallaRex.Module.Configuration.FileTemplate.Models;
 using RallaRex.Module.Configuration.FileTemplate.Prism.Events;
 using Ookii.Dialogs.Wpf;
@@ -13,6 +14,7 @@ using Telerik.Windows.Controls.Spreadsheet;
 using Telerik.Windows.Controls.Spreadsheet.Controls;
 using Telerik.Windows.Controls.Spreadsheet.Worksheets;
 using Telerik.Windows.Documents.Spreadsheet.FormatProviders.TextBased.Csv;
+using Telerik.Windows.Documents.Spreadsheet.Model;
 using Telerik.Windows.Documents.Spreadsheet.Model.Protection;
 using Telerik.Windows.Documents.Spreadsheet.PropertySystem;
 
@@ -33,6 +35,29 @@ namespace RallaRex.Module.Configuration.FileTemplate.Views
             RadSpreadsheetSheetSelector.SetIsAddButtonVisible(RadSpreadsheet, false);
             RadSpreadsheet.ActiveSheetEditorChanged += ActiveSheetEditorChanged;
             AttachToSelectionChanges();
+
+            // While shown, the view goes to the cell of the mapping selected in the view model.
+            Loaded += (s, e) => _selectionMappingToken = _eventAggregator.GetEvent<SelectionMappingEvent>()
+                .Subscribe(GoToMapping, ThreadOption.UIThread);
+            Unloaded += (s, e) => _selectionMappingToken?.Dispose();
+        }
+
+        private SubscriptionToken _selectionMappingToken;
+
+        /// <summary>
+        /// Activates the mapped worksheet and selects the mapped cell; a sheet that is not in the
+        /// open workbook is ignored.
+        /// </summary>
+        private void GoToMapping(SelectionMapping mapping)
+        {
+            var worksheet = RadSpreadsheet.Workbook?.Worksheets[mapping.WorksheetName];
+            if (null == worksheet || !mapping.RowIndex.HasValue || !mapping.ColumnIndex.HasValue)
+            {
+                return;
+            }
+
+            RadSpreadsheet.ActiveWorksheet = worksheet;
+            RadSpreadsheet.ActiveWorksheetEditor.Selection.Select(new CellIndex(mapping.RowIndex.Value, mapping.ColumnIndex.Value));
         }
 
         /// <summary>

@@ -33,6 +33,13 @@ namespace RallaRex.View.Interfaces.Models
         .Select(x => true)
         .ToProperty(this, model => model.IsDirty, out _isDirtyPropertyHelper)
         .DisposeWith(CompositeDisposable);
+
+      // An edited property is validated again, so fixing a value clears its errors.
+      Changed
+        .Select(x => x.PropertyName)
+        .Where(name => !string.IsNullOrEmpty(name) && name != nameof(IsDirty) && name != nameof(HasErrors))
+        .Subscribe(name => ValidateProperty(name))
+        .DisposeWith(CompositeDisposable);
     }
 
     #endregion
@@ -100,8 +107,8 @@ namespace RallaRex.View.Interfaces.Models
     }
 
     /// <summary>
-    /// Returns the overall error state, not just this property's; unknown property names leave
-    /// errors untouched.
+    /// Returns the overall error state, not just this property's; unknown property names and
+    /// properties without validation attributes leave errors untouched.
     /// </summary>
     private bool ValidateProperty(string propertyName)
     {
@@ -111,7 +118,7 @@ namespace RallaRex.View.Interfaces.Models
       }
 
       var propertyInfo = GetType().GetProperty(propertyName);
-      if (propertyInfo == null)
+      if (propertyInfo == null || !propertyInfo.GetCustomAttributes<ValidationAttribute>(true).Any())
       {
         return _errorsContainer.HasErrors;
       }

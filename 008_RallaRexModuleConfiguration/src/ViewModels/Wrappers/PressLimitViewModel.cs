@@ -77,7 +77,7 @@ namespace RallaRex.Module.Configuration.ViewModels.Wrappers
 			Changed
 				.Skip(1)
 				.Select(x => true)
-				.ToProperty(this, model => model.IsDirty, out _isDirtyPropertyHelper, false);
+				.ToProperty(this, model => model.IsDirty, out _isDirtyPropertyHelper, initialValue: false);
 		}
 
 		[Display(Name = "Area Identifier")]
