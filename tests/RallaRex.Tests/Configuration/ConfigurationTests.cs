@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reactive.Linq;
+using System.Threading.Tasks;
+using RallaRex.Database.Interfaces;
+using RallaRex.Database.Interfaces.Model.Core;
+using RallaRex.Database.Interfaces.Model.Process;
+using RallaRex.Infrastructure.Services;
+using RallaRex.Interfaces;
+using RallaRex.Module.Authorization;
+using RallaRex.Module.Configuration;
+using RallaRex.Module.Configuration.ViewModels;
+using RallaRex.Module.Configuration.ViewModels.Wrappers;
+using RallaRex.View.Interfaces;
+using RallaRex.View.Interfaces.Models;
+using Serilog.Core;
+using Xunit;
+
+namespace RallaRex.Tests.Configuration
+{
+    public class ConfigurationTests
+    {
+        [Fact]
+        public async Task AnAreaIsValidatedAgainAfterEachEdit()
+        {
+            var operation = new OperationViewModel(1);
+            var errors = false;
+            using (operation.ErrorsObservable.Subscribe(x => errors = x))
+            {
+                await operation.AddCommand.Execute();
+                var area = operation.Children.Single();
+                Assert.True(area.HasErrors);
+                Assert.True(errors);
+
+                area.AreaName = "A1";
+                area.AreaDesc = "Area one";
+                Assert.False(area.HasErrors);
+                Assert.False(errors);
+
+                area.AreaName = "";
+                Assert.True(area.HasErrors);
+                Assert.True(errors);
+            }
+        }
+
+        [Fact]
+        public void SynchronizedRowsTakeTheEditedValues()
+        {
+            var master = CycleTime(true);
+            var sibling = CycleTime(false);
+            var cycleTimes = new GroupedConfigurationViewModel("area", "part", "cycle_times", new ISynchronize[] { master, sibling }, 100);
+
+            master.CycleTime = 5;
+            Assert.Equal(1.0, sibling.CycleTime);
+
+            cycleTimes.IsSynchronized = true;
+            Assert.True(sibling.IsReadOnly);
+            Assert.False(master.IsReadOnly);
+            master.CycleTime = 7;
+            Assert.Equal(7, sibling.CycleTime);
+            Assert.True(sibling.IsDirty);
+
+            var highLow = new HighLowLimitViewModel(Limit(true));
+            var other = new HighLowLimitViewModel(Limit(false));
+            new GroupedConfigurationViewModel("area", "part", "limit", new ISynchronize[] { highLow, other }, 100) { IsSynchronized = true };
+            highLow.HighLimit = 3m;
+            Assert.Equal(3m, other.HighLimit);
+            Assert.True(other.IsDirty);
+        }
+
+        [Fact]
+        public async Task AreasOfANewOperationAreSavedWithItsId()
+        {
+            var areas = new RecordingDataAccess<Area>(9);
+            var screen = new OperationsViewModel(new Authorized(), new RecordingDataAccess<OperationHierarchy>(0),
+                new RecordingDataAccess<Operation>(7), areas, Logger.None, new DialogService(), new NoAlerts());
+
+            await screen.AddCommand.Execute();
+            var operation = screen.Collection.Single();
+            operation.OperationName = "OP10";
+            operation.OperationDesc = "Operation 10";
+            await operation.AddCommand.Execute();
+            var area = operation.Children.Single();
+            area.AreaName = "A1";
+            area.AreaDesc = "Area one";
+            await screen.SaveCommand.Execute();
+
+            Assert.Equal(7, areas.Saved.Single().OperationId);
+        }
+
+        private static CycleTimeViewModel CycleTime(bool isSyncMaster)
+        {
+            var entity = CycleTimeEntity.TestingDefault();
+            entity.PartType.IsSyncMaster = isSyncMaster;
+            return new CycleTimeViewModel(entity);
+        }
+
+        private static HighLowLimitMinimal Limit(bool isSyncMaster)
+        {
+            var limit = HighLowLimitMinimal.TestingDefault();
+            limit.PartType.IsSyncMaster = isSyncMaster;
+            return limit;
+        }
+
+        private sealed class Authorized : IAuthorizationService
+        {
+            public Task<bool> Authorize() => Task.FromResult(true);
+        }
+
+        private sealed class NoAlerts : IDesktopAlertService
+        {
+            public void AddDesktopAlert(string header, object content, string icon = "", System.Windows.Input.ICommand command = null) { }
+            public void AddDesktopAlert(Exception exception, bool log = false) { }
+            public void PositionChanged(WindowSettings windowSettings) { }
+        }
+
+        /// <summary>
+        /// Stands where SQL Server would be: reads nothing, records upserted rows and hands back a fixed key.
+        /// </summary>
+        private sealed class RecordingDataAccess<T> : ISimpleDataAccess<T>
+        {
+            private readonly short _key;
+
+            public RecordingDataAccess(short key) => _key = key;
+
+            public List<T> Saved { get; } = new List<T>();
+
+            public IEnumerable<T> Get() => Enumerable.Empty<T>();
+            public Task<IEnumerable<T>> GetAsync() => Task.FromResult(Get());
+            public IEnumerable<T> Get(string sql, object obj) => Get();
+            public Task<IEnumerable<T>> GetAsync(string sql, object obj) => GetAsync();
+            public void Delete<T1>(T obj, Action<T1> assign) => throw new NotSupportedException();
+            public Task DeleteAsync<T1>(T obj, Action<T1> assign) => throw new NotSupportedException();
+            public void Insert<T1>(T obj, Action<T1> assign, bool throwOnDuplicate = true) => throw new NotSupportedException();
+            public Task InsertAsync<T1>(T obj, Action<T1> assign, bool throwOnDupliate = true) => throw new NotSupportedException();
+
+            public void Upsert<T1>(T obj, Action<T1> assign)
+            {
+                Saved.Add(obj);
+                assign((T1)(object)_key);
+            }
+
+            public Task UpsertAsync<T1>(T obj, Action<T1> assign)
+            {
+                Upsert(obj, assign);
+                return Task.CompletedTask;
+            }
+        }
+    }
+}
