@@ -5,7 +5,6 @@ using System.Configuration;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using RallaRex.Infrastructure.Assembly;
 using RallaRex.View.Interfaces;
 using Prism.Commands;
 using Prism.Regions;

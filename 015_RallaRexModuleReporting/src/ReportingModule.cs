@@ -1,4 +1,3 @@
-using RallaRex.Infrastructure.Assembly;
 using RallaRex.Module.Connection;
 using RallaRex.Module.Reporting.ViewModels;
 using RallaRex.Module.Reporting.Views;

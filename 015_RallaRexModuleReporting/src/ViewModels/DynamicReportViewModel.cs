@@ -10,7 +10,6 @@ using RallaRex.View.Infrastructure.ViewModels;
 using RallaRex.View.Interfaces;
 using Prism.Regions;
 using ReactiveUI;
-using ReactiveUI.Fody.Helpers;
 using Serilog;
 
 namespace RallaRex.Module.Reporting.ViewModels

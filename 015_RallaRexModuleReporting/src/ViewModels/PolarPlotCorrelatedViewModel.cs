@@ -18,7 +18,6 @@ using ReactiveUI;
 using Serilog;
 
 using RallaRex.Database.Interfaces;
-using RallaRex.Database.Interfaces.Model.Reporting;
 using RallaRex.Database.Interfaces.Model.Core;
 using RallaRex.View.Infrastructure.ViewModels;
 using RallaRex.Interfaces;

@@ -10,7 +10,6 @@ using System.Windows.Media.Imaging;
 using RallaRex.Database.Interfaces;
 using RallaRex.Interfaces;
 using RallaRex.Interfaces.Models;
-using RallaRex.Module.Reporting.Models;
 using Newtonsoft.Json;
 using Prism.Regions;
 using ReactiveUI;
@@ -40,11 +39,11 @@ namespace RallaRex.Module.Reporting.ViewModels
             PopulateCommand = ReactiveCommand.CreateFromTask<int>(Populate);
 
             ExportCommand = ReactiveCommand.CreateFromTask<FrameworkElement>(Export);
-            _exportingPropertyHelper = ExportCommand.IsExecuting.ToProperty(this, nameof(Exporting), false);
+            _exportingPropertyHelper = ExportCommand.IsExecuting.ToProperty(this, nameof(Exporting), initialValue: false);
 
             // IsBusy is true while either a load or an export is running.
             _isBusy = PopulateCommand.IsExecuting.CombineLatest(ExportCommand.IsExecuting, (b1, b2) => b1 || b2)
-                .ToProperty(this, nameof(IsBusy), false);
+                .ToProperty(this, nameof(IsBusy), initialValue: false);
 
             // WhenAnyValue also emits the current value at subscription, so PopulateCommand runs
             // once for cycle 0 during construction.
@@ -82,13 +81,13 @@ namespace RallaRex.Module.Reporting.ViewModels
 
             // The suggested file name is the serial number from the last successful load.
             var file = SerialNumber + ".png";
-            var result = _dialogService.SaveFileDialog(initialFileName: file, filter: "Portable Network Graphic Files (*.png)|*.png|All Files (*.*)|*.*", defaultExtension: "*.png");
+            var result = _dialogService.SaveFileDialog(initialFileName: file, filter: "Portable Network Graphic Files (*.png)|*.png|All Files (*.*)|*.*", defaultEx: "*.png");
             // A cancelled dialog, or one with no result, gives false and leaves without writing.
             if (!result.result.GetValueOrDefault())
                 return;
 
             // FileMode.Create overwrites a file that already has the chosen name.
-            using (var stream = File.Open(result.filename, FileMode.Create))
+            using (var stream = File.Open(result.fileName, FileMode.Create))
             {
                 // The element is rendered as it currently appears on screen and encoded as PNG.
                 obj.ExportToImage(stream, new PngBitmapEncoder());
@@ -126,10 +125,9 @@ namespace RallaRex.Module.Reporting.ViewModels
             HighLimit = polarPlotEntity.HighLimit;
             LowLimit = polarPlotEntity.LowLimit;
 
-            // Integer division spreads the readings over the circle in whole degrees. For example,
-            // 8 readings give 45° steps and 7 readings give 51°, which leaves the last point at
-            // 306°.
-            var angle = 360 / polarPlotEntity.Values.Length;
+            // The readings are spread evenly over the circle. For example, 8 readings give 45°
+            // steps and 7 readings give steps of about 51.43°.
+            var angle = 360.0 / polarPlotEntity.Values.Length;
             for (var i = 0; i < polarPlotEntity.Values.Length; i++)
             {
                 var value = polarPlotEntity.Values[i];

@@ -7,7 +7,6 @@ using RallaRex.Interfaces;
 using RallaRex.Module.Reporting.Views;
 using RallaRex.View.Infrastructure.ViewModels;
 using RallaRex.View.Interfaces;
-using RallaRex.View.Interfaces.Extensions;
 using Prism.Regions;
 using ReactiveUI;
 using Serilog;

@@ -8,7 +8,7 @@ namespace RallaRex.Module.Reporting.Views
     public partial class AreaDetailParameterView : UserControl
     {
         /// <summary>
-        /// Has no content; only its type is passed as ReportParameterType for Area History.
+        /// Area and time range of Area History; its type is passed as ReportParameterType.
         /// </summary>
         public AreaDetailParameterView()
         {

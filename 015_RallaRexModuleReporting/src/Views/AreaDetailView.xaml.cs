@@ -107,7 +107,7 @@ namespace RallaRex.Module.Reporting.Views
 
             // The format combines the culture's short date and short time patterns. Under en-US
             // this gives "M/d/yyyy h:mm tt".
-            if (DateTime.TryParse(cellEvent.Value.ToString(), out var dateValue))
+            else if (DateTime.TryParse(cellEvent.Value.ToString(), out var dateValue))
             {
                 ((GridViewDocumentVisualExportParameters)e.VisualParameters).Style = new CellSelectionStyle()
                 {

@@ -8,7 +8,7 @@ namespace RallaRex.Module.Reporting.Views
     public partial class RejectMetricsParameterView : UserControl
     {
         /// <summary>
-        /// Has no content; only its type is passed as ReportParameterType for Reject Metrics.
+        /// Time range and pivot grid of Reject Metrics; its type is passed as ReportParameterType.
         /// </summary>
         public RejectMetricsParameterView()
         {
