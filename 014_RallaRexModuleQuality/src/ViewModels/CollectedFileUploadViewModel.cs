@@ -82,7 +82,7 @@ namespace RallaRex.Module.Quality.ViewModels
 
         private async Task Loading()
         {
-            var results = await _databaseService.QueryAsync<CollectedFileType>("SELECT * FROM Quality.CollectedFileType", type: CommandType.Text);
+            var results = await _databaseService.QueryAsync<CollectedFileType>("SELECT * FROM Quality.CollectedFileType", commandType: CommandType.Text);
             // Clear and add run as one edit, so subscribers see a single change rather than an
             // empty list first.
             _fileTypeList.Edit(inner =>

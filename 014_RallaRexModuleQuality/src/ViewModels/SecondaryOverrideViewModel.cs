@@ -115,7 +115,7 @@ namespace RallaRex.Module.Quality.ViewModels
                 .DisposeWith(CompositeDisposable);
 
             // Only the value goes to the status view; the name is unused.
-            NavigateCharacteristicCommand = ReactiveCommand.Create<Tuple<string, string>>(tuple =>
+            NavigateCharacteristicCommand = ReactiveCommand.Create<(string, string)>(tuple =>
                 {
                     (var _, var identifierVal) = tuple;
                     var parameters = new NavigationParameters { { nameof(IdentifierStatusViewModel.Identifier), identifierVal } };
@@ -271,7 +271,7 @@ namespace RallaRex.Module.Quality.ViewModels
             }
         }
 
-        public ReactiveCommand<Tuple<string, string>, Unit> NavigateCharacteristicCommand { get; }
+        public ReactiveCommand<(string, string), Unit> NavigateCharacteristicCommand { get; }
 
         public ReactiveCommand<string, Unit> NavigateSerialNumberCommand { get; }
 

@@ -21,7 +21,6 @@ using ReactiveUI;
 using Telerik.Windows.Controls;
 using RallaRex.Database.Interfaces;
 using RallaRex.Database.Interfaces.Model;
-using RallaRex.Database.Interfaces.Messages;
 
 using RallaRex.Interfaces;
 

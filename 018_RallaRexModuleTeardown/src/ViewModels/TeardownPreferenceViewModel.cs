@@ -62,9 +62,7 @@ namespace RallaRex.Module.Teardown.ViewModels
 
 		private void Cancel(RadWindow window)
 		{
-			// Cancel sets DialogResult to true just as a successful save does, so callers cannot
-			// tell a cancel from a save by this value.
-			window.DialogResult = true;
+			window.DialogResult = false;
 			window.Close();
 		}
 

@@ -159,7 +159,7 @@ namespace RallaRex.Module.Teardown.ViewModels
             // neither Pass nor Reject.
             var viewModel = RoutingOverride
                 .Where(x => x.CycleId.HasValue && x.CycleStartTimestamp.HasValue &&
-                            x.AnalyticsCycleStatus.HasValue && x.AnalyticsCycleStatus.Value != RoutingCycleStatus.Pass && x.AnalyticsCycleStatus.Value != RoutingCycleStatus.Reject)
+                            x.AnalyticsCycleStatus.HasValue && x.AnalyticsCycleStatus.Value != RoutingCycleStatus.A && x.AnalyticsCycleStatus.Value != RoutingCycleStatus.X)
                 .OrderByDescending(x => x.CycleStartTimestamp.Value)
                 .FirstOrDefault();
 
@@ -193,7 +193,7 @@ namespace RallaRex.Module.Teardown.ViewModels
             parameters.Add("@CycleId", viewModel.CycleId, DbType.Int32);
             // The status is sent as a byte, so the stored procedure receives the enum's numeric
             // value.
-            parameters.Add("@CycleStatus", RoutingCycleStatus.Scrap, DbType.Byte);
+            parameters.Add("@CycleStatus", RoutingCycleStatus.S, DbType.Byte);
             return _dataAccess.ExecuteAsync("Core.UpdateCycle", parameters, CommandType.StoredProcedure);
         }
 
@@ -217,7 +217,7 @@ namespace RallaRex.Module.Teardown.ViewModels
                 // Authorization is asked for only when some edited row is set to anything other
                 // than Release. A refused authorization returns early, but the finally block still
                 // reloads the part, which discards the edits.
-                if (RoutingOverride.Any(x => x.IsDirty && x.RoutingCycleStatus != RoutingCycleStatus.Release))
+                if (RoutingOverride.Any(x => x.IsDirty && x.RoutingCycleStatus != RoutingCycleStatus.R))
                 {
                     DialogService.AlertDialog("Authorization Required", "The selections made require authorization.");
                     if (!await _authorizationService.Authorize()) return;
@@ -227,7 +227,7 @@ namespace RallaRex.Module.Teardown.ViewModels
                 // the lowest SeqOrder. Other edited Release rows do not prompt for them.
                 var firstViewModel = RoutingOverride
                     .OrderBy(x => x.SeqOrder)
-                    .FirstOrDefault(x => x.IsDirty && x.RoutingCycleStatus == RoutingCycleStatus.Release);
+                    .FirstOrDefault(x => x.IsDirty && x.RoutingCycleStatus == RoutingCycleStatus.R);
                 if (firstViewModel != null)
                 {
                     // Instructions
@@ -396,7 +396,7 @@ namespace RallaRex.Module.Teardown.ViewModels
                 // Routing rows whose enforcement is Empty are never shown, so they cannot be
                 // edited, released or scrapped.
                 RoutingOverride.AddRange(routingOverrideCollection
-                    .Where(x => x.RouteEnforcement != RoutingEnforcement.Empty)
+                    .Where(x => Enum.IsDefined(typeof(RoutingEnforcement), x.RouteEnforcement))
                     .Select(x => new RoutingOverrideViewModelWrapper(x)));
             }
 
@@ -434,7 +434,7 @@ namespace RallaRex.Module.Teardown.ViewModels
         {
             var stringBuilder = new StringBuilder();
             var failures = DataOverride
-                .Where(x => x.CharStatus == CharStatus.Fail)
+                .Where(x => x.CharStatus == CharStatus.X)
                 .GroupBy(x => x.CycleId)
                 .OrderByDescending(x => x.Key)
                 .ToList();

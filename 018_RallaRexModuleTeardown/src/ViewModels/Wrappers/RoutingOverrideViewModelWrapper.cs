@@ -1,7 +1,5 @@
 using RallaRex.Database.Interfaces.Enums;
 using RallaRex.Database.Interfaces.Model;
-using RallaRex.Interfaces.Context;
-using RallaRex.Interfaces.Services;
 using RallaRex.View.Interfaces;
 
 using ReactiveUI;
@@ -65,7 +63,7 @@ namespace RallaRex.Module.Teardown.ViewModels.Wrappers
 				this.IsReintroductionAllowed = entity.IsTeardownRoutable;
 				// Skipping is offered only when the cycle is InProcess and the entity allows
 				// skipping; any other status gives false even if IsTeardownSkipable is true.
-				this.IsSkipAllowed = entity.RoutingCycleStatus == global::RallaRex.Database.Interfaces.Enums.RoutingCycleStatus.InProcess && entity.IsTeardownSkipable;
+				this.IsSkipAllowed = entity.RoutingCycleStatus == global::RallaRex.Database.Interfaces.Enums.RoutingCycleStatus.I && entity.IsTeardownSkipable;
 				this.RejectReasonDesc = entity.RejectReasonDesc;
 				// Read-only is always the inverse of IsTeardownRoutable at load time; later
 				// changes to IsReintroductionAllowed do not update it.
