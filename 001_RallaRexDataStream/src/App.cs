@@ -1,6 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
 using System.Diagnostics;
+using System.Reactive.Concurrency;
 using System.Reactive.Disposables;
 using System.Windows;
 using RallaRex.Infrastructure;
@@ -28,6 +29,7 @@ namespace RallaRex.DataStream
     {
         public App()
         {
+            ReactiveUI.RxApp.MainThreadScheduler = new DispatcherScheduler(Dispatcher);
             AutomationManager.AutomationMode = AutomationMode.Disabled;
             ApplicationInsights.Initialize(null);
 
@@ -42,6 +44,9 @@ namespace RallaRex.DataStream
         protected override void RegisterTypes(IContainerRegistry containerRegistry)
         {
             containerRegistry.GetContainer().DisposeWith(_compositeDisposable);
+
+            var serviceLocator = new UnityServiceLocatorAdapter(containerRegistry.GetContainer());
+            CommonServiceLocator.ServiceLocator.SetLocatorProvider(() => serviceLocator);
 
             containerRegistry.RegisterInstance<Serilog.ILogger>(LoggingService.Instance.DefaultLogger);
 

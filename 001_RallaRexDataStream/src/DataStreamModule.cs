@@ -64,19 +64,19 @@ namespace RallaRex.DataStream
             menuService.AddMenuItem("File.Exit", "1.100", exitCommand, "&#xf52a;");
             var documentationCommand = new DelegateCommand(() =>
             {
-                Process.Start("http://help.vendor.example");
+                Process.Start(new ProcessStartInfo("http://help.vendor.example") { UseShellExecute = true });
             });
             menuService.AddMenuItem("Help.Documentation", "10", documentationCommand, "&#xf05a;");
             var getSupportCommand = new DelegateCommand(() =>
             {
-                Process.Start("http://help.vendor.example/support/contact-us");
+                Process.Start(new ProcessStartInfo("http://help.vendor.example/support/contact-us") { UseShellExecute = true });
             });
             menuService.AddMenuItem("Help.Get Support", "10", getSupportCommand, "&#xf086;");
             var logsCommand = new DelegateCommand(() =>
             {
                 // Process.Start on a folder path opens it in the shell's file browser; it throws
                 // if LoggingService.LogPath does not exist.
-                Process.Start(LoggingService.LogPath);
+                Process.Start(new ProcessStartInfo(LoggingService.LogPath) { UseShellExecute = true });
             });
             menuService.AddMenuItem("Help.Logs.Application Logs", "10", logsCommand, "&#xf15b;");
             // Menu screens are keyed by view model type, which relies on the matching views

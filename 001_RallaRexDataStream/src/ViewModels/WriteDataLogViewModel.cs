@@ -3,7 +3,6 @@ using DynamicData.Binding;
 using RallaRex.DataStream.Models;
 using RallaRex.Database.Interfaces;
 using RallaRex.Interfaces;
-using RallaRex.View.Infrastructure.Extensions;
 using RallaRex.View.Infrastructure.ViewModels;
 using RallaRex.View.Interfaces;
 using ReactiveUI;
