@@ -29,7 +29,6 @@ namespace Telerik.Windows.Controls
 
         public RadGridView()
         {
-            base.AutoGenerateColumns = false;
             this.ColumnGroups = new ObservableCollection<GridViewColumnGroup>();
             this.ColumnGroups.CollectionChanged += (s, e) => this.UpdateHeaders();
             this.LoadingRow += this.OnLoadingRow;
@@ -40,9 +39,6 @@ namespace Telerik.Windows.Controls
 
         /// <summary>Raised for each exported element; the handler may change the value and its format.</summary>
         public event EventHandler<GridViewElementExportingToDocumentEventArgs> ElementExportingToDocument;
-
-        /// <summary>Whether columns are made from the items (the default).</summary>
-        public new bool AutoGenerateColumns { get; set; } = true;
 
         public ObservableCollection<GridViewColumnGroup> ColumnGroups { get; }
 
@@ -63,6 +59,12 @@ namespace Telerik.Windows.Controls
             {
                 this.GenerateColumns();
             }
+        }
+
+        /// <summary>The grid makes its columns itself (see GenerateColumns); DataGrid's own are left out.</summary>
+        protected override void OnAutoGeneratingColumn(DataGridAutoGeneratingColumnEventArgs e)
+        {
+            e.Cancel = true;
         }
 
         /// <summary>Raises ElementExportingToDocument.</summary>
@@ -86,8 +88,9 @@ namespace Telerik.Windows.Controls
             this._columns.Clear();
             object first = this.ItemsSource?.Cast<object>().FirstOrDefault();
             Type itemType = ItemType(this.ItemsSource, first);
-            if (first == null && itemType == null)
+            if (first == null && (itemType == null || typeof(DynamicObject).IsAssignableFrom(itemType)))
             {
+                // Dynamic rows name their members only once there is a row.
                 return;
             }
 
