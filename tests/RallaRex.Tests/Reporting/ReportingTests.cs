@@ -71,6 +71,7 @@ namespace RallaRex.Tests.Reporting
             await Until(() => !detail.IsBusy);
             fail = false;
             detail.OnNavigatedTo(context);
+            await Until(() => !detail.IsBusy);
             detail.OnNavigatedTo(context);
             await Until(() => !detail.IsBusy);
 
