@@ -13,6 +13,7 @@ using RallaRex.Module.Configuration;
 using RallaRex.Module.Configuration.ViewModels;
 using RallaRex.Module.Configuration.ViewModels.Wrappers;
 using RallaRex.View.Interfaces;
+using RallaRex.Tests.PollingModules;
 using RallaRex.View.Interfaces.Models;
 using Serilog.Core;
 using Xunit;
@@ -106,13 +107,6 @@ namespace RallaRex.Tests.Configuration
         private sealed class Authorized : IAuthorizationService
         {
             public Task<bool> Authorize() => Task.FromResult(true);
-        }
-
-        private sealed class NoAlerts : IDesktopAlertService
-        {
-            public void AddDesktopAlert(string header, object content, string icon = "", System.Windows.Input.ICommand command = null) { }
-            public void AddDesktopAlert(Exception exception, bool log = false) { }
-            public void PositionChanged(WindowSettings windowSettings) { }
         }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace RallaRex.Tests.PollingModules
 
         public IObservable<T> CreateHubProxy<T>(string hubName, string eventName) => Event<T>(hubName, eventName);
 
-        private Subject<T> Event<T>(string hubName, string eventName)
+        public Subject<T> Event<T>(string hubName, string eventName)
         {
             if (!_events.TryGetValue(hubName + "." + eventName, out var subject))
             {

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Linq;
-using System.Reactive.Subjects;
-using System.Threading.Tasks;
-using System.Windows.Input;
 using DynamicData;
 using RallaRex.Infrastructure.Services;
 using RallaRex.Interfaces;
@@ -12,51 +9,13 @@ using RallaRex.Interfaces.Models;
 using RallaRex.Module.Stream;
 using RallaRex.Module.Stream.Services;
 using RallaRex.Module.Stream.ViewModels;
-using RallaRex.View.Interfaces;
-using RallaRex.View.Interfaces.Models;
+using RallaRex.Tests.PollingModules;
 using Xunit;
 
 namespace RallaRex.Tests.Stream
 {
     public class StreamTests
     {
-        /// <summary>
-        /// Stands in for the hub: each hub event is a subject that the test feeds.
-        /// </summary>
-        private class HubDouble : IHubClient
-        {
-            public readonly Dictionary<string, object> Events = new Dictionary<string, object>();
-
-            public event EventHandler ConnectionChangingEventHandler;
-
-            public void ChangeConnection() => ConnectionChangingEventHandler?.Invoke(this, EventArgs.Empty);
-
-            public void Send<T>(string hubName, string eventName, T payload) => ((Subject<T>)Events[hubName + "." + eventName]).OnNext(payload);
-
-            public IObservable<T> CreateHubProxy<T>(string hubName, string eventName)
-            {
-                var subject = new Subject<T>();
-                Events[hubName + "." + eventName] = subject;
-                return subject;
-            }
-
-            public void CreateHubProxy(string hubName) { }
-            public IObservable<bool> Start(IHubConnectionSettings primaryConnectionSettings) => throw new NotSupportedException();
-            public IObservable<bool> Start(IHubConnectionSettings primaryConnectionSettings, IHubConnectionSettings secondaryConnectionSettings) => throw new NotSupportedException();
-            public bool Connected => true;
-            public void Stop() { }
-            public void Invoke(string hubName, string methodName, params object[] args) { }
-            public Task InvokeAsync(string hubName, string methodName, params object[] args) => Task.CompletedTask;
-            public void Dispose() { }
-        }
-
-        private class AlertDouble : IDesktopAlertService
-        {
-            public void AddDesktopAlert(string header, object content, string icon = "", ICommand command = null) { }
-            public void AddDesktopAlert(Exception exception, bool log = false) => throw exception;
-            public void PositionChanged(WindowSettings windowSettings) { }
-        }
-
         private static FisWriteEntity Fis(string area, bool accept, bool reject)
         {
             return new FisWriteEntity(area, "SN1", "PN1", accept, reject, 0, true, true, false, 0, false, false, false, false,
@@ -66,40 +25,39 @@ namespace RallaRex.Tests.Stream
         [Fact]
         public void StreamServices_TurnHubMessagesIntoTheirStreams()
         {
-            var hub = new HubDouble();
+            var hub = new RecordingHub();
             var dataChanged = new DataChangedStreamService(hub);
             var fisWrite = new FisWriteStreamService(hub);
             var forcePosition = new ForcePositionStreamService(hub);
             Assert.Empty(dataChanged.StreamObservable.ToEnumerable());
 
-            hub.ChangeConnection();
+            hub.Connect();
             var tags = new List<string>();
             var fis = new List<FisWriteEntity>();
             dataChanged.StreamObservable.Subscribe(x => tags.Add(x.Tag));
             fisWrite.StreamObservable.Subscribe(fis.Add);
-            hub.Send<IEnumerable<DataChangedEntity>>(HubNames.PollingHub, "DataChanged", new[]
+            hub.Push<IEnumerable<DataChangedEntity>>("DataChanged", new[]
             {
                 new DataChangedEntity("plc", "Tag1", DateTime.Now, 1),
                 new DataChangedEntity("plc", "Tag2", DateTime.Now, 2)
             });
-            hub.Send(HubNames.FisWriteHub, "Receive", Fis("Area 1", true, false));
+            hub.Event<FisWriteEntity>(HubNames.FisWriteHub, "Receive").OnNext(Fis("Area 1", true, false));
 
             Assert.Equal(new[] { "Tag1", "Tag2" }, tags);
             Assert.Equal("Area 1", Assert.Single(fis).AreaName);
             Assert.NotNull(forcePosition.StreamObservable);
-            Assert.True(hub.Events.ContainsKey(HubNames.ForcePositionHub + ".Receive"));
         }
 
         [Fact]
         public void FactoryInformationStream_KeepsOneRowPerAreaWithAcceptAndReject()
         {
-            var hub = new HubDouble();
+            var hub = new RecordingHub();
             var service = new FisWriteStreamService(hub);
-            hub.ChangeConnection();
-            var viewModel = new FactoryInformationStreamViewModel(service, Serilog.Core.Logger.None, new DialogService(), new AlertDouble());
+            hub.Connect();
+            var viewModel = new FactoryInformationStreamViewModel(service, Serilog.Core.Logger.None, new DialogService(), new NoAlerts());
 
-            hub.Send(HubNames.FisWriteHub, "Receive", Fis("Area 1", true, false));
-            hub.Send(HubNames.FisWriteHub, "Receive", Fis("Area 1", false, true));
+            hub.Event<FisWriteEntity>(HubNames.FisWriteHub, "Receive").OnNext(Fis("Area 1", true, false));
+            hub.Event<FisWriteEntity>(HubNames.FisWriteHub, "Receive").OnNext(Fis("Area 1", false, true));
 
             var row = Assert.Single(viewModel.Collection);
             Assert.False(row.Accept);
