@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reactive.Concurrency;
 using System.Reactive.Linq;
+using System.Threading.Tasks;
 using DynamicData;
+using RallaRex.Database.Interfaces;
 using RallaRex.Infrastructure.Services;
 using RallaRex.Interfaces;
 using RallaRex.Interfaces.Models;
@@ -62,6 +65,42 @@ namespace RallaRex.Tests.Stream
             var row = Assert.Single(viewModel.Collection);
             Assert.False(row.Accept);
             Assert.True(row.Reject);
+        }
+
+        [Fact]
+        public async Task Dashboard_GroupsTheStateReplayRowsByOperationAndArea()
+        {
+            var noon = new DateTime(2024, 1, 2, 12, 0, 0);
+            var rows = new[]
+            {
+                new Replay { OperationName = "Op 20", AreaName = "B1", SerialNumber = "SN1", StateTimestamp = noon },
+                new Replay { OperationName = "Op 10", AreaName = "A2", SerialNumber = "SN2", StateTimestamp = noon },
+                new Replay { OperationName = "Op 10", AreaName = "A1", SerialNumber = "SN4", StateTimestamp = noon.AddSeconds(1) },
+                new Replay { OperationName = "Op 10", AreaName = "A1", SerialNumber = "SN3", StateTimestamp = noon },
+                new Replay { OperationName = "Op 10", AreaName = Constants.BufferAreaName, SerialNumber = "SN5", StateTimestamp = noon }
+            };
+            var procedures = new List<string>();
+            var database = Stand.Of<IDbService>((method, args) =>
+            {
+                procedures.Add((string)args[0]);
+                return Task.FromResult<IEnumerable<Replay>>(rows);
+            });
+            var viewModel = new DashboardViewModel(database, new NoAlerts(), new DialogService(), Serilog.Core.Logger.None,
+                Stand.Of<ISchedulerProvider>((method, args) => ImmediateScheduler.Instance));
+            try
+            {
+                await viewModel.LoadRealtimeCommand.Execute();
+
+                Assert.All(procedures, x => Assert.Equal("FIS.StateReplay", x));
+                Assert.Equal(new[] { "Op 10", "Op 20" }, viewModel.Collection.Select(x => x.OperationName));
+                var areas = viewModel.Collection[0].Collection;
+                Assert.Equal(new[] { "A1", "A2" }, areas.Select(x => x.AreaName));
+                Assert.Equal("SN4", Assert.Single(areas[0].Collection).SerialNumber);
+            }
+            finally
+            {
+                viewModel.Cleanup();
+            }
         }
 
         [Fact]
