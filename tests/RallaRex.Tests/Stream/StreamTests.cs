@@ -68,6 +68,26 @@ namespace RallaRex.Tests.Stream
         }
 
         [Fact]
+        public void ForcePositionAndModeStreams_KeepOneRowPerAreaWithTheLatestValues()
+        {
+            var hub = new RecordingHub();
+            var forcePositionService = new ForcePositionStreamService(hub);
+            var fisWriteService = new FisWriteStreamService(hub);
+            hub.Connect();
+            var forcePosition = new ForcePositionStreamViewModel(forcePositionService, Serilog.Core.Logger.None, new DialogService(), new NoAlerts());
+            var mode = new ModeStreamViewModel(fisWriteService, Serilog.Core.Logger.None, new DialogService(), new NoAlerts());
+
+            hub.Event<ForcePositionEntity>(HubNames.ForcePositionHub, "Receive").OnNext(new ForcePositionEntity("Press", "SN1", "PN1", 3, 1.5m, 200m));
+            hub.Event<ForcePositionEntity>(HubNames.ForcePositionHub, "Receive").OnNext(new ForcePositionEntity("Press", "SN2", "PN1", 4, 2.5m, 210m));
+            hub.Event<FisWriteEntity>(HubNames.FisWriteHub, "Receive").OnNext(Fis("Press", true, false));
+
+            var row = Assert.Single(forcePosition.Collection);
+            Assert.Equal(("SN2", 4, 2.5m, 210m), (row.SerialNumber, row.ProgramNumber, row.Position, row.Force));
+            var modeRow = Assert.Single(mode.Collection);
+            Assert.Equal((true, false, false), (modeRow.Prod, modeRow.Grr, modeRow.Manual));
+        }
+
+        [Fact]
         public async Task Dashboard_GroupsTheStateReplayRowsByOperationAndArea()
         {
             var noon = new DateTime(2024, 1, 2, 12, 0, 0);
