@@ -3,8 +3,11 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
+using System.Threading;
 using System.Threading.Tasks;
 using DynamicData;
 using Newtonsoft.Json.Serialization;
@@ -17,6 +20,8 @@ using RallaRex.Interfaces.Models;
 using RallaRex.Module.Connection;
 using RallaRex.Module.Connection.Services;
 using RallaRex.Module.Connection.ViewModels;
+using Serilog.Core;
+using Serilog.Events;
 using SystemInterface.IO;
 using Unity;
 using Xunit;
@@ -153,6 +158,48 @@ namespace RallaRex.Tests.Connection
                 Assert.False(raised);
                 Assert.False(client.Connected);
                 await Assert.ThrowsAsync<InvalidOperationException>(() => client.InvokeAsync(HubNames.PollingHub, "StartWorkflow", "id"));
+            }
+        }
+
+        [Fact]
+        public async Task HubClient_AtAClosedPortTriesTheFailoverAndReportsNotConnected()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var url = $"http://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}/";
+            listener.Stop();
+            var failures = new FailureSink();
+
+            using (var client = new HubClient(new Serilog.LoggerConfiguration().WriteTo.Sink(failures).CreateLogger()))
+            {
+                // As the hub subscribers do: a proxy for each new connection, made before it starts.
+                var proxies = new List<IObservable<int>>();
+                client.ConnectionChangingEventHandler += (s, e) => proxies.Add(((IHubClient)s).CreateHubProxy<int>(HubNames.PollingHub, "Health"));
+                var states = new List<bool>();
+
+                using (client.Start(new HubConnectionSettings(url), new HubConnectionSettings(url)).Subscribe(states.Add))
+                {
+                    await failures.SecondFailure.Task.WaitAsync(TimeSpan.FromSeconds(30));
+                }
+
+                Assert.Equal(2, proxies.Count(x => x != null));
+                Assert.Equal(new[] { false }, states);
+                Assert.False(client.Connected);
+            }
+        }
+
+        private class FailureSink : ILogEventSink
+        {
+            private int _count;
+
+            public TaskCompletionSource<bool> SecondFailure { get; } = new TaskCompletionSource<bool>();
+
+            public void Emit(LogEvent logEvent)
+            {
+                if (logEvent.Level == LogEventLevel.Error && Interlocked.Increment(ref _count) == 2)
+                {
+                    SecondFailure.TrySetResult(true);
+                }
             }
         }
     }
