@@ -22,6 +22,7 @@ namespace RallaRex.Infrastructure.Models
         private readonly Dictionary<string, IHubProxy> _proxies = new Dictionary<string, IHubProxy>();
         private CompositeDisposable _subscriptions = new CompositeDisposable();
         private HubConnection _connection;
+        private int _generation;
 
         public HubClient(ILogger logger)
         {
@@ -77,6 +78,7 @@ namespace RallaRex.Infrastructure.Models
         {
             lock (this._gate)
             {
+                this._generation++;
                 this._subscriptions.Dispose();
                 this._subscriptions = new CompositeDisposable();
                 this._proxies.Clear();
@@ -116,11 +118,13 @@ namespace RallaRex.Infrastructure.Models
         }
 
         /// <summary>
-        /// The secondary URL is tried only when the primary cannot be reached.
+        /// The secondary URL is tried only when the primary cannot be reached, and not after a Stop
+        /// or a newer Start ended this attempt.
         /// </summary>
         private async void ConnectAsync(string primaryUrl, string secondaryUrl, IObserver<bool> state)
         {
-            if (await this.TryStartAsync(primaryUrl, state) || string.IsNullOrWhiteSpace(secondaryUrl))
+            int generation = this._generation;
+            if (await this.TryStartAsync(primaryUrl, state) || string.IsNullOrWhiteSpace(secondaryUrl) || generation != this._generation)
             {
                 return;
             }
