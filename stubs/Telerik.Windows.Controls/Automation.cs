@@ -5,13 +5,11 @@ namespace Telerik.Windows.Automation.Peers
     public enum AutomationMode
     {
         Disabled,
-        Basic,
-        Advanced,
     }
 
     /// <summary>Holds the automation mode.</summary>
     public static partial class AutomationManager
     {
-        public static AutomationMode AutomationMode { get; set; } = AutomationMode.Advanced;
+        public static AutomationMode AutomationMode { get; set; }
     }
 }

@@ -14,15 +14,6 @@ namespace Telerik.Windows
     /// <summary>Arguments of the stand-in's routed events.</summary>
     public partial class RadRoutedEventArgs : RoutedEventArgs
     {
-        public RadRoutedEventArgs()
-        {
-        }
-
-        public RadRoutedEventArgs(RoutedEvent routedEvent)
-            : base(routedEvent)
-        {
-        }
-
         public RadRoutedEventArgs(RoutedEvent routedEvent, object source)
             : base(routedEvent, source)
         {
@@ -113,11 +104,7 @@ namespace Telerik.Windows.Controls
             this.Template = new ControlTemplate(typeof(RadPasswordBox)) { VisualTree = host };
         }
 
-        public string Password
-        {
-            get => this._passwordBox.Password;
-            set => this._passwordBox.Password = value;
-        }
+        public string Password => this._passwordBox.Password;
     }
 
     /// <summary>A heat map.</summary>
@@ -128,9 +115,6 @@ namespace Telerik.Windows.Controls
     /// <summary>Where a dragged item drops relative to the target.</summary>
     public enum DropPosition
     {
-        Before,
-        Inside,
-        After,
     }
 
     /// <summary>The texts the controls show.</summary>

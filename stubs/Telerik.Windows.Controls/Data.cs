@@ -23,16 +23,13 @@ namespace Telerik.Windows.Data
     /// <summary>One member of an enum, for pickers.</summary>
     public partial class EnumMemberViewModel
     {
-        public EnumMemberViewModel(object value, string name, string displayName)
+        public EnumMemberViewModel(object value, string displayName)
         {
             this.Value = value;
-            this.Name = name;
             this.DisplayName = displayName;
         }
 
         public object Value { get; }
-
-        public string Name { get; }
 
         public string DisplayName { get; }
 
@@ -53,7 +50,6 @@ namespace Telerik.Windows.Data
                 .Where(f => f.GetCustomAttribute<BrowsableAttribute>()?.Browsable != false)
                 .Select(f => new EnumMemberViewModel(
                     f.GetValue(null),
-                    f.Name,
                     f.GetCustomAttribute<DisplayAttribute>()?.GetName() ?? f.GetCustomAttribute<DescriptionAttribute>()?.Description ?? f.Name))
                 .ToList();
         }

@@ -72,7 +72,7 @@ namespace Telerik.Windows.Controls
                 .Concat(new ISplitItem[] { this._documentsGroup });
 
         /// <summary>The group documents go to.</summary>
-        public RadPaneGroup DocumentsGroup => this._documentsGroup;
+        internal RadPaneGroup DocumentsGroup => this._documentsGroup;
 
         protected override void OnInitialized(EventArgs e)
         {

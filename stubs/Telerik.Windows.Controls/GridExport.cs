@@ -49,7 +49,6 @@ namespace Telerik.Windows.Controls
                     var args = new GridViewCellExportingEventArgs
                     {
                         Element = ExportElement.DataCell,
-                        Column = columns[c],
                         Value = CellValue(item, columns[c])?.ToString() ?? string.Empty,
                         VisualParameters = parameters,
                     };

@@ -42,9 +42,6 @@ namespace Telerik.Windows.Controls
 
         public ObservableCollection<GridViewColumnGroup> ColumnGroups { get; }
 
-        /// <summary>The generated columns in display order.</summary>
-        public IReadOnlyList<GridViewBoundColumnBase> GeneratedColumns => this._columns;
-
         protected override void OnItemsSourceChanged(IEnumerable oldValue, IEnumerable newValue)
         {
             base.OnItemsSourceChanged(oldValue, newValue);
@@ -230,7 +227,7 @@ namespace Telerik.Windows.Controls
             this.ItemPropertyInfo = itemPropertyInfo;
         }
 
-        public GridViewColumn Column { get; set; }
+        public GridViewColumn Column { get; }
 
         public bool Cancel { get; set; }
 
@@ -295,10 +292,6 @@ namespace Telerik.Windows.Controls
     /// <summary>The kind of element being exported.</summary>
     public enum ExportElement
     {
-        Table,
-        HeaderRow,
-        HeaderCell,
-        Row,
         DataCell,
     }
 
@@ -315,7 +308,6 @@ namespace Telerik.Windows.Controls
     /// <summary>Arguments of RadGridView.ElementExportingToDocument for a data cell.</summary>
     public partial class GridViewCellExportingEventArgs : GridViewElementExportingToDocumentEventArgs
     {
-        public GridViewColumn Column { get; set; }
     }
 
     /// <summary>A tree of items shown as rows (the hierarchy comes from the item template).</summary>

@@ -86,14 +86,6 @@ namespace Telerik.Windows.Controls
     /// <summary>The field list of a pivot grid.</summary>
     public partial class RadPivotFieldList : Control
     {
-        public static readonly DependencyProperty DataProviderProperty = DependencyProperty.Register(
-            nameof(DataProvider), typeof(LocalDataSourceProvider), typeof(RadPivotFieldList), new PropertyMetadata(null));
-
-        public LocalDataSourceProvider DataProvider
-        {
-            get => (LocalDataSourceProvider)this.GetValue(DataProviderProperty);
-            set => this.SetValue(DataProviderProperty, value);
-        }
     }
 
     /// <summary>Settings of the pivot grid.</summary>

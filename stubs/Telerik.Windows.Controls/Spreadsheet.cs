@@ -40,11 +40,6 @@ namespace Telerik.Windows.Controls.Spreadsheet.Controls
         {
             element.SetValue(IsAddButtonVisibleProperty, value);
         }
-
-        public static bool GetIsAddButtonVisible(DependencyObject element)
-        {
-            return (bool)element.GetValue(IsAddButtonVisibleProperty);
-        }
     }
 }
 
@@ -74,13 +69,6 @@ namespace Telerik.Windows.Controls.Spreadsheet.Worksheets
     /// <summary>Edits one worksheet.</summary>
     public partial class RadWorksheetEditor
     {
-        public RadWorksheetEditor(Worksheet worksheet)
-        {
-            this.Worksheet = worksheet;
-        }
-
-        public Worksheet Worksheet { get; }
-
         public Selection Selection { get; } = new Selection();
     }
 }
@@ -167,7 +155,7 @@ namespace Telerik.Windows.Controls
                 }
 
                 this._activeWorksheet = value;
-                this.ActiveWorksheetEditor = value == null ? null : new RadWorksheetEditor(value);
+                this.ActiveWorksheetEditor = value == null ? null : new RadWorksheetEditor();
                 if (this.ActiveWorksheetEditor != null)
                 {
                     this.ActiveWorksheetEditor.Selection.SelectionChanged += this.OnSelectionChanged;
