@@ -60,7 +60,7 @@ namespace Prism.Modularity
         {
         }
 
-        protected virtual void Validate()
+        private void Validate()
         {
             var duplicate = _modules.GroupBy(x => x.ModuleName).FirstOrDefault(g => g.Count() > 1);
             if (duplicate != null)
@@ -123,7 +123,7 @@ namespace Prism.Modularity
     /// Creates each module of the catalog through the container, in dependency order, and calls
     /// RegisterTypes then OnInitialized on it.
     /// </summary>
-    public class ModuleManager
+    internal class ModuleManager
     {
         private readonly IModuleCatalog _moduleCatalog;
         private readonly IContainerExtension _container;

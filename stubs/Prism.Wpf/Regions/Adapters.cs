@@ -1,10 +1,9 @@
-// Stands in for Prism.Wpf: region adapters (ContentControl, ItemsControl, Selector) and their mappings.
+// Stands in for Prism.Wpf: region adapters (ContentControl, ItemsControl) and their mappings.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
 
 namespace Prism.Regions
 {
@@ -24,9 +23,9 @@ namespace Prism.Regions
             RegionBehaviorFactory = regionBehaviorFactory ?? throw new ArgumentNullException(nameof(regionBehaviorFactory));
         }
 
-        protected IRegionBehaviorFactory RegionBehaviorFactory { get; }
+        private IRegionBehaviorFactory RegionBehaviorFactory { get; }
 
-        public IRegion Initialize(T regionTarget, string regionName)
+        private IRegion Initialize(T regionTarget, string regionName)
         {
             if (regionTarget == null) throw new ArgumentNullException(nameof(regionTarget));
             if (regionName == null) throw new ArgumentNullException(nameof(regionName));
@@ -34,7 +33,6 @@ namespace Prism.Regions
             IRegion region = CreateRegion();
             region.Name = regionName;
             Adapt(region, regionTarget);
-            AttachBehaviors(region, regionTarget);
             foreach (string key in RegionBehaviorFactory)
             {
                 if (!region.Behaviors.ContainsKey(key)) region.Behaviors.Add(key, RegionBehaviorFactory.CreateFromKey(key));
@@ -46,10 +44,6 @@ namespace Prism.Regions
         IRegion IRegionAdapter.Initialize(object regionTarget, string regionName)
         {
             return Initialize((T)regionTarget, regionName);
-        }
-
-        protected virtual void AttachBehaviors(IRegion region, T regionTarget)
-        {
         }
 
         protected abstract void Adapt(IRegion region, T regionTarget);
@@ -96,36 +90,6 @@ namespace Prism.Regions
         }
 
         protected override IRegion CreateRegion() => new AllActiveRegion();
-    }
-
-    /// <summary>
-    /// Views shown as the selector's items; the selection and the active views follow each other.
-    /// </summary>
-    public class SelectorRegionAdapter : RegionAdapterBase<Selector>
-    {
-        public SelectorRegionAdapter(IRegionBehaviorFactory regionBehaviorFactory) : base(regionBehaviorFactory)
-        {
-        }
-
-        protected override void Adapt(IRegion region, Selector regionTarget)
-        {
-            regionTarget.ItemsSource = region.Views;
-            regionTarget.SelectionChanged += (s, e) =>
-            {
-                if (!ReferenceEquals(e.OriginalSource, regionTarget)) return;
-                foreach (var item in e.RemovedItems.Cast<object>().Where(region.ActiveViews.Contains).ToList())
-                    region.Deactivate(item);
-                foreach (var item in e.AddedItems.Cast<object>().Where(region.Views.Contains).ToList())
-                    region.Activate(item);
-            };
-            region.ActiveViews.CollectionChanged += (s, e) =>
-            {
-                var active = region.ActiveViews.FirstOrDefault();
-                if (!ReferenceEquals(regionTarget.SelectedItem, active)) regionTarget.SelectedItem = active;
-            };
-        }
-
-        protected override IRegion CreateRegion() => new Region();
     }
 
     /// <summary>

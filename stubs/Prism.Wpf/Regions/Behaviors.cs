@@ -30,7 +30,7 @@ namespace Prism.Regions
             }
         }
 
-        public bool IsAttached { get; private set; }
+        private bool IsAttached { get; set; }
 
         public void Attach()
         {
@@ -42,13 +42,11 @@ namespace Prism.Regions
         protected abstract void OnAttach();
     }
 
-    public interface IRegionBehaviorCollection : IEnumerable<KeyValuePair<string, IRegionBehavior>>
+    public interface IRegionBehaviorCollection
     {
         void Add(string key, IRegionBehavior regionBehavior);
 
         bool ContainsKey(string key);
-
-        IRegionBehavior this[string key] { get; }
     }
 
     /// <summary>
@@ -64,8 +62,6 @@ namespace Prism.Regions
             _region = region;
         }
 
-        public IRegionBehavior this[string key] => _behaviors.First(x => x.Key == key).Value;
-
         public void Add(string key, IRegionBehavior regionBehavior)
         {
             if (key == null) throw new ArgumentNullException(nameof(key));
@@ -78,17 +74,11 @@ namespace Prism.Regions
         }
 
         public bool ContainsKey(string key) => _behaviors.Any(x => x.Key == key);
-
-        public IEnumerator<KeyValuePair<string, IRegionBehavior>> GetEnumerator() => _behaviors.GetEnumerator();
-
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     public interface IRegionBehaviorFactory : IEnumerable<string>
     {
         void AddIfMissing(string behaviorKey, Type behaviorType);
-
-        bool ContainsKey(string behaviorKey);
 
         IRegionBehavior CreateFromKey(string key);
     }
@@ -117,7 +107,7 @@ namespace Prism.Regions
             _types.Add(new KeyValuePair<string, Type>(behaviorKey, behaviorType));
         }
 
-        public bool ContainsKey(string behaviorKey) => _types.Any(x => x.Key == behaviorKey);
+        private bool ContainsKey(string behaviorKey) => _types.Any(x => x.Key == behaviorKey);
 
         public IRegionBehavior CreateFromKey(string key)
         {

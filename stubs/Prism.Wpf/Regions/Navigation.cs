@@ -21,8 +21,6 @@ namespace Prism.Regions
     {
         private readonly List<KeyValuePair<string, object>> _entries = new List<KeyValuePair<string, object>>();
 
-        public int Count => _entries.Count;
-
         public object this[string key]
         {
             get
@@ -39,11 +37,6 @@ namespace Prism.Regions
         public void Add(string key, object value)
         {
             _entries.Add(new KeyValuePair<string, object>(key, value));
-        }
-
-        public bool ContainsKey(string key)
-        {
-            return _entries.Exists(x => string.Equals(x.Key, key, StringComparison.Ordinal));
         }
 
         public IEnumerator<KeyValuePair<string, object>> GetEnumerator() => _entries.GetEnumerator();
@@ -67,26 +60,17 @@ namespace Prism.Regions
         public NavigationParameters Parameters { get; }
     }
 
+    /// <summary>
+    /// How a navigation ended; Error is null when it succeeded.
+    /// </summary>
     public class NavigationResult
     {
-        public NavigationResult(NavigationContext context, bool? result)
+        public NavigationResult(Exception error)
         {
-            Context = context;
-            Result = result;
-        }
-
-        public NavigationResult(NavigationContext context, Exception error)
-        {
-            Context = context;
             Error = error;
-            Result = false;
         }
-
-        public bool? Result { get; }
 
         public Exception Error { get; }
-
-        public NavigationContext Context { get; }
     }
 
     /// <summary>
@@ -108,17 +92,6 @@ namespace Prism.Regions
         object LoadContent(IRegion region, NavigationContext navigationContext);
     }
 
-    public interface IRegionNavigationJournal
-    {
-        INavigateAsync NavigationTarget { get; set; }
-
-        Uri CurrentEntry { get; }
-
-        void RecordNavigation(Uri entry);
-
-        void Clear();
-    }
-
     public interface INavigateAsync
     {
         void RequestNavigate(Uri target, Action<NavigationResult> navigationCallback, NavigationParameters navigationParameters);
@@ -127,7 +100,5 @@ namespace Prism.Regions
     public interface IRegionNavigationService : INavigateAsync
     {
         IRegion Region { get; set; }
-
-        IRegionNavigationJournal Journal { get; }
     }
 }

@@ -27,22 +27,18 @@ namespace Prism.Regions
 
         IRegionBehaviorCollection Behaviors { get; }
 
-        IRegionNavigationService NavigationService { get; set; }
-
         IRegionManager Add(object view);
 
         void Remove(object view);
 
         void Activate(object view);
-
-        void Deactivate(object view);
     }
 
     /// <summary>
     /// Views of a region, kept in <see cref="ViewSortHintAttribute"/> order (views without a hint
     /// first, then by hint, ordinal; equal keys in insertion order).
     /// </summary>
-    public sealed class ViewsCollection : ObservableCollection<object>, IViewsCollection
+    internal sealed class ViewsCollection : ObservableCollection<object>, IViewsCollection
     {
         internal void AddSorted(object view)
         {
@@ -132,7 +128,6 @@ namespace Prism.Regions
 
                 return _navigationService;
             }
-            set => _navigationService = value;
         }
 
         /// <summary>
@@ -167,7 +162,7 @@ namespace Prism.Regions
             if (!_activeViews.Contains(view)) _activeViews.AddSorted(view);
         }
 
-        public virtual void Deactivate(object view)
+        protected void Deactivate(object view)
         {
             _activeViews.Remove(view);
         }
@@ -177,7 +172,7 @@ namespace Prism.Regions
             NavigationService.RequestNavigate(target, navigationCallback, navigationParameters);
         }
 
-        protected void OnPropertyChanged(string propertyName)
+        private void OnPropertyChanged(string propertyName)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
@@ -209,11 +204,6 @@ namespace Prism.Regions
             var manager = base.Add(view);
             Activate(view);
             return manager;
-        }
-
-        public override void Deactivate(object view)
-        {
-            throw new InvalidOperationException("Views of an all-active region cannot be deactivated.");
         }
     }
 }

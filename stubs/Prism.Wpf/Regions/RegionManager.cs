@@ -1,6 +1,5 @@
 // Stands in for Prism.Wpf: the region manager, its region collection, and the attached RegionName/RegionManager properties.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
@@ -9,13 +8,11 @@ using System.Windows.Media.Media3D;
 
 namespace Prism.Regions
 {
-    public interface IRegionCollection : IEnumerable<IRegion>
+    public interface IRegionCollection
     {
         IRegion this[string regionName] { get; }
 
         void Add(IRegion region);
-
-        bool Remove(string regionName);
 
         bool ContainsRegionWithName(string regionName);
     }
@@ -118,9 +115,7 @@ namespace Prism.Regions
         {
             if (!Regions.ContainsRegionWithName(regionName))
             {
-                var context = new NavigationContext(null, source, navigationParameters);
-                navigationCallback?.Invoke(new NavigationResult(context,
-                    new InvalidOperationException($"The region '{regionName}' was not found.")));
+                navigationCallback?.Invoke(new NavigationResult(new InvalidOperationException($"The region '{regionName}' was not found.")));
                 return;
             }
 
@@ -208,15 +203,6 @@ namespace Prism.Regions
                 region.RegionManager = _owner;
             }
 
-            public bool Remove(string regionName)
-            {
-                var region = _regions.FirstOrDefault(x => x.Name == regionName);
-                if (region == null) return false;
-                _regions.Remove(region);
-                region.RegionManager = null;
-                return true;
-            }
-
             public bool ContainsRegionWithName(string regionName)
             {
                 UpdateRegions();
@@ -224,14 +210,6 @@ namespace Prism.Regions
             }
 
             public bool Contains(string regionName) => _regions.Any(x => x.Name == regionName);
-
-            public IEnumerator<IRegion> GetEnumerator()
-            {
-                UpdateRegions();
-                return _regions.ToList().GetEnumerator();
-            }
-
-            IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
         }
     }
 }

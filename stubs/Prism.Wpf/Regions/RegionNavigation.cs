@@ -1,4 +1,4 @@
-// Stands in for Prism.Wpf: navigation inside a region (loader, service, journal).
+// Stands in for Prism.Wpf: navigation inside a region (loader and service).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -47,14 +47,14 @@ namespace Prism.Regions
             return view;
         }
 
-        protected virtual string GetContractFromNavigationContext(NavigationContext navigationContext)
+        private static string GetContractFromNavigationContext(NavigationContext navigationContext)
         {
             string text = navigationContext.Uri.OriginalString;
             int query = text.IndexOf('?');
             return query >= 0 ? text.Substring(0, query) : text;
         }
 
-        protected virtual IEnumerable<object> GetCandidatesFromRegion(IRegion region, string candidateNavigationContract)
+        private static IEnumerable<object> GetCandidatesFromRegion(IRegion region, string candidateNavigationContract)
         {
             return region.Views.Where(v => v.GetType().FullName == candidateNavigationContract
                                            || v.GetType().Name == candidateNavigationContract).ToList();
@@ -69,27 +69,6 @@ namespace Prism.Regions
         }
     }
 
-    public class RegionNavigationJournal : IRegionNavigationJournal
-    {
-        private readonly Stack<Uri> _back = new Stack<Uri>();
-
-        public INavigateAsync NavigationTarget { get; set; }
-
-        public Uri CurrentEntry { get; private set; }
-
-        public void RecordNavigation(Uri entry)
-        {
-            if (CurrentEntry != null) _back.Push(CurrentEntry);
-            CurrentEntry = entry;
-        }
-
-        public void Clear()
-        {
-            _back.Clear();
-            CurrentEntry = null;
-        }
-    }
-
     /// <summary>
     /// Navigates one region: OnNavigatedFrom on the active views, load the target, activate it,
     /// OnNavigatedTo on the view and its DataContext, then the callback. Failures reach the
@@ -99,16 +78,12 @@ namespace Prism.Regions
     {
         private readonly IRegionNavigationContentLoader _contentLoader;
 
-        public RegionNavigationService(IRegionNavigationContentLoader contentLoader, IRegionNavigationJournal journal)
+        public RegionNavigationService(IRegionNavigationContentLoader contentLoader)
         {
             _contentLoader = contentLoader ?? throw new ArgumentNullException(nameof(contentLoader));
-            Journal = journal ?? throw new ArgumentNullException(nameof(journal));
-            Journal.NavigationTarget = this;
         }
 
         public IRegion Region { get; set; }
-
-        public IRegionNavigationJournal Journal { get; }
 
         public void RequestNavigate(Uri target, Action<NavigationResult> navigationCallback, NavigationParameters navigationParameters)
         {
@@ -126,13 +101,12 @@ namespace Prism.Regions
                 object view = _contentLoader.LoadContent(Region, context);
                 ViewModelLocator.WireIfNeeded(view);
                 Region.Activate(view);
-                Journal.RecordNavigation(target);
                 Notify(view, aware => aware.OnNavigatedTo(context));
-                result = new NavigationResult(context, true);
+                result = new NavigationResult(null);
             }
             catch (Exception e)
             {
-                result = new NavigationResult(context, e);
+                result = new NavigationResult(e);
             }
 
             navigationCallback?.Invoke(result);

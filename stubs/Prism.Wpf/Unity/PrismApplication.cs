@@ -29,7 +29,7 @@ namespace Prism.Unity
             Initialize();
         }
 
-        protected virtual void Initialize()
+        private void Initialize()
         {
             _containerExtension = new UnityContainerExtension(new UnityContainer());
             ContainerLocation.Current = _containerExtension;
@@ -67,7 +67,7 @@ namespace Prism.Unity
         {
         }
 
-        protected virtual void RegisterRequiredTypes(IContainerRegistry containerRegistry)
+        private void RegisterRequiredTypes(IContainerRegistry containerRegistry)
         {
             var container = containerRegistry.GetContainer();
             container.RegisterInstance<IContainerExtension>(_containerExtension);
@@ -81,18 +81,15 @@ namespace Prism.Unity
             containerRegistry.RegisterSingleton<IRegionBehaviorFactory, RegionBehaviorFactory>();
             containerRegistry.RegisterSingleton<IRegionNavigationContentLoader, RegionNavigationContentLoader>();
             containerRegistry.Register<IRegionNavigationService, RegionNavigationService>();
-            containerRegistry.Register<IRegionNavigationJournal, RegionNavigationJournal>();
             container.RegisterType<RegionAdapterMappings>(new ContainerControlledLifetimeManager());
             container.RegisterType<ContentControlRegionAdapter>(new ContainerControlledLifetimeManager());
             container.RegisterType<ItemsControlRegionAdapter>(new ContainerControlledLifetimeManager());
-            container.RegisterType<SelectorRegionAdapter>(new ContainerControlledLifetimeManager());
         }
 
         protected virtual void ConfigureRegionAdapterMappings(RegionAdapterMappings regionAdapterMappings)
         {
             regionAdapterMappings.RegisterMapping(typeof(System.Windows.Controls.ContentControl), Container.Resolve<ContentControlRegionAdapter>());
             regionAdapterMappings.RegisterMapping(typeof(System.Windows.Controls.ItemsControl), Container.Resolve<ItemsControlRegionAdapter>());
-            regionAdapterMappings.RegisterMapping(typeof(System.Windows.Controls.Primitives.Selector), Container.Resolve<SelectorRegionAdapter>());
         }
 
         protected virtual void ConfigureDefaultRegionBehaviors(IRegionBehaviorFactory regionBehaviors)
