@@ -1,17 +1,15 @@
 // Stand-in for Prism.Core's event aggregator (Prism.Events): one event instance per type, subscribers called on the
-// publisher's thread, the aggregator's UI context or the thread pool.
+// publisher's thread or the aggregator's UI context.
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using System.Threading.Tasks;
 
 namespace Prism.Events
 {
     public enum ThreadOption
     {
         PublisherThread,
-        UIThread,
-        BackgroundThread
+        UIThread
     }
 
     public sealed class SubscriptionToken : IDisposable
@@ -37,7 +35,7 @@ namespace Prism.Events
         /// <summary>
         /// The UI thread's context, set by the aggregator; null runs UI-thread subscribers on the publisher's thread.
         /// </summary>
-        public SynchronizationContext SynchronizationContext { get; set; }
+        internal SynchronizationContext SynchronizationContext { get; set; }
 
         protected SubscriptionToken InternalSubscribe(Action<object> action, ThreadOption threadOption)
         {
@@ -71,9 +69,6 @@ namespace Prism.Events
                     case ThreadOption.UIThread when SynchronizationContext != null:
                         SynchronizationContext.Post(_ => action(payload), null);
                         break;
-                    case ThreadOption.BackgroundThread:
-                        Task.Run(() => action(payload));
-                        break;
                     default:
                         action(payload);
                         break;
@@ -92,15 +87,6 @@ namespace Prism.Events
 
     public class PubSubEvent : EventBase
     {
-        public SubscriptionToken Subscribe(Action action, ThreadOption threadOption = ThreadOption.PublisherThread)
-        {
-            return InternalSubscribe(_ => action(), threadOption);
-        }
-
-        public void Publish()
-        {
-            InternalPublish(null);
-        }
     }
 
     public class PubSubEvent<TPayload> : EventBase
