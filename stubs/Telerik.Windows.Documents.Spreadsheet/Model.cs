@@ -23,7 +23,7 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
     {
         public Workbook()
         {
-            Worksheets = new WorksheetCollection(this);
+            Worksheets = new WorksheetCollection();
         }
 
         public WorksheetCollection Worksheets { get; }
@@ -32,14 +32,10 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
     public class WorksheetCollection : IEnumerable<Worksheet>
     {
         private readonly List<Worksheet> _worksheets = new List<Worksheet>();
-        private readonly Workbook _workbook;
 
-        internal WorksheetCollection(Workbook workbook)
+        internal WorksheetCollection()
         {
-            _workbook = workbook;
         }
-
-        public int Count => _worksheets.Count;
 
         public Worksheet this[int index] => _worksheets[index];
 
@@ -60,7 +56,7 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
                 number++;
             }
 
-            var worksheet = new Worksheet(_workbook, "Sheet" + number);
+            var worksheet = new Worksheet("Sheet" + number);
             _worksheets.Add(worksheet);
             return worksheet;
         }
@@ -75,16 +71,13 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
         private readonly Dictionary<CellIndex, object> _values = new Dictionary<CellIndex, object>();
         private readonly Dictionary<CellIndex, CellValueFormat> _formats = new Dictionary<CellIndex, CellValueFormat>();
 
-        internal Worksheet(Workbook workbook, string name)
+        internal Worksheet(string name)
         {
-            Workbook = workbook;
             Name = name;
             Columns = new ColumnSelections();
         }
 
-        public Workbook Workbook { get; }
-
-        public string Name { get; set; }
+        public string Name { get; }
 
         public bool IsProtected { get; private set; }
 
@@ -222,21 +215,14 @@ namespace Telerik.Windows.Documents.Spreadsheet.PropertySystem
 {
     public interface IPropertyDefinition
     {
-        string Name { get; }
     }
 
     public static class CellPropertyDefinitions
     {
-        public static readonly IPropertyDefinition ValueProperty = new PropertyDefinition("Value");
+        public static readonly IPropertyDefinition ValueProperty = new PropertyDefinition();
 
         private class PropertyDefinition : IPropertyDefinition
         {
-            public PropertyDefinition(string name)
-            {
-                Name = name;
-            }
-
-            public string Name { get; }
         }
     }
 }
