@@ -31,7 +31,6 @@ namespace Squirrel
     {
         public ReleaseEntry(string filename)
         {
-            Filename = filename;
             var name = Path.GetFileNameWithoutExtension(filename);
             foreach (var suffix in new[] {"-full", "-delta"})
             {
@@ -44,8 +43,6 @@ namespace Squirrel
             Version.TryParse(name.Substring(name.LastIndexOf('-') + 1), out var version);
             Version = version;
         }
-
-        public string Filename { get; }
 
         public Version Version { get; }
     }
