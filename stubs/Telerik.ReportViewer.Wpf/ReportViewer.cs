@@ -11,7 +11,6 @@ namespace Telerik.ReportViewer.Wpf
     /// <summary>How the report page is scaled.</summary>
     public enum ZoomMode
     {
-        FullPage,
         PageWidth,
         Percent,
     }
