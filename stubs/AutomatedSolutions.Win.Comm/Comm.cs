@@ -41,26 +41,29 @@ namespace AutomatedSolutions.Win.Comm
         }
     }
 
-    public class ChannelCollection : IEnumerable<Channel>
+    /// <summary>
+    /// A thread-safe list that hands each added item to its owner.
+    /// </summary>
+    public abstract class OwnedCollection<T> : IEnumerable<T>
     {
-        private readonly ASComm _owner;
-        private readonly List<Channel> _list = new List<Channel>();
+        private readonly Action<T> _adopt;
+        private readonly List<T> _list = new List<T>();
 
-        internal ChannelCollection(ASComm owner)
+        internal OwnedCollection(Action<T> adopt)
         {
-            this._owner = owner;
+            this._adopt = adopt;
         }
 
-        public void Add(Channel channel)
+        public void Add(T item)
         {
             lock (this._list)
             {
-                channel.Owner = this._owner;
-                this._list.Add(channel);
+                this._adopt(item);
+                this._list.Add(item);
             }
         }
 
-        public IEnumerator<Channel> GetEnumerator()
+        public IEnumerator<T> GetEnumerator()
         {
             lock (this._list)
             {
@@ -69,6 +72,13 @@ namespace AutomatedSolutions.Win.Comm
         }
 
         IEnumerator IEnumerable.GetEnumerator() => this.GetEnumerator();
+    }
+
+    public class ChannelCollection : OwnedCollection<Channel>
+    {
+        internal ChannelCollection(ASComm owner) : base(channel => channel.Owner = owner)
+        {
+        }
     }
 
     public class Channel
@@ -85,34 +95,11 @@ namespace AutomatedSolutions.Win.Comm
         internal ASComm Owner { get; set; }
     }
 
-    public class DeviceCollection : IEnumerable<Device>
+    public class DeviceCollection : OwnedCollection<Device>
     {
-        private readonly Channel _owner;
-        private readonly List<Device> _list = new List<Device>();
-
-        internal DeviceCollection(Channel owner)
+        internal DeviceCollection(Channel owner) : base(device => device.Channel = owner)
         {
-            this._owner = owner;
         }
-
-        public void Add(Device device)
-        {
-            lock (this._list)
-            {
-                device.Channel = this._owner;
-                this._list.Add(device);
-            }
-        }
-
-        public IEnumerator<Device> GetEnumerator()
-        {
-            lock (this._list)
-            {
-                return this._list.ToList().GetEnumerator();
-            }
-        }
-
-        IEnumerator IEnumerable.GetEnumerator() => this.GetEnumerator();
     }
 
     public class ResultEventArgs : EventArgs
