@@ -5,6 +5,7 @@ namespace RallaRex.Infrastructure.Models
     using System.Reactive.Disposables;
     using System.Reactive.Linq;
     using System.Reactive.Subjects;
+    using System.Threading;
     using System.Threading.Tasks;
     using Microsoft.AspNet.SignalR.Client;
     using RallaRex.Interfaces;
@@ -13,12 +14,15 @@ namespace RallaRex.Infrastructure.Models
     /// <summary>
     /// One SignalR connection at a time, with one proxy per hub name. Subscribers create their hub
     /// proxies in ConnectionChangingEventHandler, which is raised after each new connection is
-    /// created and before it starts, because a started connection takes no new proxy.
+    /// created and before it starts, because a started connection takes no new proxy. Hub events
+    /// reach subscribers on the synchronization context of the thread that created the client,
+    /// where there is one.
     /// </summary>
     public class HubClient : IHubClient
     {
         private readonly object _gate = new object();
         private readonly ILogger _logger;
+        private readonly SynchronizationContext _context = SynchronizationContext.Current;
         private readonly Dictionary<string, IHubProxy> _proxies = new Dictionary<string, IHubProxy>();
         private CompositeDisposable _subscriptions = new CompositeDisposable();
         private HubConnection _connection;
@@ -52,7 +56,7 @@ namespace RallaRex.Infrastructure.Models
             var subject = new Subject<T>();
             var action = new HubClientProxyAction<T>(eventName, subject.OnNext, subscription => this._subscriptions.Add(subscription));
             action.Register(this.GetProxy(hubName));
-            return subject.AsObservable();
+            return this._context == null ? subject.AsObservable() : subject.ObserveOn(this._context);
         }
 
         public IObservable<bool> Start(IHubConnectionSettings primaryConnectionSettings)

@@ -1,13 +1,12 @@
 namespace RallaRex.Infrastructure.Services
 {
     using System;
-    using System.Reactive.Linq;
     using RallaRex.Interfaces;
     using RallaRex.Interfaces.Models;
 
     /// <summary>
     /// Starts the hub client on a profile's realtime servers; a profile without a primary
-    /// realtime server connects nothing.
+    /// realtime server stops the current connection and connects nothing.
     /// </summary>
     public class EstablishHubConnectionService : IEstablishHubConnectionService
     {
@@ -20,11 +19,6 @@ namespace RallaRex.Infrastructure.Services
 
         public IObservable<bool> EstablishConnections(string server, string failoverServer)
         {
-            if (string.IsNullOrWhiteSpace(server))
-            {
-                return Observable.Return(false);
-            }
-
             return this._hubClient.Start(new HubConnectionSettings(server), new HubConnectionSettings(failoverServer));
         }
     }
