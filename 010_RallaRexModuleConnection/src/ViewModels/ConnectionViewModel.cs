@@ -6,7 +6,6 @@ using System.Reactive.Linq;
 using DynamicData;
 using Prism.Regions;
 using RallaRex.Module.Connection.Views;
-using RallaRex.View.Interfaces;
 using ReactiveUI;
 
 namespace RallaRex.Module.Connection.ViewModels
@@ -18,6 +17,7 @@ namespace RallaRex.Module.Connection.ViewModels
     {
         private const string ShellRegion = "ShellRegion";
         private readonly IRegionManager _regionManager;
+        private readonly object _returnView;
         private readonly ReadOnlyObservableCollection<ConnectionEntityViewModel> _collection;
         private ConnectionEntityViewModel _selectedItem;
 
@@ -36,6 +36,10 @@ namespace RallaRex.Module.Connection.ViewModels
             }
 
             _regionManager = regionManager ?? throw new ArgumentNullException(nameof(regionManager));
+
+            // Navigation builds this screen before activating it, so the active shell view is the
+            // one it was opened from (the sign-in view while nobody is signed in).
+            _returnView = regionManager.Regions[ShellRegion].ActiveViews.FirstOrDefault();
 
             connectionCacheService.CacheObservable
                 .ObserveOnDispatcher()
@@ -77,15 +81,14 @@ namespace RallaRex.Module.Connection.ViewModels
         public ReactiveCommand<Unit, Unit> CloseCommand { get; }
 
         /// <summary>
-        /// Shows the shell view again and removes this screen from the shell region.
+        /// Brings back the view this screen was opened from and removes this screen from the shell region.
         /// </summary>
         private void Leave()
         {
             var region = _regionManager.Regions[ShellRegion];
-            var shellView = region.Views.FirstOrDefault(x => !(x is ConnectionView) && !(x is IAuthorizationView));
-            if (shellView != null)
+            if (_returnView != null && region.Views.Contains(_returnView))
             {
-                region.Activate(shellView);
+                region.Activate(_returnView);
             }
 
             foreach (var view in region.Views.OfType<ConnectionView>().ToList())
