@@ -92,7 +92,7 @@ namespace Telerik.Windows.Controls
             }
 
             this._generated = true;
-            foreach ((string name, object header, PropertyDescriptor descriptor, Binding binding) in Members(first, itemType))
+            foreach ((string name, object header, PropertyDescriptor descriptor, Binding binding) in Members(first, itemType, this.IsReadOnly))
             {
                 var column = new GridViewBoundColumnBase { UniqueName = name, Header = header };
                 var args = new GridViewAutoGeneratingColumnEventArgs(column, new ItemPropertyInfo(descriptor));
@@ -102,7 +102,7 @@ namespace Telerik.Windows.Controls
                     continue;
                 }
 
-                column.DataGridColumn = new DataGridTextColumn { Binding = binding, IsReadOnly = descriptor == null || descriptor.IsReadOnly };
+                column.DataGridColumn = new DataGridTextColumn { Binding = binding, IsReadOnly = descriptor == null ? this.IsReadOnly : descriptor.IsReadOnly };
                 column.Owner = this;
                 column.Descriptor = descriptor;
                 this._columns.Add(column);
@@ -133,13 +133,13 @@ namespace Telerik.Windows.Controls
             return enumerable?.GetGenericArguments()[0];
         }
 
-        private static IEnumerable<(string, object, PropertyDescriptor, Binding)> Members(object first, Type itemType)
+        private static IEnumerable<(string, object, PropertyDescriptor, Binding)> Members(object first, Type itemType, bool readOnly)
         {
             if (first is DynamicObject dynamicRow)
             {
                 foreach (string name in dynamicRow.GetDynamicMemberNames())
                 {
-                    yield return (name, name, null, new Binding { Path = new PropertyPath("[" + EscapeIndex(name) + "]"), Mode = BindingMode.OneWay });
+                    yield return (name, name, null, new Binding { Path = new PropertyPath("[" + EscapeIndex(name) + "]"), Mode = readOnly ? BindingMode.OneWay : BindingMode.TwoWay });
                 }
 
                 yield break;
