@@ -13,6 +13,7 @@ using CommonServiceLocator;
 using DynamicData;
 using DynamicData.Binding;
 using JetBrains.Annotations;
+using Microsoft.ML;
 using Microsoft.ML.Transforms;
 using RallaRex.Database.Interfaces;
 using RallaRex.Database.Interfaces.Model.Core;
@@ -43,6 +44,7 @@ namespace RallaRex.Module.Prediction.ViewModels
             ISimpleGetDataAccess<Area> areaDataAccess, 
             IPredictiveCorrelationDataAccess correlationDataAccess,
             IEnumerable<IModelTrainer> modelTrainers, 
+            MLContext mlContext,
             IReactiveEventAggregator eventAggregator,
             ILogger logger,
             IDialogService dialogService,
@@ -55,6 +57,7 @@ namespace RallaRex.Module.Prediction.ViewModels
                 throw new ArgumentNullException(nameof(modelTrainers));
             }
 
+            _mlContext = mlContext ?? throw new ArgumentNullException(nameof(mlContext));
             _eventAggregator = eventAggregator ?? throw new ArgumentNullException(nameof(eventAggregator));
 
             // Areas are keyed by AreaId, so a repeated id from the data access replaces the
@@ -93,12 +96,20 @@ namespace RallaRex.Module.Prediction.ViewModels
                     .Create(
                         () =>
                         { 
-                            DialogService.ConfirmDialog("Save Changes", "Do you want to save changes to your existing model?", "Yes", "No");
+                            // A null dialog result counts as "No"; either way the screen starts
+                            // without a model.
+                            if (true == DialogService.ConfirmDialog("Save Changes", "Do you want to save changes to your existing model?", "Yes", "No"))
+                            {
+                                Save();
+                            }
+
+                            _model = null;
+                            _schema = null;
                         }, outputScheduler: null).DisposeWith(CompositeDisposable);
 
             ExecuteCommand =
                 ReactiveCommand
-                    .CreateFromTask(Execute, 
+                    .CreateFromTask(() => Execute(true), 
                                             this.WhenAnyValue( x => x.SelectedModelTrainer)
                                                 .Select(x => x != null))
                     .DisposeWith(CompositeDisposable);
@@ -113,26 +124,22 @@ namespace RallaRex.Module.Prediction.ViewModels
                 .ToProperty( this, x => x.IsFeaturesBusy, out _isFeaturesBusyPropertyHelper)
                 .DisposeWith(CompositeDisposable);
 
+            // The opened model scores the data chosen on the screen, as a trained one does.
             OpenCommand =
-                ReactiveCommand.Create(
-                        () =>
+                ReactiveCommand.CreateFromTask(
+                        async () =>
                         {
-                            if (true == DialogService.OpenFileDialog(string.Empty, "Zip files (*.zip)|*.zip").Item2)
+                            var (fileName, result) = DialogService.OpenFileDialog(string.Empty, "Zip files (*.zip)|*.zip");
+                            if (true == result)
                             {
-                                
+                                _model = _mlContext.Model.Load(fileName, out _schema);
+                                await Execute(false);
                             }
                         }, outputScheduler: null)
                     .DisposeWith(CompositeDisposable);
 
             SaveCommand =
-                ReactiveCommand.Create(
-                        () =>
-                        {
-                            if (true == DialogService.SaveFileDialog(string.Empty, null, "Zip files (*.zip)|*.zip", ".zip").Item2)
-                            {
-                                
-                            }
-                        }, outputScheduler: null)
+                ReactiveCommand.Create(Save, outputScheduler: null)
                     .DisposeWith(CompositeDisposable);
 
             // Any change to the area or an include flag reloads the features. The selector result
@@ -168,6 +175,18 @@ namespace RallaRex.Module.Prediction.ViewModels
         public ReactiveCommand<Unit, Unit> OpenCommand { get; }
 
         /// <summary>
+        /// Writes the screen's model with the schema it was trained on to the chosen .zip.
+        /// </summary>
+        private void Save()
+        {
+            var (fileName, result) = DialogService.SaveFileDialog(string.Empty, null, "Zip files (*.zip)|*.zip", ".zip");
+            if (true == result)
+            {
+                _mlContext.Model.Save(_model, _schema, fileName);
+            }
+        }
+
+        /// <summary>
         /// Areas load only on the first navigation; later visits keep the cached list.
         /// </summary>
         protected override Task OnNavigatedTo(NavigationContext navigationContext, bool initialized)
@@ -194,9 +213,10 @@ namespace RallaRex.Module.Prediction.ViewModels
 
         /// <summary>
         /// Order matters: the data view is built before training, training before evaluation, and
-        /// predictions use the transformer trained on the train split and are run on the test data.
+        /// predictions use the screen's model (trained here on the train split when train is set,
+        /// otherwise the opened one) and are run on the test data.
         /// </summary>
-        private async Task Execute()
+        private async Task Execute(bool train)
         {
             try
             {
@@ -221,33 +241,41 @@ namespace RallaRex.Module.Prediction.ViewModels
 
                 var trainTest = await service.CreateDataView( AreaId, StartTimestamp, EndTimestamp, RowCount, TrainTestSplit);
 
-                var correlationData = new CorrelationDataModel(trainTest.AllData);
-
-                _eventAggregator.Publish(correlationData);
-
-                var (estimator, transformer) = SelectedModelTrainer.CreateModel(columnArray, predict.FeatureName, trainTest.TrainDataView, SelectedNormalizer );
-
-                // PermutationCount sets the number of permutation passes used for feature
-                // importance.
-                var ( metrics, permutation ) = SelectedModelTrainer.Evaluate( transformer, trainTest.TestDataView, PermutationCount);
-
-                _eventAggregator.Publish(metrics);
-
-                if (CrossValidate)
+                if (train)
                 {
-                    // Cross-validation uses the full data view, not only the train split, and runs
-                    // only when CrossValidate is set.
-                    var results = SelectedModelTrainer.CrossValidate(estimator, trainTest.DataView, NumberFolds);
-                    _eventAggregator.Publish(results);
+                    var correlationData = new CorrelationDataModel(trainTest.AllData);
+
+                    _eventAggregator.Publish(correlationData);
+
+                    var (estimator, transformer) = SelectedModelTrainer.CreateModel(columnArray, predict.FeatureName, trainTest.TrainDataView, SelectedNormalizer );
+
+                    // The screen keeps the model and the schema of the data it was trained on,
+                    // for Save.
+                    _model = transformer;
+                    _schema = trainTest.TrainDataView.Schema;
+
+                    // PermutationCount sets the number of permutation passes used for feature
+                    // importance.
+                    var ( metrics, permutation ) = SelectedModelTrainer.Evaluate( transformer, trainTest.TestDataView, PermutationCount);
+
+                    _eventAggregator.Publish(metrics);
+
+                    if (CrossValidate)
+                    {
+                        // Cross-validation uses the full data view, not only the train split, and
+                        // runs only when CrossValidate is set.
+                        var results = SelectedModelTrainer.CrossValidate(estimator, trainTest.DataView, NumberFolds);
+                        _eventAggregator.Publish(results);
+                    }
+
+                    // Importance values are matched to columnArray by position, so this must be
+                    // the same array passed to CreateModel.
+                    var importance = new FeatureImportanceModel(columnArray, permutation);
+
+                    _eventAggregator.Publish(importance);
                 }
 
-                // Importance values are matched to columnArray by position, so this must be the
-                // same array passed to CreateModel.
-                var importance = new FeatureImportanceModel(columnArray, permutation);
-
-                _eventAggregator.Publish(importance);
-
-                var preds = service.Predict(transformer, predict.FeatureName, trainTest.TestData);
+                var preds = service.Predict(_model, predict.FeatureName, trainTest.TestData);
 
                 _eventAggregator.Publish(preds);
             }
@@ -267,7 +295,11 @@ namespace RallaRex.Module.Prediction.ViewModels
 
         private readonly ISimpleGetDataAccess<Area> _areaDataAccess;
         private readonly IPredictiveCorrelationDataAccess _correlationDataAccess;
+        private readonly MLContext _mlContext;
         private readonly IReactiveEventAggregator _eventAggregator;
+
+        private ITransformer _model;
+        private DataViewSchema _schema;
 
         private readonly SourceCache<Area, short> _areaCache;
         private readonly SourceCache<NumericStdChar, short> _featuresCache;
