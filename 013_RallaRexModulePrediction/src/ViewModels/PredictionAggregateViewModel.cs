@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
 using DynamicData;
@@ -15,8 +17,8 @@ using ReactiveUI;
 namespace RallaRex.Module.Prediction.ViewModels
 {
     /// <summary>
-    /// Shows the error statistics over each prediction's Delta and the regression quality metrics,
-    /// each fed by its own published event.
+    /// Shows the error statistics over each prediction's Delta, the regression quality metrics and
+    /// the cross-validation folds, each fed by its own published event.
     /// </summary>
     public class PredictionAggregateViewModel:ReactiveObject
     {
@@ -27,6 +29,7 @@ namespace RallaRex.Module.Prediction.ViewModels
         private double _lossFn;
         private double _l2;
         private double _l1;
+        private IReadOnlyList<KeyValuePair<int, RegressionMetrics>> _folds;
 
 
         private readonly ObservableAsPropertyHelper<int> _countPropertyHelper;
@@ -85,6 +88,11 @@ namespace RallaRex.Module.Prediction.ViewModels
             eventAggregator.GetEvent<System.Collections.Generic.IEnumerable<PredictionModel>>()
                 .InvokeCommand(BindPredictionCommand);
 
+            BindCrossValidationCommand = ReactiveCommand.Create<IEnumerable<RegressionMetrics>>(BindCrossValidation);
+
+            eventAggregator.GetEvent<IEnumerable<RegressionMetrics>>()
+                .InvokeCommand(BindCrossValidationCommand);
+
         }
 
         public ReactiveCommand<System.Collections.Generic.IEnumerable<PredictionModel>, Unit>
@@ -116,6 +124,22 @@ namespace RallaRex.Module.Prediction.ViewModels
             LossFn = obj.LossFunction;
             RSquared = obj.RSquared;
             Rms = obj.RootMeanSquaredError;
+        }
+
+        public ReactiveCommand<IEnumerable<RegressionMetrics>, Unit> BindCrossValidationCommand { get; }
+
+        /// <summary>
+        /// Keys each fold's metrics by its number, counted from 1.
+        /// </summary>
+        private void BindCrossValidation(IEnumerable<RegressionMetrics> obj)
+        {
+            Folds = obj.Select((x, i) => new KeyValuePair<int, RegressionMetrics>(i + 1, x)).ToList();
+        }
+
+        public IReadOnlyList<KeyValuePair<int, RegressionMetrics>> Folds
+        {
+            get => _folds;
+            private set => this.RaiseAndSetIfChanged(ref _folds, value);
         }
 
         public double Rms
