@@ -1,11 +1,17 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reactive.Concurrency;
 using Microsoft.ML;
+using RallaRex.Infrastructure.Services;
+using RallaRex.Interfaces;
 using RallaRex.Module.Connection;
 using RallaRex.Module.Prediction;
 using RallaRex.Module.Prediction.Interfaces;
+using RallaRex.Module.Prediction.ViewModels;
+using RallaRex.Tests.PollingModules;
 using Telerik.Windows.Data;
 using Unity;
 using Xunit;
@@ -67,6 +73,46 @@ namespace RallaRex.Tests.Prediction
             var testRows = trainTest.TestData.Cast<Row>().ToList();
             Assert.NotEmpty(testRows);
             Assert.Equal(testRows.Select(x => x.Y), predictions.Select(x => x.Original));
+        }
+
+        [Theory]
+        [MemberData(nameof(Trainers))]
+        public void SavedModel_OpensToTheSamePredictions(string displayName)
+        {
+            var container = CreateContainer();
+            var context = container.Resolve<MLContext>();
+            var service = container.Resolve<PredictionService<Row>>();
+            var trainTest = service.Split(CreateRows(), 0.2);
+            var (_, model) = container.ResolveAll<IModelTrainer>().Single(x => x.DisplayName == displayName).CreateModel(new[] { "A", "B" }, "Y", trainTest.TrainDataView, NormalizerMode.MinMax);
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".zip");
+            try
+            {
+                context.Model.Save(model, trainTest.TrainDataView.Schema, path);
+                var opened = context.Model.Load(path, out _);
+
+                Assert.Equal(service.Predict(model, "Y", trainTest.TestData).Select(x => x.Predicted), service.Predict(opened, "Y", trainTest.TestData).Select(x => x.Predicted));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void CrossValidationFolds_ReachTheAggregateViewModel()
+        {
+            var container = CreateContainer();
+            var trainer = container.ResolveAll<IModelTrainer>().Single(x => x.DisplayName == "Fast Tree");
+            var trainTest = container.Resolve<PredictionService<Row>>().Split(CreateRows(), 0.2);
+            var (pipeline, _) = trainer.CreateModel(new[] { "A", "B" }, "Y", trainTest.TrainDataView, NormalizerMode.MinMax);
+            var eventAggregator = new ReactiveEventAggregator();
+            var viewModel = new PredictionAggregateViewModel(eventAggregator, Stand.Of<ISchedulerProvider>((method, args) => ImmediateScheduler.Instance));
+
+            var folds = trainer.CrossValidate(pipeline, trainTest.DataView, 3);
+            eventAggregator.Publish(folds);
+
+            Assert.Equal(new[] { 1, 2, 3 }, viewModel.Folds.Select(x => x.Key));
+            Assert.Equal(folds.Select(x => x.RootMeanSquaredError), viewModel.Folds.Select(x => x.Value.RootMeanSquaredError));
         }
 
         [Fact]
