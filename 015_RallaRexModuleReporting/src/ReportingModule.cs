@@ -1,3 +1,4 @@
+using RallaRex.Database.Interfaces.Enums;
 using RallaRex.Module.Connection;
 using RallaRex.Module.Reporting.ViewModels;
 using RallaRex.Module.Reporting.Views;
@@ -62,6 +63,7 @@ namespace RallaRex.Module.Reporting
             // Every reporting menu entry passes the same "6"; keep new entries in step with it.
             menuService.AddMenuScreen<PolarPlotViewModel>("Reports.Polar Plots","6");
             menuService.AddMenuScreen<PolarPlotCorrelatedViewModel>("Reports.Correlated Polar Plots","6");
+            menuService.AddMenuScreen<CorrelationReportViewModel>("Reports.Correlation Report","6");
 
             // The report name is both the last part of the menu path and the ReportName navigation
             // parameter.
@@ -69,6 +71,29 @@ namespace RallaRex.Module.Reporting
             DynamicReport<TimestampParameterView, CollectedImageDetailView>("Collected Image History", windowManager,menuService);            
             DynamicPivotReport<QualityParameterView>("Quality Metrics", windowManager, menuService);
             DynamicPivotReport<RejectMetricsParameterView>("Reject Metrics", windowManager, menuService);
+
+            // One entry per heatmap kind, named as HeatmapEnum describes it.
+            HeatmapReport("Blocked Heatmap", HeatmapEnum.BlockedHeatmap, windowManager, menuService);
+            HeatmapReport("Starved Heatmap", HeatmapEnum.StarvedHeatmap, windowManager, menuService);
+            HeatmapReport("Cycle Efficiency Heatmap", HeatmapEnum.CycleTimeHeatmap, windowManager, menuService);
+            HeatmapReport("Downtime Heatmap", HeatmapEnum.DowntimeHeatmap, windowManager, menuService);
+        }
+
+        /// <summary>
+        /// Builds a menu item that opens HeatmapView in DocumentsRegion; HeatmapViewModel reads the
+        /// kind from the "Heatmap" parameter.
+        /// </summary>
+        private static void HeatmapReport(string reportName, HeatmapEnum heatmap, IWindowManager windowManager,
+            IMenuService menuService)
+        {
+            var action = new DelegateCommand(() => windowManager.ViewNavigation<HeatmapView>("DocumentsRegion",
+                new NavigationParameters
+                {
+                    {"Heatmap", heatmap}
+                })
+            );
+
+            menuService.AddMenuItem($"Reports.Heatmap.{reportName}","6", action);
         }
 
         /// <summary>
