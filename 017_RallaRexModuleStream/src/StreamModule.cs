@@ -39,6 +39,7 @@ namespace RallaRex.Module.Stream
         {
             var service1 = containerProvider.Resolve<IStreamService<FisWriteEntity>>();
             var service2 = containerProvider.Resolve<IStreamService<ForcePositionEntity>>();
+            var service3 = containerProvider.Resolve<IStreamService<DataChangedEntity>>();
 
             // The menu service must be resolved here in OnInitialized, because it is only
             // available once registration is done.
@@ -47,6 +48,7 @@ namespace RallaRex.Module.Stream
             // registered for navigation above.
             menuService.AddMenuScreen<AndonStreamViewModel>("Real Time.Streams.Andon Stream", "9");
             menuService.AddMenuScreen<CycleStreamViewModel>("Real Time.Streams.Cycle Stream", "9");
+            menuService.AddMenuScreen<DataChangedStreamViewModel>("Real Time.Streams.Data Changed Stream", "9");
             menuService.AddMenuScreen<DashboardViewModel>("Real Time.Dashboard", "9");
             menuService.AddMenuScreen<FactoryInformationStreamViewModel>("Real Time.Streams.Factory Information Stream", "9");
             menuService.AddMenuScreen<ForcePositionStreamViewModel>("Real Time.Streams.Force / Position Stream", "9");
