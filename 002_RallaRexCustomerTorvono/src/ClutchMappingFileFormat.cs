@@ -74,7 +74,7 @@ namespace RallaRex.Customer.Torvono
             }
 
             // Gains are rounded to a single byte. Gains 1 and 2 must be 50 to 200 and gain 3 must
-            // be 50 to 300, yet Convert.ToByte throws for any value above 255.
+            // be at least 50 and, after rounding, no more than 255, the most a single byte holds.
             if (!dictionary.TryGetValue("GAIN_LEFT_01_LABEL", out var calValueLeft1)) throw new ArgumentNullException(nameof(calValueLeft1));
             var calValueLeft1Double = Convert.ToDouble(calValueLeft1);
 
@@ -126,7 +126,7 @@ namespace RallaRex.Customer.Torvono
 
             var calValueLeft3Double = Convert.ToDouble(calValueLeft3);
 
-            if (calValueLeft3Double < 50 || calValueLeft3Double > 300)
+            if (calValueLeft3Double < 50 || calValueLeft3Double > 300 || Math.Round(calValueLeft3Double) > byte.MaxValue)
             {
                 throw new ArgumentNullException(nameof(calValueLeft3Double));
             }
@@ -140,7 +140,7 @@ namespace RallaRex.Customer.Torvono
 
             if (payload == "133")
             {
-                if (calValueRight3Double < 50 || calValueRight3Double > 300)
+                if (calValueRight3Double < 50 || calValueRight3Double > 300 || Math.Round(calValueRight3Double) > byte.MaxValue)
                 {
                     throw new ArgumentNullException(nameof(calValueRight3Double));
                 }
