@@ -87,22 +87,25 @@ namespace RallaRex.Module.Configuration.ViewModels
                 // clears the busy state.
                 if (!await _authorizationService.Authorize()) return;
 
-                foreach (var operationViewModel in Collection)
+                var pending = (from x in Collection let model = x.GetModel() select new { ViewModel = x, Model = model, OriginalSeqOrder = model.SeqOrder }).ToList();
+
+                foreach (var item in pending)
                 {
-                    var operation = operationViewModel.GetModel();
-                    var originalSeqOrder = operation.SeqOrder;
-                    // Two-pass write: first stores the row at SeqOrder shifted down by 32768 so it
+                    // Two-pass write: first stores every row at SeqOrder shifted down by 32768 so it
                     // cannot collide with another row's current SeqOrder while orders are being
-                    // swapped, then restores the real value. Example: SeqOrder 3 is written as
-                    // -32765, then as 3. Wraps for negative SeqOrder values.
-                    operation.SeqOrder = (short)(-32768 + operation.SeqOrder);
+                    // swapped, then, once all rows are shifted, restores the real values. Example:
+                    // SeqOrder 3 is written as -32765, then as 3. Wraps for negative SeqOrder values.
+                    item.Model.SeqOrder = (short)(-32768 + item.OriginalSeqOrder);
                     // The callback copies the id returned by the upsert into the view model, so a
                     // new row added with id -1 gets its stored id before the second upsert.
-                    await _operationDataAccess.UpsertAsync(operation, (short s) => operationViewModel.OperationId = s);
+                    await _operationDataAccess.UpsertAsync(item.Model, (short s) => item.ViewModel.OperationId = s);
+                }
 
-                    operation.SeqOrder = originalSeqOrder;
+                foreach (var item in pending)
+                {
+                    item.Model.SeqOrder = item.OriginalSeqOrder;
 
-                    await _operationDataAccess.UpsertAsync(operation, (short s) => operationViewModel.OperationId = s);
+                    await _operationDataAccess.UpsertAsync(item.Model, (short s) => item.ViewModel.OperationId = s);
                 }
 
                 // Areas are written only after every operation has been stored, so areas under a
