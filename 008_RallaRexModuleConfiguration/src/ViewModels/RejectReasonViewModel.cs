@@ -94,7 +94,9 @@ namespace RallaRex.Module.Configuration.ViewModels
             // area's reasons on screen.
             this.WhenAnyValue(x => x.SelectedAreaId)
                 .Where(x => x.HasValue)
-                .InvokeCommand(LoadCommand);
+                .Select(x => LoadCommand.Execute(x).Catch(Observable.Empty<Unit>()))
+                .Concat()
+                .Subscribe();
         }
 
         #endregion
