@@ -144,25 +144,30 @@ namespace RallaRex.Module.Polling.ViewModels
         private async Task Save()
         {
             SetBusy("Saving...");
-            // Only the top-level models go into the setting. The Workflow rows below come from
-            // every nested child, found through Flatten.
-            await _dbSettingsService.SaveAsync("PollingControlLogix", Collection.Select(x => x.GetModel()));
-
-            await Task.WhenAll(Collection.Flatten(x => x.Children)
-                .Select(x => new Database.Interfaces.Model.Core.Workflow {WorkflowGuid = Guid.Parse(x.Identifier), AutoStart = x.AutoStart})
-                .Select(w => _workDataAccess.UpsertAsync<object>(w, d => {})));
-
-            if (IsValidating)
+            try
             {
-                // Entries are saved one at a time in list order, and only when IsValidating is
-                // set.
-                foreach (var polling in Collection)
+                // Only the top-level models go into the setting. The Workflow rows below come from
+                // every nested child, found through Flatten.
+                await _dbSettingsService.SaveAsync("PollingControlLogix", Collection.Select(x => x.GetModel()));
+
+                await Task.WhenAll(Collection.Flatten(x => x.Children)
+                    .Select(x => new Database.Interfaces.Model.Core.Workflow {WorkflowGuid = Guid.Parse(x.Identifier), AutoStart = x.AutoStart})
+                    .Select(w => _workDataAccess.UpsertAsync<object>(w, d => {})));
+
+                if (IsValidating)
                 {
-                    await polling.Save();
+                    // Entries are saved one at a time in list order, and only when IsValidating is
+                    // set.
+                    foreach (var polling in Collection)
+                    {
+                        await polling.Save();
+                    }
                 }
             }
-
-            RemoveBusy();
+            finally
+            {
+                RemoveBusy();
+            }
         }
 
         private void Add(IViewWrappingFactory obj)
