@@ -41,6 +41,7 @@ namespace RallaRex.Module.Polling.ControlLogix.UserControl
             // Reads all routes through the service locator when the control is constructed, which
             // means once for each control instance.
             var routes = CommonServiceLocator.ServiceLocator.Current.GetInstance<ISimpleGetDataAccess<Route>>().Get();
+            this.SetCurrentValue(RoutesProperty, new ReactiveList<Route>());
 
             // Change notifications are suppressed while the list is cleared and refilled, so bound
             // views see a single reset instead of one event per item.
