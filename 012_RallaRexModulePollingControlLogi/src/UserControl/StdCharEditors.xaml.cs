@@ -16,7 +16,7 @@ namespace RallaRex.Module.Polling.ControlLogix.UserControl
     {
         /// <summary>
         /// The default value is one list instance shared through the metadata. The constructor
-        /// clears it and fills it.
+        /// gives each control its own list and fills that.
         /// </summary>
         public static readonly DependencyProperty StdCharsProperty =
             DependencyProperty.Register(
@@ -49,6 +49,7 @@ namespace RallaRex.Module.Polling.ControlLogix.UserControl
 
             // Suppressing notifications turns the clear and refill into a single reset for bound
             // views.
+            this.StdChars = new ReactiveList<string>();
             using (this.StdChars.SuppressChangeNotifications())
             {
                 this.StdChars.Clear();
@@ -105,6 +106,7 @@ namespace RallaRex.Module.Polling.ControlLogix.UserControl
 
             // Suppressing notifications means bound views see one reset rather than one event per
             // name.
+            this.StdChars = new ReactiveList<string>();
             using (this.StdChars.SuppressChangeNotifications())
             {
                 this.StdChars.Clear();
@@ -152,6 +154,7 @@ namespace RallaRex.Module.Polling.ControlLogix.UserControl
         public NumericStdCharEditor()
         {
             // Data is read through the service locator each time a control instance is created.
+            this.StdChars = new ReactiveList<string>();
             IEnumerable<NumericStdChar> numerics = CommonServiceLocator.ServiceLocator.Current.GetInstance<ISimpleGetDataAccess<NumericStdChar>>().Get();
 
             using (this.StdChars.SuppressChangeNotifications())
