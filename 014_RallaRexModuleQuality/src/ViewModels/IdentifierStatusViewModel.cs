@@ -33,7 +33,7 @@ namespace RallaRex.Module.Quality.ViewModels
             LoadCommand = ReactiveCommand.CreateFromTask<string>(Load);
             // Every change of Identifier, including the first value on subscribe, runs
             // LoadCommand, so navigating here loads without an explicit call.
-            this.WhenAnyValue(x => x.Identifier).InvokeCommand(LoadCommand);
+            this.WhenAnyValue(x => x.Identifier).Subscribe(id => LoadCommand.Execute(id).Subscribe(_ => { }, _ => { }));
         }
 
         public ReactiveCommand<string, Unit> LoadCommand { get; }
@@ -56,6 +56,11 @@ namespace RallaRex.Module.Quality.ViewModels
                 // Rows without a cycle start time are dropped before ordering, so the newest
                 // started cycle wins; if none qualify every field becomes null.
                 var info = (await _dataAccess.GetTask(identifier)).Where(x => x.CycleStartTimestamp.HasValue).OrderByDescending(x => x.CycleStartTimestamp).FirstOrDefault();
+                if (identifier != Identifier)
+                {
+                    return;
+                }
+
                 SerialNumber = info?.SerialNumber;
                 LastAreaDesc = info?.AreaDesc;
                 LastCycleStatus = info?.RoutingCycleStatus;
