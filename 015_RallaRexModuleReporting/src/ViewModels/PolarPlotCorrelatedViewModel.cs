@@ -143,6 +143,11 @@ namespace RallaRex.Module.Reporting.ViewModels
         /// </summary>
         private void Navigate(CorrelatedCycle correlatedCycle)
         {
+          if (correlatedCycle == null)
+          {
+            return;
+          }
+
           var firstParameters = new NavigationParameters();
           firstParameters.Add("CycleId", correlatedCycle.FirstCycleId);
 
