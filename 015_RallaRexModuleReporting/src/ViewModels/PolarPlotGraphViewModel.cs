@@ -47,7 +47,11 @@ namespace RallaRex.Module.Reporting.ViewModels
 
             // WhenAnyValue also emits the current value at subscription, so PopulateCommand runs
             // once for cycle 0 during construction.
-            this.WhenAnyValue(x => x.CycleId).InvokeCommand(PopulateCommand);
+            // Each id waits for the load before it, so an id set during a load is still loaded.
+            this.WhenAnyValue(x => x.CycleId)
+                .Select(id => PopulateCommand.Execute(id).Catch(Observable.Empty<Unit>()))
+                .Concat()
+                .Subscribe();
         }
 
         private ReactiveList<PolarChartSeries> _valueSeries = new ReactiveList<PolarChartSeries>();
