@@ -63,9 +63,10 @@ namespace RallaRex.Module.Reporting.ViewModels
             NavigateCommand = ReactiveCommand.Create<int>(Navigate);
 
             // Skip(1) drops the initial null value, so nothing navigates before a cycle is chosen;
-            // a later null selection would throw on CycleId.
+            // a later null selection is ignored.
             this.WhenAnyValue(x => x.SelectedItem)
                 .Skip(1)
+                .Where(x => x != null)
                 .Select(x => x.CycleId)
                 .InvokeCommand(NavigateCommand);
 
