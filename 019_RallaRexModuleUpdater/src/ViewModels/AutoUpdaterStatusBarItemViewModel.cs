@@ -3,7 +3,6 @@ using ReactiveUI;
 using System;
 using System.Reactive;
 using System.Reactive.Linq;
-using System.Reactive.Threading.Tasks;
 using System.Threading;
 
 namespace RallaRex.Module.Updater.ViewModels
@@ -18,7 +17,7 @@ namespace RallaRex.Module.Updater.ViewModels
             // Update task so runs happen one after another.
             updaterService.CanUpdateObservable
                 .Where(x => x)
-                .Select(x => updaterService.Update().ToObservable())
+                .Select(x => Observable.FromAsync(() => updaterService.Update()))
                 .Concat()
                 .Subscribe();
 
