@@ -122,8 +122,24 @@ namespace RallaRex.Polling.ControlLogix.Infrastructure.Services
 
             return _plcService
                 .CreateDataChangedObservable(observableItem)
-                .Where(x => predicate(x))
-                .Select(x => Observable.FromAsync(async () => await func(x)))
+                .Where(x =>
+                {
+                    try
+                    {
+                        return predicate(x);
+                    }
+                    catch (Exception ex)
+                    {
+                        _logger.Error(ex, $"Load Balancing predicate failed on '{logixDevice.Identifier}'.");
+                        return false;
+                    }
+                })
+                .Select(x => Observable.FromAsync(async () => await func(x))
+                    .Catch<ServiceResponse, Exception>(ex =>
+                    {
+                        _logger.Error(ex, $"Load Balancing handler failed on '{logixDevice.Identifier}'.");
+                        return Observable.Empty<ServiceResponse>();
+                    }))
                 .Subscribe(subject);
         }
 
