@@ -37,7 +37,12 @@ namespace RallaRex.Polling.Infrastructure
             _hubClient = hubClient ?? throw new ArgumentNullException(nameof(hubClient));
             _dataAccess = dataAccess ?? throw new ArgumentNullException(nameof(dataAccess));
             _subject                
-                .Select(x => Store(x).ToObservable(TaskPoolScheduler.Default))
+                .Select(x => Store(x).ToObservable(TaskPoolScheduler.Default)
+                    .Catch<Unit, Exception>(e =>
+                    {
+                        _logger.Error(e, "Error Storing Transaction.");
+                        return Observable.Empty<Unit>();
+                    }))
                 .Concat()
                 .Subscribe();
 
