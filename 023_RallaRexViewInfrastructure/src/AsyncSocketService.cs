@@ -183,7 +183,10 @@ namespace RallaRex.View.Infrastructure
             {
                 _logger.Error(e, "Error establishing connection.");
 
-                StopSocket();
+                if (ar.AsyncState == _socket)
+                {
+                    StopSocket();
+                }
             }
         }
 
@@ -231,7 +234,11 @@ namespace RallaRex.View.Infrastructure
                 {
                     _logger.Warning("Socket has disconnected.");
 
-                    StopSocket();
+                    if (socket == _socket)
+                    {
+                        StopSocket();
+                    }
+
                     return;
                 }
 
@@ -245,19 +252,28 @@ namespace RallaRex.View.Infrastructure
             {
                 _logger.Warning("Socket has disconnected.");
 
-                StopSocket();
+                if (((AsyncStateObject)ar.AsyncState).WorkSocket == _socket)
+                {
+                    StopSocket();
+                }
             }
             catch (SocketException)
             {
                 _logger.Warning("Socket has disconnected.");
 
-                StopSocket();
+                if (((AsyncStateObject)ar.AsyncState).WorkSocket == _socket)
+                {
+                    StopSocket();
+                }
             }
             catch (Exception e)
             {
                 _logger.Error(e, "Error receiving response.");
 
-                StopSocket();
+                if (((AsyncStateObject)ar.AsyncState).WorkSocket == _socket)
+                {
+                    StopSocket();
+                }
             }
         }
 
