@@ -33,10 +33,14 @@ namespace RallaRex.View.Infrastructure.Converters
             if (percent >= 1.0)
                 return new SolidColorBrush(gradientStops.Last().Color);
 
-            // If the lowest offset is above percent, or no offset lies above it, these calls
-            // throw.
-            var ls = gradientStops.Last(s => s.Offset <= percent);
-            var rs = gradientStops.First(s => s.Offset > percent);
+            // If the lowest offset is above percent, or no offset lies above it, the nearest edge
+            // stop's colour is used.
+            var ls = gradientStops.LastOrDefault(s => s.Offset <= percent);
+            var rs = gradientStops.FirstOrDefault(s => s.Offset > percent);
+            if (ls == null)
+                return new SolidColorBrush(gradientStops.First().Color);
+            if (rs == null)
+                return new SolidColorBrush(gradientStops.Last().Color);
 
             // This is the fraction between the two stops. For example, stops at 0.2 and 0.6 with
             // percent 0.5 give 0.75.
