@@ -31,6 +31,15 @@ namespace RallaRex.View.Infrastructure
         {
             var WM_DRAWCLIPBOARD = 0x0308;
             var WM_CHANGECBCHAIN = 0x030D;
+            var WM_DESTROY = 0x0002;
+
+            // When the window goes away it leaves the chain, linking its predecessor to our next
+            // viewer.
+            if (msg == WM_DESTROY)
+            {
+                ClipboardWin32.ChangeClipboardChain(hwnd, _hWndNextViewer);
+                return IntPtr.Zero;
+            }
 
             // When a window leaves the chain and it is our next viewer, we link to its successor;
             // otherwise the notice is passed along.
