@@ -26,10 +26,11 @@ namespace RallaRex.View.Interfaces.Models
       // fire on every change to errors.
       _errorsContainer = new ErrorsContainer<string>(RaiseErrorsChanged);
 
-      // Any property change other than IsDirty itself marks the object dirty; excluding IsDirty
-      // stops its own notification from feeding back. IsDirty never returns to false once set.
+      // Any property change other than IsDirty itself and the computed HasErrors marks the object
+      // dirty; excluding IsDirty stops its own notification from feeding back. IsDirty never
+      // returns to false once set.
       Changed
-        .Where(x => x.PropertyName != "IsDirty")
+        .Where(x => x.PropertyName != "IsDirty" && x.PropertyName != nameof(HasErrors))
         .Select(x => true)
         .ToProperty(this, model => model.IsDirty, out _isDirtyPropertyHelper)
         .DisposeWith(CompositeDisposable);
