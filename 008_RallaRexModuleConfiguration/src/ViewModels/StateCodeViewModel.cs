@@ -72,7 +72,10 @@ namespace RallaRex.Module.Configuration.ViewModels
 
             // Choosing an area reloads its state codes. A null selection is filtered out, so
             // clearing the selection leaves the last list in place.
-            this.WhenAnyValue(x => x.SelectedAreaId).Where(x => x.HasValue).InvokeCommand(LoadCommand);
+            this.WhenAnyValue(x => x.SelectedAreaId).Where(x => x.HasValue)
+                .Select(x => LoadCommand.Execute(x).Catch(Observable.Empty<System.Reactive.Unit>()))
+                .Concat()
+                .Subscribe();
         }
 
         public ReactiveUI.ReactiveCommand<System.Reactive.Unit, System.Reactive.Unit> SaveCommand { get; }

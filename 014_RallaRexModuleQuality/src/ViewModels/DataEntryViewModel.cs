@@ -85,14 +85,20 @@ namespace RallaRex.Module.Quality.ViewModels
             //*     SelectedCycle is changed
             //*     call the LoadCommand
             //*---------------------------*
-            this.WhenAnyValue(x => x.SelectedCycle).Select(x => x?.AreaId).InvokeCommand(LoadCommand);
+            this.WhenAnyValue(x => x.SelectedCycle).Select(x => x?.AreaId)
+                .Select(x => LoadCommand.Execute(x).Catch(Observable.Empty<Unit>()))
+                .Concat()
+                .Subscribe();
 
             //*---------------------------*
             //* telling the system if the 
             //*     SerialNumber value is changed
             //*     call the LoadAreaCommand
             //*---------------------------*
-            this.WhenAnyValue(x => x.SerialNumber).InvokeCommand(LoadAreaCommand);
+            this.WhenAnyValue(x => x.SerialNumber)
+                .Select(x => LoadAreaCommand.Execute(x).Catch(Observable.Empty<Unit>()))
+                .Concat()
+                .Subscribe();
         }
 
         #region Properties

@@ -136,15 +136,18 @@ namespace RallaRex.Module.Teardown.ViewModels
             CancelCommand = ReactiveCommand.Create(Cancel);
 
             // Scanner reads and identifiers published on the event aggregator share one path. They
-            // are moved to the dispatcher because Identifier is bound to the UI. InvokeCommand
-            // honours LoadCommand's can-execute, so a blank or whitespace value is stored but
-            // never loaded.
+            // are moved to the dispatcher because Identifier is bound to the UI. A blank or
+            // whitespace value is stored but never loaded, and a value that arrives during a load
+            // is loaded after it.
             scannerService
                 .ParseObservable
                 .Merge(eventAggregator.GetEvent<string>())
                 .ObserveOnDispatcher()
                 .Do(x => { Identifier = x; })
-                .InvokeCommand(LoadCommand);
+                .Where(x => !string.IsNullOrWhiteSpace(x))
+                .Select(x => LoadCommand.Execute(x).Catch(Observable.Empty<Unit>()))
+                .Concat()
+                .Subscribe();
         }
 
         #endregion
