@@ -22,7 +22,8 @@ namespace RallaRex.Infrastructure
                     args.ErrorContext.Handled = true;
                 },
                 PreserveReferencesHandling = PreserveReferencesHandling.Objects,
-                TypeNameHandling = TypeNameHandling.Objects
+                TypeNameHandling = TypeNameHandling.Objects,
+                SerializationBinder = new ApplicationTypesBinder()
             };
         }
 

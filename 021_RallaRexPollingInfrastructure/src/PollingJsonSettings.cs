@@ -21,7 +21,8 @@ namespace RallaRex.Polling.Infrastructure
                 },
                 Error = (sender, args) => { args.ErrorContext.Handled = true; },
                 PreserveReferencesHandling = PreserveReferencesHandling.Objects,
-                TypeNameHandling = TypeNameHandling.Objects
+                TypeNameHandling = TypeNameHandling.Objects,
+                SerializationBinder = new ApplicationTypesBinder()
             };
         }
 

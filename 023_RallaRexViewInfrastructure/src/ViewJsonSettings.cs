@@ -50,23 +50,6 @@ namespace RallaRex.View.Infrastructure
         }
 
         /// <summary>
-        /// Binds embedded type names only to types within the application's namespaces.
-        /// </summary>
-        private sealed class ApplicationTypesBinder : DefaultSerializationBinder
-        {
-            public override Type BindToType(string assemblyName, string typeName)
-            {
-                var type = base.BindToType(assemblyName, typeName);
-                if (type.Namespace == null || !type.Namespace.StartsWith("RallaRex", StringComparison.Ordinal))
-                {
-                    throw new JsonSerializationException($"Type '{typeName}' is not permitted.");
-                }
-
-                return type;
-            }
-        }
-
-        /// <summary>
         /// Gets the default.
         /// </summary>
         /// <value>
