@@ -41,6 +41,7 @@ namespace RallaRex.Module.Polling.ControlLogix.UserControl
             // Reads all areas when the control is constructed. There is no filter on active state
             // here, unlike routes.
             var areas = CommonServiceLocator.ServiceLocator.Current.GetInstance<ISimpleGetDataAccess<Area>>().Get();
+            this.SetCurrentValue(AreasProperty, new ReactiveList<Area>());
 
             // Notifications are suppressed so the clear and refill reach bound views as one reset.
             using (this.Areas.SuppressChangeNotifications())
