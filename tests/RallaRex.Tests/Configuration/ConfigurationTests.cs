@@ -90,6 +90,28 @@ namespace RallaRex.Tests.Configuration
             Assert.Equal(7, areas.Saved.Single().OperationId);
         }
 
+        [Fact]
+        public async Task SwappedOperationsNeverShareASequenceOrderWhileSaving()
+        {
+            var stored = new Dictionary<short, short> { [1] = 1, [2] = 2 };
+            var hierarchy = stored.Select(x => new OperationHierarchy { OperationId = x.Key, Operation = new Operation { OperationId = x.Key, OperationName = "OP" + x.Key, OperationDesc = "Operation " + x.Key, SeqOrder = x.Value } }).ToList();
+            var operations = new RecordingDataAccess<Operation>(0, check: x =>
+            {
+                // Stands for the store's unique sequence order.
+                Assert.DoesNotContain(stored, y => y.Key != x.OperationId && y.Value == x.SeqOrder);
+                stored[x.OperationId] = x.SeqOrder;
+            });
+            var screen = new OperationsViewModel(new Authorized(), new RecordingDataAccess<OperationHierarchy>(0, hierarchy),
+                operations, new RecordingDataAccess<Area>(0), Logger.None, new DialogService(), new NoAlerts());
+
+            await screen.LoadCommand.Execute();
+            var (first, second) = (screen.Collection[0], screen.Collection[1]);
+            (first.SeqOrder, second.SeqOrder) = (2, 1);
+            await screen.SaveCommand.Execute();
+
+            Assert.Equal(new Dictionary<short, short> { [1] = 2, [2] = 1 }, stored);
+        }
+
         private static CycleTimeViewModel CycleTime(bool isSyncMaster)
         {
             var entity = CycleTimeEntity.TestingDefault();
@@ -115,12 +137,19 @@ namespace RallaRex.Tests.Configuration
         private sealed class RecordingDataAccess<T> : ISimpleDataAccess<T>
         {
             private readonly short _key;
+            private readonly IEnumerable<T> _rows;
+            private readonly Action<T> _check;
 
-            public RecordingDataAccess(short key) => _key = key;
+            public RecordingDataAccess(short key, IEnumerable<T> rows = null, Action<T> check = null)
+            {
+                _key = key;
+                _rows = rows ?? Enumerable.Empty<T>();
+                _check = check;
+            }
 
             public List<T> Saved { get; } = new List<T>();
 
-            public IEnumerable<T> Get() => Enumerable.Empty<T>();
+            public IEnumerable<T> Get() => _rows;
             public Task<IEnumerable<T>> GetAsync() => Task.FromResult(Get());
             public IEnumerable<T> Get(string sql, object obj) => Get();
             public Task<IEnumerable<T>> GetAsync(string sql, object obj) => GetAsync();
@@ -131,6 +160,7 @@ namespace RallaRex.Tests.Configuration
 
             public void Upsert<T1>(T obj, Action<T1> assign)
             {
+                _check?.Invoke(obj);
                 Saved.Add(obj);
                 assign((T1)(object)_key);
             }
