@@ -112,5 +112,32 @@ namespace RallaRex.Tests.PollingControlLogix
             gate.SetResult(true);
             await Until(() => started == 3);
         }
+
+        [Fact]
+        public async Task Register_KeepsHandlingAfterAPredicateOrAHandlerFails()
+        {
+            using var plc = new LogixPlcService(Logger);
+            using var balancer = new LogixDeviceLoadBalancer(Logger, plc);
+            ILogixDevice device = balancer.CreateDevice(Entity(12));
+            Item first = plc.AddItem(device, "DS.First", TagType.Bool), second = plc.AddItem(device, "DS.Second", TagType.Bool);
+            device.CreateGroup(250).AddItem(first);
+            device.CreateGroup(250).AddItem(second);
+            int predicates = 0, handled = 0;
+            var success = Task.FromResult(new ServiceResponse(ResponseEnum.Success));
+            balancer.Register(device, first, value => Interlocked.Increment(ref predicates) == 1 ? throw new InvalidOperationException() : value is true,
+                value => { Interlocked.Increment(ref handled); return success; });
+            balancer.Register(device, second, value => value is true,
+                value => Interlocked.Increment(ref handled) == 2 ? throw new InvalidOperationException() : success);
+
+            await Until(() => predicates == 1);
+            await balancer.LoadBalance(device).WriteAsync(first, true, InnerTransaction.TestingDefault());
+            await Until(() => handled == 1);
+            await balancer.LoadBalance(device).WriteAsync(second, true, InnerTransaction.TestingDefault());
+            await Until(() => handled == 2);
+            await balancer.LoadBalance(device).WriteAsync(second, false, InnerTransaction.TestingDefault());
+            await Task.Delay(600);
+            await balancer.LoadBalance(device).WriteAsync(second, true, InnerTransaction.TestingDefault());
+            await Until(() => handled == 3);
+        }
     }
 }
