@@ -115,6 +115,23 @@ namespace RallaRex.Tests.Quality
             Assert.Null(status.LastCycleStatus);
         }
 
+        [Fact]
+        public async Task Identifier_status_shows_the_identifier_navigated_to_while_another_one_loads()
+        {
+            var routing = new RoutingRows(
+                new RoutingOverride { SerialNumber = "SN1", AreaDesc = "Press", CycleStartTimestamp = new DateTime(2026, 1, 1) },
+                new RoutingOverride { SerialNumber = "SN2", AreaDesc = "Test", CycleStartTimestamp = new DateTime(2026, 1, 2) }) { Held = "SN1" };
+            var status = new IdentifierStatusViewModel(Serilog.Core.Logger.None, routing);
+
+            status.OnNavigatedTo(new NavigationContext(null, new Uri("IdentifierStatusView", UriKind.Relative), new NavigationParameters { { "Identifier", "SN1" } }));
+            status.OnNavigatedTo(new NavigationContext(null, new Uri("IdentifierStatusView", UriKind.Relative), new NavigationParameters { { "Identifier", "SN2" } }));
+            routing.Release.SetResult(true);
+            await Task.Delay(200);
+
+            Assert.Equal(new[] { "SN1", "SN2" }, routing.Asked);
+            Assert.Equal(("SN2", "Test"), (status.SerialNumber, status.LastAreaDesc));
+        }
+
         private sealed class RecordingDb : IDbService
         {
             public object Result { get; set; }
@@ -144,10 +161,20 @@ namespace RallaRex.Tests.Quality
 
             public List<string> Asked { get; } = new List<string>();
 
-            public Task<IEnumerable<RoutingOverride>> GetTask(string identifier)
+            /// <summary>The identifier whose rows are held back until Release is set.</summary>
+            public string Held { get; set; }
+
+            public TaskCompletionSource<bool> Release { get; } = new TaskCompletionSource<bool>();
+
+            public async Task<IEnumerable<RoutingOverride>> GetTask(string identifier)
             {
                 Asked.Add(identifier);
-                return Task.FromResult<IEnumerable<RoutingOverride>>(_rows);
+                if (identifier == Held)
+                {
+                    await Release.Task;
+                }
+
+                return _rows.Where(x => x.SerialNumber == identifier);
             }
 
             public Task SaveTask(RoutingOverride obj) => throw new NotSupportedException();
