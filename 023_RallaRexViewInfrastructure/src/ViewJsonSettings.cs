@@ -44,7 +44,8 @@ namespace RallaRex.View.Infrastructure
                     args.ErrorContext.Handled = true;
                 },
                 PreserveReferencesHandling = PreserveReferencesHandling.Objects,
-                TypeNameHandling = TypeNameHandling.Objects
+                TypeNameHandling = TypeNameHandling.Objects,
+                SerializationBinder = new ApplicationTypesBinder()
             };
         }
 
