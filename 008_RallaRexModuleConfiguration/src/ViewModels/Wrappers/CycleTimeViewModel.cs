@@ -45,8 +45,8 @@ namespace RallaRex.Module.Configuration.ViewModels.Wrappers
                 IsSyncMaster = cycleTime.PartType.IsSyncMaster;
             }
 
-            // The first change after construction is skipped; any later property change latches
-            // IsDirty to true.
+            // Skip(1) drops the IsDirty notification that ToProperty raises for the initial value,
+            // so any later property change, the first edit included, latches IsDirty to true.
             Changed.Skip(1).Select(x => true).ToProperty(this, model => model.IsDirty, out _isDirtyPropertyHelper);
         }
 

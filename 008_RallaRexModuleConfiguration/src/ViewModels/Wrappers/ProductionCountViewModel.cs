@@ -51,8 +51,8 @@ namespace RallaRex.Module.Configuration.ViewModels.Wrappers
                 IsSyncMaster = productionCount.PartType.IsSyncMaster;
             }
 
-            // Skip(1) drops the first change notification seen after construction; from the second
-            // change on, IsDirty is true and it never goes back to false.
+            // Skip(1) drops the IsDirty notification that ToProperty raises for the initial value;
+            // from the first edit on, IsDirty is true and it never goes back to false.
             Changed.Skip(1).Select(x => true).ToProperty(this, model => model.IsDirty, out _isDirtyPropertyHelper);
         }
 

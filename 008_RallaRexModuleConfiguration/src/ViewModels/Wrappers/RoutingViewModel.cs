@@ -79,8 +79,8 @@ namespace RallaRex.Module.Configuration.ViewModels.Wrappers
             }
 
             // IsDirty starts false and turns true on a later change; nothing here sets it back to
-            // false. Skip(1) drops the first change after the constructor, so a single edit does
-            // not yet mark the model dirty; a second one does.
+            // false. Skip(1) drops the IsDirty notification that ToProperty raises for the initial
+            // value, so the first edit marks the model dirty.
             Changed.Skip(1)
                 .Select(x => true)
                 .ToProperty(this, model => model.IsDirty, out _isDirtyPropertyHelper);

@@ -66,8 +66,8 @@ namespace RallaRex.Module.Configuration.ViewModels.Wrappers
                 IsSyncMaster = limit.PartType.IsSyncMaster;
             }
 
-            // Skip(1) drops the first change after loading; every later one latches IsDirty to
-            // true until the row is rebuilt.
+            // Skip(1) drops the IsDirty notification that ToProperty raises for the initial value;
+            // every edit after loading latches IsDirty to true until the row is rebuilt.
             Changed.Skip(1).Select(_ => true).ToProperty(this, model => model.IsDirty, out _isDirtyPropertyHelper);
         }
 

@@ -71,8 +71,8 @@ namespace RallaRex.Module.Teardown.ViewModels.Wrappers
 				this.SeqOrder = entity.SeqOrder;
 			}
 
-			// Skip(1) ignores the first Changed notification, so a single edit after load leaves
-			// IsDirty false and only a second change sets it. Once true it never resets, and it
+			// Skip(1) ignores the IsDirty notification that ToProperty raises for the initial value,
+			// so the first edit after load sets IsDirty. Once true it never resets, and it
 			// starts false without being read from the helper immediately.
 			_isDirtyPropertyHelper =
 				this.Changed.Skip(1)
