@@ -15,7 +15,7 @@ namespace RallaRex.Database.Interfaces
         /// With throwOnDuplicate false, a duplicate insert is not meant to raise an error.
         /// </summary>
         void Insert<T1>(T obj, Action<T1> assign, bool throwOnDuplicate = true);
-        Task InsertAsync<T1>(T obj, Action<T1> assign, bool throwOnDupliate = true);
+        Task InsertAsync<T1>(T obj, Action<T1> assign, bool throwOnDuplicate = true);
 
         /// <summary>
         /// Upsert takes no duplicate flag, since an existing row is updated rather than rejected.

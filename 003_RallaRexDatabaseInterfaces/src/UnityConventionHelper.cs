@@ -29,9 +29,9 @@ namespace RallaRex.Database.Interfaces
         /// </summary>
         public static void RegisterByConvention(IUnityContainer container, IEnumerable<Assembly> assembliesToLoad = null)
         {
-            var implementationsinApp = GetClassesFromAssemblies(assembliesToLoad);
+            var implementationsInApp = GetClassesFromAssemblies(assembliesToLoad);
 
-            foreach (var implementation in implementationsinApp)
+            foreach (var implementation in implementationsInApp)
             {
                 var interfacesOnType = GetInterfacesToBeRegistered(implementation);
 

@@ -28,14 +28,14 @@ namespace RallaRex.Module.Configuration.ViewModels
         private readonly ISimpleGetDataAccess<PartTypeFamilyHierarchy> _dataAccess;
         private readonly ISimpleDataAccess<PartTypeFamily> _partTypeFamilyDataAccess;
         private readonly ISimpleDataAccess<PartType> _partTypeDataAccess;
-        private readonly ISimpleDataAccess<DefiningNumericStdChar> _defingStdCharDataAccess;
+        private readonly ISimpleDataAccess<DefiningNumericStdChar> _definingStdCharDataAccess;
 
         public PartTypesViewModel(
             IAuthorizationService authorizationService,
             ISimpleGetDataAccess<PartTypeFamilyHierarchy> dataAccess,
             ISimpleDataAccess<PartTypeFamily> partTypeFamilyDataAccess,
             ISimpleDataAccess<PartType> partTypeDataAccess,
-            ISimpleDataAccess<DefiningNumericStdChar> defingStdCharDataAccess,
+            ISimpleDataAccess<DefiningNumericStdChar> definingStdCharDataAccess,
             ILogger logger,
             IDialogService dialogService,
             IDesktopAlertService desktopAlertService) : base("Part Types", logger, dialogService, desktopAlertService)
@@ -44,7 +44,7 @@ namespace RallaRex.Module.Configuration.ViewModels
             _dataAccess = dataAccess ?? throw new ArgumentNullException(nameof(dataAccess));
             _partTypeFamilyDataAccess = partTypeFamilyDataAccess ?? throw new ArgumentNullException(nameof(partTypeFamilyDataAccess));
             _partTypeDataAccess = partTypeDataAccess ?? throw new ArgumentNullException(nameof(partTypeDataAccess));
-            _defingStdCharDataAccess = defingStdCharDataAccess ?? throw new ArgumentNullException(nameof(defingStdCharDataAccess));
+            _definingStdCharDataAccess = definingStdCharDataAccess ?? throw new ArgumentNullException(nameof(definingStdCharDataAccess));
 
             AddCommand = ReactiveCommand.Create(Add);
             LoadCommand = ReactiveCommand.CreateFromTask(Load);
@@ -100,7 +100,7 @@ namespace RallaRex.Module.Configuration.ViewModels
                             // type's characteristics point at its freshly assigned id.
                             defStdChar.PartTypeId = partTypeViewModel.PartTypeId;
                             var defStdCharModel = defStdChar.GetModel();
-                            await _defingStdCharDataAccess.UpsertAsync<object>(defStdCharModel, d => { });
+                            await _definingStdCharDataAccess.UpsertAsync<object>(defStdCharModel, d => { });
                         }
                     }
                 }
@@ -137,7 +137,7 @@ namespace RallaRex.Module.Configuration.ViewModels
         /// </summary>
         private async Task Loading()
         {
-            var definingStdChars = await _defingStdCharDataAccess.GetAsync();
+            var definingStdChars = await _definingStdCharDataAccess.GetAsync();
             _definingStdCharsList = definingStdChars.ToList();
 
             var results = await _dataAccess.GetAsync();

@@ -142,16 +142,12 @@ namespace RallaRex.Module.Polling.ControlLogix.ViewModels
             set => this.RaiseAndSetIfChanged(ref _resultTag, value);
         }
 
-        /// <summary>
-        /// The backing field is spelled _resulTagType; the public name ResultTagType is the one
-        /// used by bindings and by the entity.
-        /// </summary>
-        private TagType _resulTagType;
+        private TagType _resultTagType;
         [Display(Name = "Result Tag Type", GroupName = "Input")]
         public TagType ResultTagType
         {
-            get => _resulTagType;
-            set => this.RaiseAndSetIfChanged(ref _resulTagType, value);
+            get => _resultTagType;
+            set => this.RaiseAndSetIfChanged(ref _resultTagType, value);
         }
 
         /// <summary>

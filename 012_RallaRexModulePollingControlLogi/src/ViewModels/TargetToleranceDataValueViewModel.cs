@@ -55,7 +55,7 @@ namespace RallaRex.Module.Polling.ControlLogix.ViewModels {
         /// The field name differs from its property ResultTagType; the getter and setter both use
         /// it, so renaming must cover both.
         /// </summary>
-        private TagType _resulTagType;
+        private TagType _resultTagType;
 
         public TargetToleranceDataValueViewModel(ICopyPasteService copyPasteService,
             IPollingViewService workflowService,
@@ -178,8 +178,8 @@ namespace RallaRex.Module.Polling.ControlLogix.ViewModels {
 
         [Display(Name = "Result Tag Type", GroupName = "Input")]
         public TagType ResultTagType {
-            get => _resulTagType;
-            set => this.RaiseAndSetIfChanged(ref _resulTagType, value);
+            get => _resultTagType;
+            set => this.RaiseAndSetIfChanged(ref _resultTagType, value);
         }
 
         /// <summary>

@@ -156,7 +156,7 @@ namespace RallaRex.Tests.Configuration
             public void Delete<T1>(T obj, Action<T1> assign) => throw new NotSupportedException();
             public Task DeleteAsync<T1>(T obj, Action<T1> assign) => throw new NotSupportedException();
             public void Insert<T1>(T obj, Action<T1> assign, bool throwOnDuplicate = true) => throw new NotSupportedException();
-            public Task InsertAsync<T1>(T obj, Action<T1> assign, bool throwOnDupliate = true) => throw new NotSupportedException();
+            public Task InsertAsync<T1>(T obj, Action<T1> assign, bool throwOnDuplicate = true) => throw new NotSupportedException();
 
             public void Upsert<T1>(T obj, Action<T1> assign)
             {

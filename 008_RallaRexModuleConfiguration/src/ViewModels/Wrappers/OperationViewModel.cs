@@ -23,7 +23,7 @@ namespace RallaRex.Module.Configuration.ViewModels.Wrappers
     {
         private readonly SourceCache<AreaViewModel, short> _cache;
         private short _operationId;
-        private string _operatioName;
+        private string _operationName;
         private string _operationDesc;
         private short _seqOrder;
         private ReadOnlyObservableCollection<AreaViewModel> _children;
@@ -109,8 +109,8 @@ namespace RallaRex.Module.Configuration.ViewModels.Wrappers
         [Required(AllowEmptyStrings = false)]
         public string OperationName
         {
-            get { return _operatioName; }
-            set { this.RaiseAndSetIfChanged(ref _operatioName, value); }
+            get { return _operationName; }
+            set { this.RaiseAndSetIfChanged(ref _operationName, value); }
         }
 
         [Display(Name = "Operation Description")]
