@@ -46,13 +46,13 @@ namespace RallaRex.Database.SqlServer.Infrastructure
 					var results = await connection.QueryAsync<PartType>(procedureName, parameters, null, null, CommandType.StoredProcedure);
 					// Trimmed because the output may be padded. A null output stays null instead
 					// of throwing.
-					var serialNumber = parameters.Get<string>("@PartNumber")?.Trim();
-					var serialNumberDescription = parameters.Get<string>("@PartDescription")?.Trim();
+					var resolvedPartNumber = parameters.Get<string>("@PartNumber")?.Trim();
+					var partDescription = parameters.Get<string>("@PartDescription")?.Trim();
 					// Get<bool> on an output the procedure left NULL will fail, so the procedure
 					// must always set both flags.
 					var okToBuild = parameters.Get<bool>("@OkToBuild");
 					var nokToBuild = parameters.Get<bool>("@NokToBuild");
-					var getLot = new GetLot(serialNumber, serialNumberDescription, okToBuild, nokToBuild, results);
+					var getLot = new GetLot(resolvedPartNumber, partDescription, okToBuild, nokToBuild, results);
 					var resultCode = parameters.Get<int>("@Result");
 					var resultMessage = parameters.Get<string>("@ResultMessage");
 					var resultModel = new StoredProcedureResult(resultCode, resultMessage);

@@ -33,12 +33,12 @@ namespace RallaRex.Database.SqlServer.Infrastructure
 
                 // An operation with no areas still yields one row, with a null Area from the LEFT
                 // JOIN.
-                return await connection.QueryAsync<OperationHierarchy, Operation, Area, OperationHierarchy>(sql, (sequence, operation, area) =>
+                return await connection.QueryAsync<OperationHierarchy, Operation, Area, OperationHierarchy>(sql, (operationHierarchy, operation, area) =>
                 {
-                    sequence.Operation = operation;
-                    sequence.Area = area;
+                    operationHierarchy.Operation = operation;
+                    operationHierarchy.Area = area;
 
-                    return sequence;
+                    return operationHierarchy;
                 },
                 splitOn: "OperationId, AreaId");
             }

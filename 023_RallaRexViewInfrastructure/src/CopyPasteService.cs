@@ -72,8 +72,8 @@ namespace RallaRex.View.Infrastructure
                 if (!string.Equals(copied, _serializedOriginal, StringComparison.Ordinal)) return;
 
                 // Any deserialization error is swallowed and leaves ElementType as it was.
-                var test = JsonConvert.DeserializeObject(copied, settings);
-                ElementType = test?.GetType();
+                var deserialized = JsonConvert.DeserializeObject(copied, settings);
+                ElementType = deserialized?.GetType();
             }
             catch { /* ignored */ }
         }

@@ -11,7 +11,7 @@ namespace RallaRex.Database.Interfaces.Model
         public static Route TestingDefault()
         {
             // Complete Testing Values
-            var area = new Route
+            var route = new Route
             {
                 RouteId = short.MinValue,
                 RouteName = "TestingRoute",
@@ -20,7 +20,7 @@ namespace RallaRex.Database.Interfaces.Model
                 IsActive = true
             };
 
-            return area;
+            return route;
         }
 
         public short RouteId { get; set; }

@@ -28,7 +28,7 @@ namespace RallaRex.Module.Configuration.ViewModels
     {
         #region Members
 
-        private readonly ISimpleDataAccess<Route> _reworkDataAccess;
+        private readonly ISimpleDataAccess<Route> _routeDataAccess;
 
         private readonly SourceCache<RouteViewModelWrapper, short> _routeCache;
 
@@ -74,7 +74,7 @@ namespace RallaRex.Module.Configuration.ViewModels
             : base("Routes", logger, dialogService, desktopAlertService)
         {
             _authorizationService = authorizationService ?? throw new ArgumentNullException(nameof(authorizationService));
-            _reworkDataAccess = routeDataAccess ?? throw new ArgumentNullException(nameof(routeDataAccess));
+            _routeDataAccess = routeDataAccess ?? throw new ArgumentNullException(nameof(routeDataAccess));
 
             // Routes are keyed by RouteId, so adding a wrapper whose id matches an existing entry
             // replaces that entry.
@@ -148,7 +148,7 @@ namespace RallaRex.Module.Configuration.ViewModels
         }
         private async Task Loading()
         {
-            var routes = await _reworkDataAccess.GetAsync();
+            var routes = await _routeDataAccess.GetAsync();
 
             _routeCache.Edit(list =>
             {
@@ -173,7 +173,7 @@ namespace RallaRex.Module.Configuration.ViewModels
                 foreach (var routeViewModel in DirtyCollection)
                 {
                     var model = routeViewModel.GetModel();
-                    await _reworkDataAccess.UpsertAsync<short>(model, s => routeViewModel.RouteId = s);
+                    await _routeDataAccess.UpsertAsync<short>(model, s => routeViewModel.RouteId = s);
                 }
 
                 //reload

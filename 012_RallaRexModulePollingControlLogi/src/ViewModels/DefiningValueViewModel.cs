@@ -91,16 +91,16 @@ namespace RallaRex.Module.Polling.ControlLogix.ViewModels {
         protected override Task Saving ( short? areaId = null ) {
             // Only TagType.String gives a text characteristic; every other tag type gives a
             // numeric one.
-            var defaultTextChar = TagType != TagType.String
+            var definingStdChar = TagType != TagType.String
                                       ? NumericStdChar.Default ( StdCharName )
                                       : TextStdChar.Default ( StdCharName );
             // The flag is set on the shared result, so it applies to both kinds of characteristic.
-            defaultTextChar.IsDefiningStdChar = true;
+            definingStdChar.IsDefiningStdChar = true;
             // This must test the same condition as the choice above, or the cast to NumericStdChar
             // would fail on a TextStdChar.
             return TagType != TagType.String
-                       ? _numericStdCharDataAccess.InsertAsync<object>( ( NumericStdChar ) defaultTextChar , d => { } , false )
-                       : _textStdCharDataAccess.InsertAsync<object>( defaultTextChar , d => { } , false );
+                       ? _numericStdCharDataAccess.InsertAsync<object>( ( NumericStdChar ) definingStdChar , d => { } , false )
+                       : _textStdCharDataAccess.InsertAsync<object>( definingStdChar , d => { } , false );
         }
 
         protected override DefiningValueEntity InitializeModel()

@@ -235,14 +235,14 @@ namespace RallaRex.Module.Polling.ControlLogix.ViewModels
             // The parent characteristic must be inserted first. Its generated id comes back
             // through the callback and is needed by the limit record and by both children, so
             // reordering these steps would leave them pointing at an unset id.
-            var distStdChar = NumericStdChar.Default(StdCharName);
-            // The callback writes the new short id onto distStdChar.StdCharId, and every later
+            var parentStdChar = NumericStdChar.Default(StdCharName);
+            // The callback writes the new short id onto parentStdChar.StdCharId, and every later
             // step reads that field.
-            await _numericStdCharDataAccess.InsertAsync<short>(distStdChar, s => distStdChar.StdCharId = s, false);
+            await _numericStdCharDataAccess.InsertAsync<short>(parentStdChar, s => parentStdChar.StdCharId = s, false);
             
             // The limit record links the area to the parent characteristic, not to the distance or
             // force children.
-            var pressLimitMinimal = PressLimitMinimal.Default(areaId.Value, distStdChar.StdCharId);
+            var pressLimitMinimal = PressLimitMinimal.Default(areaId.Value, parentStdChar.StdCharId);
             // The record is inserted with an empty callback, so any id generated for it is
             // discarded.
             await _pressLimitDataAccess.InsertAsync<object>(pressLimitMinimal, d => {}, false);
@@ -252,7 +252,7 @@ namespace RallaRex.Module.Polling.ControlLogix.ViewModels
             var forceStdChar = NumericStdChar.Default(StdCharName + "_FORCE");
             // Each child points back to the parent through ParentStdCharId, and a flag marks which
             // measurement it holds.
-            forceStdChar.ParentStdCharId = distStdChar.StdCharId;
+            forceStdChar.ParentStdCharId = parentStdChar.StdCharId;
             forceStdChar.IsForceStdChar = true;
             
             // The inserts are awaited one after another with no rollback, so a failure here leaves
@@ -260,7 +260,7 @@ namespace RallaRex.Module.Polling.ControlLogix.ViewModels
             await _numericStdCharDataAccess.InsertAsync<object>(forceStdChar, d => {}, false);
             
             var distanceStdChar = NumericStdChar.Default(StdCharName + "_DISTANCE");
-            distanceStdChar.ParentStdCharId = distStdChar.StdCharId;
+            distanceStdChar.ParentStdCharId = parentStdChar.StdCharId;
             distanceStdChar.IsDistStdChar = true;
             
             await _numericStdCharDataAccess.InsertAsync<object>(distanceStdChar, d => {}, false);

@@ -42,7 +42,7 @@ namespace RallaRex.Module.Reporting.ViewModels
             _exportingPropertyHelper = ExportCommand.IsExecuting.ToProperty(this, nameof(Exporting), initialValue: false);
 
             // IsBusy is true while either a load or an export is running.
-            _isBusy = PopulateCommand.IsExecuting.CombineLatest(ExportCommand.IsExecuting, (b1, b2) => b1 || b2)
+            _isBusyPropertyHelper = PopulateCommand.IsExecuting.CombineLatest(ExportCommand.IsExecuting, (b1, b2) => b1 || b2)
                 .ToProperty(this, nameof(IsBusy), initialValue: false);
 
             // WhenAnyValue also emits the current value at subscription, so PopulateCommand runs
@@ -70,7 +70,7 @@ namespace RallaRex.Module.Reporting.ViewModels
         private double _lowLimit;
         private double _chartMaximum = 0.229;
         private double _chartMinimum;
-        private readonly ObservableAsPropertyHelper<bool> _isBusy;
+        private readonly ObservableAsPropertyHelper<bool> _isBusyPropertyHelper;
         private readonly ObservableAsPropertyHelper<bool> _exportingPropertyHelper;
 
         #region Commands
@@ -286,7 +286,7 @@ namespace RallaRex.Module.Reporting.ViewModels
             set => this.RaiseAndSetIfChanged(ref _chartMinimum, value);
         }
 
-        public bool IsBusy => _isBusy.Value;
+        public bool IsBusy => _isBusyPropertyHelper.Value;
 
         public bool Exporting => _exportingPropertyHelper.Value;
 

@@ -74,9 +74,9 @@ namespace RallaRex.Module.Stream.ViewModels
         private async Task LoadRealtime()
         {
             var timestamp = DateTime.Now;
-            var delta = timestamp.AddSeconds(-30);
+            var startTimestamp = timestamp.AddSeconds(-30);
 
-            var data = await GetResults(delta, timestamp);
+            var data = await GetResults(startTimestamp, timestamp);
             // Rows are applied oldest first, so the cache ends up holding each area's newest
             // state; CycleId breaks ties between equal timestamps.
             foreach (var item in data.OrderBy(x => x.StateTimestamp).ThenBy(x => x.CycleId))

@@ -41,14 +41,14 @@ namespace RallaRex.Module.Configuration.ViewModels.Wrappers
             }
         }
 
-        private short _reworkId;
+        private short _routeId;
         [Display (Name = "Route Identifier")]
         [Browsable(false)]
         [ReadOnly (true)]
         public short RouteId
         {
-            get { return _reworkId; }
-            set { this.RaiseAndSetIfChanged(ref _reworkId, value); }
+            get { return _routeId; }
+            set { this.RaiseAndSetIfChanged(ref _routeId, value); }
         }
 
         private string _routeName;
@@ -60,13 +60,13 @@ namespace RallaRex.Module.Configuration.ViewModels.Wrappers
             set { this.RaiseAndSetIfChanged(ref _routeName, value); }
         }
 
-        private string _reworkDescription;
+        private string _routeDescription;
         [Display (Name = "Route Description")]
         [Required (AllowEmptyStrings = false)]
         public string RouteDescription
         {
-            get { return _reworkDescription; }
-            set { this.RaiseAndSetIfChanged(ref _reworkDescription, value); }
+            get { return _routeDescription; }
+            set { this.RaiseAndSetIfChanged(ref _routeDescription, value); }
         }
 
         private bool _isDefaultRoute;
