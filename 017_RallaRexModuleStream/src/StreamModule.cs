@@ -37,9 +37,9 @@ namespace RallaRex.Module.Stream
 
         public void OnInitialized(IContainerProvider containerProvider)
         {
-            var service1 = containerProvider.Resolve<IStreamService<FisWriteEntity>>();
-            var service2 = containerProvider.Resolve<IStreamService<ForcePositionEntity>>();
-            var service3 = containerProvider.Resolve<IStreamService<DataChangedEntity>>();
+            var fisWriteStreamService = containerProvider.Resolve<IStreamService<FisWriteEntity>>();
+            var forcePositionStreamService = containerProvider.Resolve<IStreamService<ForcePositionEntity>>();
+            var dataChangedStreamService = containerProvider.Resolve<IStreamService<DataChangedEntity>>();
 
             // The menu service must be resolved here in OnInitialized, because it is only
             // available once registration is done.

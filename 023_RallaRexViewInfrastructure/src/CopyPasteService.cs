@@ -18,9 +18,9 @@ namespace RallaRex.View.Infrastructure
         public CopyPasteService(IJsonSettings settings)
         {
             _settings = settings ?? throw new ArgumentNullException(nameof(settings));
-            var he = new WindowInteropHelper(Application.Current.MainWindow);
-            var hwndSource = HwndSource.FromHwnd(he.Handle);
-            if (hwndSource == null) throw new ArgumentNullException(nameof(he.Handle));
+            var interopHelper = new WindowInteropHelper(Application.Current.MainWindow);
+            var hwndSource = HwndSource.FromHwnd(interopHelper.Handle);
+            if (hwndSource == null) throw new ArgumentNullException(nameof(interopHelper.Handle));
             hwndSource.AddHook(WinProc);
             // The return value is the next window in the clipboard viewer chain, and clipboard
             // messages must be passed on to it.

@@ -66,7 +66,7 @@ namespace RallaRex.DataStream.ViewModels
 
       // The third argument is the healthy state of each tile: conversations match their endpoints,
       // queue counts are zero, the queue switches are on, and retention is off.
-      var temp = new System.Collections.Generic.List<ApplicationStatusTileViewModel>
+      var tiles = new System.Collections.Generic.List<ApplicationStatusTileViewModel>
       {
         new ApplicationStatusTileViewModel("Conversation Count", entity.ConversationCount, (entity.ConversationCount == entity.ConversationEndpoints)),
         new ApplicationStatusTileViewModel("Transmission Queue Count", entity.TransmissionQueueCount, (entity.TransmissionQueueCount == 0)),
@@ -91,7 +91,7 @@ namespace RallaRex.DataStream.ViewModels
       _list.Edit(inner =>
       {
         inner.Clear();
-        inner.AddRange(temp);
+        inner.AddRange(tiles);
       });
     }
 

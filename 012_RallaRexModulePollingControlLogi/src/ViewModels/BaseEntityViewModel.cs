@@ -315,36 +315,36 @@ public abstract class BaseEntityViewModel<T> : ValidatingReactiveObject, IPollin
     /// Copies one stats snapshot onto the bindable properties, each raising change notification
     /// only when its value differs.
     /// </summary>
-    public void UpdateStats(PollingStatsEntity x)
+    public void UpdateStats(PollingStatsEntity stats)
     {
-        TotalReads = x.TotalReads;
-        TotalWrites = x.TotalWrites;
-        TotalQueries = x.TotalQueries;
-        GoodReads = x.GoodReads;
-        GoodWrites = x.GoodWrites;
-        GoodQueries = x.GoodQueries;
+        TotalReads = stats.TotalReads;
+        TotalWrites = stats.TotalWrites;
+        TotalQueries = stats.TotalQueries;
+        GoodReads = stats.GoodReads;
+        GoodWrites = stats.GoodWrites;
+        GoodQueries = stats.GoodQueries;
         // A missing bad count becomes 0 only when a total exists, so a node with no reads shows
         // empty rather than zero failures.
-        BadReads = x.BadReads ?? (x.TotalReads.HasValue ? 0 : (int?)null);
-        BadWrites = x.BadWrites ?? (x.TotalWrites.HasValue ? 0 : (int?)null);
-        BadQueries = x.BadQueries ?? (x.TotalQueries.HasValue ? 0 : (int?)null);
-        ReadDuration = x.ReadDuration;
+        BadReads = stats.BadReads ?? (stats.TotalReads.HasValue ? 0 : (int?)null);
+        BadWrites = stats.BadWrites ?? (stats.TotalWrites.HasValue ? 0 : (int?)null);
+        BadQueries = stats.BadQueries ?? (stats.TotalQueries.HasValue ? 0 : (int?)null);
+        ReadDuration = stats.ReadDuration;
         // A null TotalReads makes the ratio null via lifted arithmetic, so ReadPercentage stays
         // null; a total of 0 gives NaN or negative infinity instead. Example: 3 bad of 60 total
         // gives 1 - 0.05 = 0.95.
-        ReadPercentage = 1d - ((x.BadReads ?? 0) * 1d / x.TotalReads);
+        ReadPercentage = 1d - ((stats.BadReads ?? 0) * 1d / stats.TotalReads);
         // Average per read, e.g. 120 duration over 60 reads gives 2; a missing duration counts as
         // 0, a null total leaves the average null, and a zero total yields infinity or NaN.
-        ReadAvgDuration = (x.ReadDuration ?? 0d) / x.TotalReads;
-        WriteDuration = x.WriteDuration;
-        WritePercentage = 1d - ((x.BadWrites ?? 0) * 1d / x.TotalWrites);
-        WriteAvgDuration = (x.WriteDuration ?? 0d) / x.TotalWrites;
-        QueryDuration = x.QueryDuration;
-        QueryPercentage = 1d - ((x.BadQueries ?? 0) * 1d / x.TotalQueries);
-        QueryAvgDuration = (x.QueryDuration ?? 0d) / x.TotalQueries;
+        ReadAvgDuration = (stats.ReadDuration ?? 0d) / stats.TotalReads;
+        WriteDuration = stats.WriteDuration;
+        WritePercentage = 1d - ((stats.BadWrites ?? 0) * 1d / stats.TotalWrites);
+        WriteAvgDuration = (stats.WriteDuration ?? 0d) / stats.TotalWrites;
+        QueryDuration = stats.QueryDuration;
+        QueryPercentage = 1d - ((stats.BadQueries ?? 0) * 1d / stats.TotalQueries);
+        QueryAvgDuration = (stats.QueryDuration ?? 0d) / stats.TotalQueries;
         // Status is set last, and it drives which of the Start, Stop and Clear commands are
         // enabled.
-        Status = x.Status;
+        Status = stats.Status;
     }
 
     #endregion

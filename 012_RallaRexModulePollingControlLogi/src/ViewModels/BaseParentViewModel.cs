@@ -81,21 +81,21 @@ namespace RallaRex.Module.Polling.ControlLogix.ViewModels
             }
         }
 
-        private void Add(IViewWrappingFactory obj)
+        private void Add(IViewWrappingFactory factory)
         {
             if (IsSingleton)
             {
                 // Compares the wrapped view model's type with the factory's OutputType, not the
                 // entity type.
-                if (Children.FirstOrDefault(x => x.GetType() == obj.OutputType) != null)
+                if (Children.FirstOrDefault(x => x.GetType() == factory.OutputType) != null)
                 {
                     return;
                 }
             }
 
             // Needs a public parameterless constructor on InputType, or this throws.
-            object model = Activator.CreateInstance(obj.InputType);
-            IPollingViewEntity vm = obj.Wrap(model, false);
+            object model = Activator.CreateInstance(factory.InputType);
+            IPollingViewEntity vm = factory.Wrap(model, false);
             Children.Add(vm);
         }
 

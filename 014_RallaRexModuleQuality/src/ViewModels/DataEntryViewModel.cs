@@ -174,7 +174,7 @@ namespace RallaRex.Module.Quality.ViewModels
 
         #region Load Area
         public ReactiveUI.ReactiveCommand<string, Unit> LoadAreaCommand { get; }
-        private async Task LoadArea(string arg)
+        private async Task LoadArea(string serialNumber)
         {
             try
             {
@@ -203,7 +203,7 @@ SELECT
   AreaId,
   AreaDesc
 FROM CTE
-WHERE RowNum = 1;", new {SerialNumber = arg}, CommandType.Text);
+WHERE RowNum = 1;", new {SerialNumber = serialNumber}, CommandType.Text);
 
                 // Clear and AddRange in one Edit produce a single change set, so the bound list
                 // never shows a momentarily empty state.

@@ -125,13 +125,13 @@ namespace RallaRex.Module.Quality.ViewModels
 
         #region Load
         public ReactiveUI.ReactiveCommand<string, System.Reactive.Unit> LoadCommand { get; }
-        private async Task Load(string arg)
+        private async Task Load(string identifier)
         {
             try
             {
                 SetBusy("Loading...");
 
-                var results = await _routingOverrideDataAccess.GetTask(arg);
+                var results = await _routingOverrideDataAccess.GetTask(identifier);
                 // The replacement happens in one edit, so the grid is refreshed once with the new
                 // result set.
                 _list.Edit(inner =>

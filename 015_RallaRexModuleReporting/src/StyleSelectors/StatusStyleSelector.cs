@@ -17,10 +17,10 @@ namespace RallaRex.Module.Reporting.StyleSelectors
                     if (cell.Column.UniqueName == ReportConstants.Status)
                     {
                         // Only a char value is matched; strings or nulls fall through.
-                        var tempStatus = row[cell.Column.UniqueName];
-                        if (tempStatus is char)
+                        var statusValue = row[cell.Column.UniqueName];
+                        if (statusValue is char)
                         {
-                            var status = (char) tempStatus;
+                            var status = (char) statusValue;
 
                             switch (status)
                             {

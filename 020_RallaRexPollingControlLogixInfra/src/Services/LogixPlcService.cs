@@ -195,9 +195,9 @@ namespace RallaRex.Polling.ControlLogix.Infrastructure.Services
             {
                 // Tag holds the wrapper set below, so this cast relies on every device here being
                 // created by this method.
-                ILogixDevice d = (ILogixDevice) device.Tag;
-                d.Configure( readBatchSize, writeBatchSize );
-                return d;
+                ILogixDevice existingLogixDevice = (ILogixDevice) device.Tag;
+                existingLogixDevice.Configure( readBatchSize, writeBatchSize );
+                return existingLogixDevice;
             }
 
             device = new AutomatedSolutions.Win.Comm.AB.Logix.Device( address, model, timeoutConnect, timeoutTransaction )

@@ -45,7 +45,7 @@ namespace RallaRex.View.Infrastructure.ViewModels
             // The source list keeps every scan, repeats included. DistinctValues shows each value
             // once: adding "A", "B", "A" holds three items but displays A and B.
             this._list = new SourceList<string>();
-            var d1 = this._list.Connect()
+            var listSubscription = this._list.Connect()
                 .DistinctValues(x => x)
                 .ObserveOnDispatcher()
                 .Bind(out this._collection)
@@ -53,7 +53,7 @@ namespace RallaRex.View.Infrastructure.ViewModels
                 .Subscribe();
             // Tied to the screen's CompositeDisposable so the pipeline stops when the screen is
             // disposed.
-            this.CompositeDisposable.Add(d1);
+            this.CompositeDisposable.Add(listSubscription);
 
             this.AddCommand = ReactiveCommand.Create<string>(Add);
             this.ClearCommand = ReactiveCommand.Create(Clear);
@@ -61,8 +61,8 @@ namespace RallaRex.View.Infrastructure.ViewModels
             this.SelectedCommand = ReactiveCommand.Create<string>(Select);
             // Every parsed scan from the service is added automatically until the screen is
             // disposed.
-            var d2 = scannerService.ParseObservable.InvokeCommand(this.AddCommand);
-            this.CompositeDisposable.Add(d2);
+            var parseSubscription = scannerService.ParseObservable.InvokeCommand(this.AddCommand);
+            this.CompositeDisposable.Add(parseSubscription);
             // Publishes the selection through the aggregator on each change. Because WhenAnyValue
             // emits on subscribe, it also publishes once at construction with the initial null.
             this.WhenAnyValue(x => x.SelectedItem).InvokeCommand(this.SelectedCommand);
