@@ -90,7 +90,7 @@ namespace RallaRex.Module.Reporting
 
             if (descriptionAttribute != null)
             {
-                description = (string)descriptionAttribute.Description;
+                description = descriptionAttribute.Description;
             }
 
             ZoomModeAttribute zoomModeAttribute = t.GetCustomAttribute<ZoomModeAttribute>(false);

@@ -75,7 +75,7 @@ namespace RallaRex.Module.Configuration.ViewModels
 
                     // The callback writes the id returned by the upsert back into the family, so a
                     // new family has its id before its part types are saved.
-                    await _partTypeFamilyDataAccess.UpsertAsync<short>(family, res => partTypeFamilyViewModel.PartTypeFamilyId = (short)res);
+                    await _partTypeFamilyDataAccess.UpsertAsync<short>(family, res => partTypeFamilyViewModel.PartTypeFamilyId = res);
 
                     foreach(var row in partTypeFamilyViewModel.Children)
                     {
@@ -90,7 +90,7 @@ namespace RallaRex.Module.Configuration.ViewModels
 
                         var model = partTypeViewModel.GetModel();
 
-                        await _partTypeDataAccess.UpsertAsync<short>(model, res => partTypeViewModel.PartTypeId = (short)res);
+                        await _partTypeDataAccess.UpsertAsync<short>(model, res => partTypeViewModel.PartTypeId = res);
 
                         // Only characteristics marked dirty are written, so unchanged rows cost no
                         // database call.

@@ -20,10 +20,9 @@ namespace RallaRex.Polling.ControlLogix.Infrastructure.Models
         public IList<IUniqueItem> Children { get; set; } = new List<IUniqueItem>();
         public IUniqueItem Parent { get; set; }
         /// <summary>
-        /// The default is -1 cast to the enum, not one of its named members. Compare with care
-        /// before relying on it as a status.
+        /// The default is Any, no status filter.
         /// </summary>
-        public OverallStatusEnum ExecuteOnOverallStatus { get; set; } = (OverallStatusEnum) (-1);
+        public OverallStatusEnum ExecuteOnOverallStatus { get; set; } = OverallStatusEnum.Any;
         public string Server { get; set; }
         public string Database { get; set; }
         public string UserName { get; set; }

@@ -32,7 +32,7 @@ namespace RallaRex.Module.Configuration.ViewModels.Wrappers
 
         public OperationViewModel()
         {
-            AddCommand = ReactiveCommand.Create((Action) Add);
+            AddCommand = ReactiveCommand.Create(Add);
 
             // Keyed by AreaId, so adding an area whose id is already present replaces the existing
             // entry instead of adding a duplicate.

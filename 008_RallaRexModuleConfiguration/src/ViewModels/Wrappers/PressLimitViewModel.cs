@@ -60,8 +60,7 @@ namespace RallaRex.Module.Configuration.ViewModels.Wrappers
 				PartNumber = limit.PartType.PartNumber;
 				PartTypeDesc = limit.PartType.PartDesc;
 				StdCharId = limit.StdCharId;
-				// The cast throws if the characteristic is not a TextStdChar.
-				StdCharDesc = ((TextStdChar)limit.StdChar).StdCharDesc;
+				StdCharDesc = limit.StdChar.StdCharDesc;
 				RouteId = limit.RouteId;
 				RouteDesc = limit.Route.RouteDesc;
 				ProgramNumber = limit.ProgramNumber;

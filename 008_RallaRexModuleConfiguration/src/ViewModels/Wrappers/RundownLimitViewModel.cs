@@ -37,8 +37,7 @@ namespace RallaRex.Module.Configuration.ViewModels.Wrappers
         private readonly ObservableAsPropertyHelper<bool> _isDirtyPropertyHelper;
 
         /// <summary>
-        /// The model must have Area, PartType, StdChar and Route loaded, and StdChar must be a
-        /// TextStdChar, or this throws.
+        /// The model must have Area, PartType, StdChar and Route loaded, or this throws.
         /// </summary>
         public RundownLimitViewModel(RundownLimitMinimal limit)
         {
@@ -59,7 +58,7 @@ namespace RallaRex.Module.Configuration.ViewModels.Wrappers
                 PartTypeDesc = limit.PartType.PartDesc;
 
                 StdCharId = limit.StdCharId;
-                StdCharDesc = ((TextStdChar)limit.StdChar).StdCharDesc;
+                StdCharDesc = limit.StdChar.StdCharDesc;
 
                 RouteId = limit.RouteId;
                 RouteDesc = limit.Route.RouteDesc;

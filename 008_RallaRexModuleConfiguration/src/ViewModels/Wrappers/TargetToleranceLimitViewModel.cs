@@ -32,8 +32,7 @@ namespace RallaRex.Module.Configuration.ViewModels.Wrappers
         private readonly ObservableAsPropertyHelper<bool> _isDirtyPropertyHelper;
 
         /// <summary>
-        /// Area, PartType, StdChar and Route must be loaded, and StdChar must be a TextStdChar, or
-        /// this throws.
+        /// Area, PartType, StdChar and Route must be loaded, or this throws.
         /// </summary>
         public TargetToleranceLimitViewModel(TargetToleranceLimitMinimal limit)
         {
@@ -54,7 +53,7 @@ namespace RallaRex.Module.Configuration.ViewModels.Wrappers
                 PartTypeDesc = limit.PartType.PartDesc;
 
                 StdCharId = limit.StdCharId;
-                StdCharDesc = ((TextStdChar)limit.StdChar).StdCharDesc;
+                StdCharDesc = limit.StdChar.StdCharDesc;
 
                 RouteId = limit.RouteId;
                 RouteDesc = limit.Route.RouteDesc;
