@@ -53,8 +53,7 @@ namespace RallaRex.View.Infrastructure
                 // In this branch the state is always Maximized, so the rect is the work area and
                 // the offset comes out as (-5, -34).
                 var maximizedRect = windowState == WindowState.Maximized ? screenSize : new Rect(new Point(left, top), new Size(width, height));
-                var coordinate = new Point(maximizedRect.Right - screenSize.BottomRight.X - 5, -34);
-                position = coordinate;
+                position = new Point(maximizedRect.Right - screenSize.BottomRight.X - 5, -34);
             }
             
             _manager = new RadDesktopAlertManager(AlertScreenPosition.BottomRight, position, 2);

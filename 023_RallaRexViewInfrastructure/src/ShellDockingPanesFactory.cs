@@ -14,8 +14,7 @@ namespace RallaRex.View.Infrastructure
         /// <inheritdoc />
         protected override void AddPane(RadDocking radDocking, RadPane pane)
         {
-            RadPane radPane = pane;
-            object dockState = radPane.Tag;
+            object dockState = pane.Tag;
 
             // If here is no tag, it is not a panel and will be documented by default.
             if (!(dockState is DockState))

@@ -72,8 +72,7 @@ namespace RallaRex.Module.Connection.Services
         /// </summary>
         private static string GetFileName(Guid identifier)
         {
-            var suffix = ConnectionConstants.FileNameSuffix;
-            return $"{identifier}{suffix}";
+            return $"{identifier}{ConnectionConstants.FileNameSuffix}";
         }
     }
 }

@@ -128,15 +128,13 @@ namespace RallaRex.Module.Polling.ControlLogix.ViewModels {
             var stdChar = NumericStdChar.Default ( StdCharName );
             // The callback stores the generated key on stdChar, and HighLowLimitMinimal.Default
             // reads it below.
-            var task = _numericStdCharDataAccess.InsertAsync<short> ( stdChar , s => stdChar.StdCharId = s , false );
             // This await must come before the limit record is built, or the record would pick up
             // the key before the callback has set it.
-            await task;
+            await _numericStdCharDataAccess.InsertAsync<short> ( stdChar , s => stdChar.StdCharId = s , false );
             var highLowLimit =
                 HighLowLimitMinimal.Default ( areaId.Value , stdChar.StdCharId );
             // The limit insert returns nothing that is used, hence the empty callback.
-            var highLowLimitInsertTask = _highLowLimitDataAccess.InsertAsync<object> ( highLowLimit , d => { } , false );
-            await highLowLimitInsertTask;
+            await _highLowLimitDataAccess.InsertAsync<object> ( highLowLimit , d => { } , false );
         }
 
         protected override HighLowLimitValueEntity InitializeModel()

@@ -127,15 +127,13 @@ namespace RallaRex.Module.Polling.ControlLogix.ViewModels {
             var stdChar = NumericStdChar.Default ( StdCharName );
             // The insert's callback writes the new key back into stdChar.StdCharId, and the limit
             // record below reads that key.
-            var task = _numericStdCharDataAccess.InsertAsync<short> ( stdChar , s => stdChar.StdCharId = s , false );
             // The insert must finish before the limit record is built; otherwise it would take
             // StdCharId before the callback has set it.
-            await task;
+            await _numericStdCharDataAccess.InsertAsync<short> ( stdChar , s => stdChar.StdCharId = s , false );
             var targetTolerance =
                 TargetToleranceLimitMinimal.Default ( areaId.Value , stdChar.StdCharId );
             // Nothing comes back from this insert, so the callback does nothing.
-            var targetToleranceInsertTask = _targetToleranceDataAccess.InsertAsync<object> ( targetTolerance , d => { } , false );
-            await targetToleranceInsertTask;
+            await _targetToleranceDataAccess.InsertAsync<object> ( targetTolerance , d => { } , false );
         }
 
         /// <summary>

@@ -84,8 +84,7 @@ namespace RallaRex.Module.Scheduler.ViewModels
                 // the exception itself still reaches the caller.
                 SetBusy("Loading...");
 
-                var x = await _scheduleDataService.GetNextProductionIncrementV2(DateTime.Now);
-                var areaResults = x;
+                var areaResults = await _scheduleDataService.GetNextProductionIncrementV2(DateTime.Now);
 
                 // Clear and AddRange run in one Edit, so subscribers see a single batch of changes
                 // rather than a moment with an empty list.
@@ -97,10 +96,9 @@ namespace RallaRex.Module.Scheduler.ViewModels
 
                 // The group query is sent only after the area load completes, so a failure there
                 // leaves the group list unchanged.
-                var result =
+                var groupResults =
                     await _databaseService.QueryAsync<Database.Interfaces.Model.Group>(
                         "SELECT * FROM Process.[Group]", commandType: CommandType.Text);
-                var groupResults = result;
 
                 _groupList.Edit(inner =>
                 {

@@ -13,15 +13,12 @@ namespace RallaRex.Database.Interfaces.Model.Core
     {
         public static DefiningNumericStdChar TestingDefault()
         {
-            // The int converts implicitly to the nullable decimal value.
-            const int number = 1;
-
             return new DefiningNumericStdChar
             {
                 StdCharId = short.MinValue,
                 StdCharDesc = "TestStdCharDesc",
                 PartTypeId = short.MinValue,
-                StdCharValue = number
+                StdCharValue = 1
             };
         }
 
