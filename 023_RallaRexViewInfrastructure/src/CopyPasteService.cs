@@ -29,8 +29,6 @@ namespace RallaRex.View.Infrastructure
 
         private IntPtr WinProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam,ref bool handled)
         {
-            var WM_DRAWCLIPBOARD = 0x0308;
-            var WM_CHANGECBCHAIN = 0x030D;
             var WM_DESTROY = 0x0002;
 
             // When the window goes away it leaves the chain, linking its predecessor to our next
@@ -43,7 +41,7 @@ namespace RallaRex.View.Infrastructure
 
             // When a window leaves the chain and it is our next viewer, we link to its successor;
             // otherwise the notice is passed along.
-            if (msg == WM_CHANGECBCHAIN)
+            if (msg == ClipboardWin32.WmChangeClipboardChain)
             {
                 if (wParam == _hWndNextViewer)
                     _hWndNextViewer = lParam;
@@ -53,7 +51,7 @@ namespace RallaRex.View.Infrastructure
                 return IntPtr.Zero;
             }
 
-            if (msg != WM_DRAWCLIPBOARD) return IntPtr.Zero;
+            if (msg != ClipboardWin32.WmDrawClipboard) return IntPtr.Zero;
             ContentChanged(_settings.Default);
             // Forwarding lets the windows after this one in the chain still see clipboard changes.
             ClipboardWin32.SendMessage(_hWndNextViewer, msg, wParam, lParam);

@@ -5,7 +5,7 @@ namespace RallaRex.Database.Interfaces.Model
         /// <summary>
         /// Shared default: status 'A', AreaId short.MinValue (-32768), other ids -1.
         /// </summary>
-        public static readonly WriteData Default = new WriteData(string.Empty, string.Empty, string.Empty, (byte)'A', -32768, -1, -1, -1, -1);
+        public static readonly WriteData Default = new WriteData(string.Empty, string.Empty, string.Empty, (byte)'A', short.MinValue, -1, -1, -1, -1);
 
         public WriteData(string areaName, string serialNumber, string partNumber, byte overallStatus, short? areaId, int? cycleId, int? partId, short? partTypeId, int? serialNumberId)
         {
