@@ -123,7 +123,9 @@ namespace RallaRex.Tests.PollingControlLogix
             device.CreateGroup(250).AddItem(first);
             device.CreateGroup(250).AddItem(second);
             int predicates = 0, handled = 0;
+            object lastSecond = null;
             var success = Task.FromResult(new ServiceResponse(ResponseEnum.Success));
+            using var watch = plc.CreateDataChangedObservable(second).Subscribe(x => Volatile.Write(ref lastSecond, x));
             balancer.Register(device, first, value => Interlocked.Increment(ref predicates) == 1 ? throw new InvalidOperationException() : value is true,
                 value => { Interlocked.Increment(ref handled); return success; });
             balancer.Register(device, second, value => value is true,
@@ -135,7 +137,7 @@ namespace RallaRex.Tests.PollingControlLogix
             await balancer.LoadBalance(device).WriteAsync(second, true, InnerTransaction.TestingDefault());
             await Until(() => handled == 2);
             await balancer.LoadBalance(device).WriteAsync(second, false, InnerTransaction.TestingDefault());
-            await Task.Delay(600);
+            await Until(() => Volatile.Read(ref lastSecond) is false);
             await balancer.LoadBalance(device).WriteAsync(second, true, InnerTransaction.TestingDefault());
             await Until(() => handled == 3);
         }
