@@ -56,7 +56,7 @@ namespace RallaRex.Customer.Torvono
 
     public class Loop2PinionCommand : PinionCommand
     {
-        public Loop2PinionCommand() : base("OP2020")
+        public Loop2PinionCommand() : base("OP2010")
         {
             
         }

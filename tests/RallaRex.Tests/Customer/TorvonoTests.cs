@@ -72,7 +72,7 @@ namespace RallaRex.Tests.Customer
 
             Assert.IsType<StrategyResolver>(container.Resolve<IStrategyResolver>());
             Assert.Equal(
-                new[] { "OP1010 Pinion Lookup", "OP1020 Ring Gear Lookup", "OP2020 Pinion Lookup", "OP2020 Ring Gear Lookup", "Packout", "Print Label" },
+                new[] { "OP1010 Pinion Lookup", "OP1020 Ring Gear Lookup", "OP2010 Pinion Lookup", "OP2020 Ring Gear Lookup", "Packout", "Print Label" },
                 container.ResolveAll<ISqlCommand>().Select(x => x.Name).OrderBy(x => x, StringComparer.Ordinal));
             Assert.Same(container.Resolve<ISqlCommand>("PackoutCommand"), container.Resolve<PackoutCommand>("PackoutCommand"));
             Assert.Same(Assert.Single(container.ResolveAll<IExportableFile>()), container.Resolve(typeof(ClutchMappingFile), "ClutchMappingFile"));
