@@ -129,7 +129,7 @@ namespace RallaRex.Module.Configuration.FileTemplate.ViewModels
 
             SaveCommand.ThrownExceptions.Subscribe(x =>
             {
-                Console.WriteLine(x.InnerException);
+                DesktopAlertService.AddDesktopAlert(x, true);
             });
         }
 

@@ -1,10 +1,16 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Reactive.Linq;
 using System.Text;
+using System.Threading.Tasks;
+using Prism.Events;
 using RallaRex.Infrastructure;
 using RallaRex.Infrastructure.Services;
 using RallaRex.Interfaces;
+using RallaRex.Module.Configuration.FileTemplate.Interfaces;
 using RallaRex.Module.Configuration.FileTemplate.Templates;
+using RallaRex.Module.Configuration.FileTemplate.ViewModels;
 using Serilog.Core;
 using Telerik.Windows.Documents.Spreadsheet.FormatProviders.TextBased.Csv;
 using Unity;
@@ -52,6 +58,38 @@ namespace RallaRex.Tests.Configuration
             finally
             {
                 File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public async Task AFailedSaveIsShownToTheUser()
+        {
+            var settings = new SettingsService(Logger.None, new DirectoryWrapper(), new FileWrapper(), new PathWrapper(),
+                new JsonSettings(new UnityContractResolver(new UnityContainer())));
+            var path = Path.Combine(FolderNames.SharedApplicationDataPath, "ClutchMappingTemplate.json");
+            var alerts = new Reporting.ReportingTests.Alerts();
+            try
+            {
+                File.Delete(path);
+                var template = new ClutchMappingTemplate(settings);
+                // A folder where the file goes: the file cannot be written.
+                File.Delete(path);
+                Directory.CreateDirectory(path);
+                var screen = new FileTemplatesViewModel(new EventAggregator(), new IMappingTemplate[] { template },
+                    Logger.None, new DialogService(), alerts);
+                foreach (var mapping in screen.Mappings)
+                {
+                    mapping.WorksheetName = "Sheet1";
+                    mapping.RowIndex = 1;
+                    mapping.ColumnIndex = screen.Mappings.IndexOf(mapping);
+                }
+
+                var error = await Assert.ThrowsAnyAsync<Exception>(async () => await screen.SaveCommand.Execute());
+                Assert.Same(error, Assert.Single(alerts.Errors));
+            }
+            finally
+            {
+                Directory.Delete(path);
             }
         }
     }

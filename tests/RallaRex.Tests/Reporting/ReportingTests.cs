@@ -221,7 +221,7 @@ namespace RallaRex.Tests.Reporting
             }
         }
 
-        private class Alerts : IDesktopAlertService
+        internal class Alerts : IDesktopAlertService
         {
             public List<Exception> Errors { get; } = new List<Exception>();
 
