@@ -38,8 +38,8 @@ namespace RallaRex.Module.Configuration.ViewModels
             _operationDataAccess = operationDataAccess ?? throw new ArgumentNullException(nameof(operationDataAccess));
             _areaDataAccess = areaDataAccess ?? throw new ArgumentNullException(nameof(areaDataAccess));
 
-            // Keyed by OperationId, so a second Add before saving (both -1) replaces the first
-            // unsaved row.
+            // Keyed by OperationId; each unsaved row has an id of its own (-1, -2, ...), so a second
+            // Add before saving keeps the first.
             _cache = new SourceCache<OperationViewModel, short>(o => o.OperationId).DisposeWith(CompositeDisposable);
 
             var connect = _cache.Connect();
@@ -96,9 +96,9 @@ namespace RallaRex.Module.Configuration.ViewModels
                     // swapped, then, once all rows are shifted, restores the real values. Example:
                     // SeqOrder 3 is written as -32765, then as 3. Wraps for negative SeqOrder values.
                     item.Model.SeqOrder = (short)(-32768 + item.OriginalSeqOrder);
-                    // The callback copies the id returned by the upsert into the view model, so a
-                    // new row added with id -1 gets its stored id before the second upsert.
-                    await _operationDataAccess.UpsertAsync(item.Model, (short s) => item.ViewModel.OperationId = s);
+                    // The callback copies the id returned by the upsert into the view model and the
+                    // model, so a new row gets its stored id before the second upsert.
+                    await _operationDataAccess.UpsertAsync(item.Model, (short s) => item.ViewModel.OperationId = item.Model.OperationId = s);
                 }
 
                 foreach (var item in pending)
@@ -166,7 +166,7 @@ namespace RallaRex.Module.Configuration.ViewModels
 
         private void Add()
         {
-            var model = new OperationViewModel(-1);
+            var model = new OperationViewModel(-1) { OperationId = (short)(_cache.Keys.Where(x => x < 0).DefaultIfEmpty().Min() - 1) };
             _cache.AddOrUpdate(model);
         }
 

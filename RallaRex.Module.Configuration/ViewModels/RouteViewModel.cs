@@ -188,12 +188,16 @@ namespace RallaRex.Module.Configuration.ViewModels
 
         #region
         /// <summary>
-        /// A new wrapper goes in under whatever RouteId it starts with. A second add before saving
-        /// with the same id replaces the first one.
+        /// A new wrapper goes in under an id of its own (-1, -2, ...), so a second add before saving
+        /// keeps the first one; setting it is no edit.
         /// </summary>
         private void Add()
         {
             var wrapper = new RouteViewModelWrapper();
+            using (wrapper.SuppressChangeNotifications())
+            {
+                wrapper.RouteId = (short)(_routeCache.Keys.Where(x => x < 0).DefaultIfEmpty().Min() - 1);
+            }
 
             _routeCache.AddOrUpdate(wrapper);
         }

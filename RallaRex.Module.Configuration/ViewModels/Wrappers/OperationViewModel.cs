@@ -35,7 +35,7 @@ namespace RallaRex.Module.Configuration.ViewModels.Wrappers
             AddCommand = ReactiveCommand.Create(Add);
 
             // Keyed by AreaId, so adding an area whose id is already present replaces the existing
-            // entry instead of adding a duplicate.
+            // entry instead of adding a duplicate; each unsaved area has an id of its own (-1, -2, ...).
             _cache = new SourceCache<AreaViewModel, short>(x => x.AreaId).DisposeWith(CompositeDisposable);
             var cacheObservable = _cache.Connect();
 
@@ -90,7 +90,7 @@ namespace RallaRex.Module.Configuration.ViewModels.Wrappers
         /// </summary>
         private void Add()
         {
-            var vm = new AreaViewModel(OperationId);
+            var vm = new AreaViewModel(OperationId) { AreaId = (short)(_cache.Keys.Where(x => x < 0).DefaultIfEmpty().Min() - 1) };
             vm.ValidateProperties();
             _cache.AddOrUpdate(vm);
         }

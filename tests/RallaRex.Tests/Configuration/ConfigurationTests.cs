@@ -91,11 +91,46 @@ namespace RallaRex.Tests.Configuration
         }
 
         [Fact]
+        public async Task OperationsAndAreasAddedTogetherAreAllSavedAndRewrittenUnderTheirStoredIds()
+        {
+            var written = new List<short>();
+            var areas = new RecordingDataAccess<Area>(9);
+            var screen = new OperationsViewModel(new Authorized(), new RecordingDataAccess<OperationHierarchy>(0),
+                new RecordingDataAccess<Operation>(7, check: x => written.Add(x.OperationId)), areas, Logger.None, new DialogService(), new NoAlerts());
+
+            await screen.AddCommand.Execute();
+            await screen.AddCommand.Execute();
+            Assert.Equal(2, screen.Collection.Count);
+            foreach (var operation in screen.Collection)
+            {
+                operation.OperationName = "OP" + screen.Collection.IndexOf(operation);
+                operation.OperationDesc = "Operation";
+            }
+
+            var first = screen.Collection[0];
+            await first.AddCommand.Execute();
+            await first.AddCommand.Execute();
+            Assert.Equal(2, first.Children.Count);
+            foreach (var area in first.Children)
+            {
+                area.AreaName = "A" + first.Children.IndexOf(area);
+                area.AreaDesc = "Area";
+            }
+
+            await screen.SaveCommand.Execute();
+
+            // The second write of each new operation is of the row that the first one stored.
+            Assert.Equal(new short[] { 7, 7 }, written.Skip(2));
+            Assert.Equal(2, areas.Saved.Count);
+        }
+
+        [Fact]
         public async Task SwappedOperationsNeverShareASequenceOrderWhileSaving()
         {
             var stored = new Dictionary<short, short> { [1] = 1, [2] = 2 };
             var hierarchy = stored.Select(x => new OperationHierarchy { OperationId = x.Key, Operation = new Operation { OperationId = x.Key, OperationName = "OP" + x.Key, OperationDesc = "Operation " + x.Key, SeqOrder = x.Value } }).ToList();
-            var operations = new RecordingDataAccess<Operation>(0, check: x =>
+            // A stored row's upsert hands back its own id.
+            var operations = new RecordingDataAccess<Operation>(0, keyOf: x => x.OperationId, check: x =>
             {
                 // Stands for the store's unique sequence order.
                 Assert.DoesNotContain(stored, y => y.Key != x.OperationId && y.Value == x.SeqOrder);
@@ -132,19 +167,22 @@ namespace RallaRex.Tests.Configuration
         }
 
         /// <summary>
-        /// Stands where SQL Server would be: reads nothing, records upserted rows and hands back a fixed key.
+        /// Stands where SQL Server would be: reads nothing, records upserted rows and hands back a fixed key,
+        /// or the one that keyOf gives.
         /// </summary>
         private sealed class RecordingDataAccess<T> : ISimpleDataAccess<T>
         {
             private readonly short _key;
             private readonly IEnumerable<T> _rows;
             private readonly Action<T> _check;
+            private readonly Func<T, short> _keyOf;
 
-            public RecordingDataAccess(short key, IEnumerable<T> rows = null, Action<T> check = null)
+            public RecordingDataAccess(short key, IEnumerable<T> rows = null, Action<T> check = null, Func<T, short> keyOf = null)
             {
                 _key = key;
                 _rows = rows ?? Enumerable.Empty<T>();
                 _check = check;
+                _keyOf = keyOf;
             }
 
             public List<T> Saved { get; } = new List<T>();
@@ -162,7 +200,7 @@ namespace RallaRex.Tests.Configuration
             {
                 _check?.Invoke(obj);
                 Saved.Add(obj);
-                assign((T1)(object)_key);
+                assign((T1)(object)(_keyOf?.Invoke(obj) ?? _key));
             }
 
             public Task UpsertAsync<T1>(T obj, Action<T1> assign)
