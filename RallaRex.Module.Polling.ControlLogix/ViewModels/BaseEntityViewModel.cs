@@ -49,6 +49,12 @@ public abstract class BaseEntityViewModel<T> : ValidatingReactiveObject, IPollin
     [Browsable(false)]
     public IList<IPollingViewEntity> Children { get; } = new ObservableCollection<IPollingViewEntity>();
 
+    /// <summary>
+    /// Saved children that no factory could wrap, by their place among the saved children;
+    /// GetModel puts them back there as they were loaded.
+    /// </summary>
+    protected IDictionary<int, IUniqueItem> UnwrappedChildren { get; } = new SortedDictionary<int, IUniqueItem>();
+
     protected abstract T InitializeModel();
 
     protected BaseEntityViewModel(T entity, IPollingViewService workflowService, bool generateNewIdentifier)
@@ -308,6 +314,12 @@ public abstract class BaseEntityViewModel<T> : ValidatingReactiveObject, IPollin
         result.Parent = parent;
         // Recurses through the whole subtree; each child receives the new model as its parent.
         result.Children = Children.Select(x => x.GetModel(result)).ToList();
+        foreach (var unwrapped in UnwrappedChildren)
+        {
+            unwrapped.Value.Parent = result;
+            result.Children.Insert(Math.Min(unwrapped.Key, result.Children.Count), unwrapped.Value);
+        }
+
         return result;
     }
 

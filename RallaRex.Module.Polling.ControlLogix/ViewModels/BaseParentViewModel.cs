@@ -74,9 +74,10 @@ namespace RallaRex.Module.Polling.ControlLogix.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    // A failing child is written to the console and dropped from Children, so it
-                    // is missing from the model built later.
+                    // A failing child is written to the console and left out of Children; the
+                    // model built later still holds it, in its place.
                     System.Console.WriteLine(ex);
+                    UnwrappedChildren[entity.Children.IndexOf(item)] = item;
                 }
             }
         }
